@@ -39,9 +39,9 @@ public class BarMenu : MonoBehaviour
             MusicManager.theMusicManager.NegClick();
             return;
         }
-        // The bar refuses sales during AM_SLEEP and AM_RUSHHOUR, with a negative click and no
+        // The bar refuses sales during DAWN and AM_RUSHHOUR, with a negative click and no
         // charge.
-        if (TimeManager.theTimeManager.currentTimeState == TimeManager.TIME_STATES.AM_SLEEP || TimeManager.theTimeManager.currentTimeState == TimeManager.TIME_STATES.AM_RUSHHOUR)
+        if (TimeManager.theTimeManager.currentTimeState == TimeManager.TIME_STATES.DAWN || TimeManager.theTimeManager.currentTimeState == TimeManager.TIME_STATES.AM_RUSHHOUR)
         {
             MusicManager.theMusicManager.NegClick();
             return;
@@ -71,7 +71,7 @@ public class BarMenu : MonoBehaviour
     {
         // The menu shows closed outside opening hours, which also covers hours past 19. The buy
         // button and stats are hidden.
-        if (TimeManager.theTimeManager.currentTimeState == TimeManager.TIME_STATES.AM_SLEEP || TimeManager.theTimeManager.currentTimeState == TimeManager.TIME_STATES.AM_RUSHHOUR || TimeManager.hours > 19)
+        if (TimeManager.theTimeManager.currentTimeState == TimeManager.TIME_STATES.DAWN || TimeManager.theTimeManager.currentTimeState == TimeManager.TIME_STATES.AM_RUSHHOUR || TimeManager.hours > 19)
         {
             theText.text = "我们中午开门，8PM关门";
             theBuyButton.gameObject.SetActive(false);

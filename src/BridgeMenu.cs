@@ -150,7 +150,7 @@ public class BridgeMenu : MonoBehaviour
 					this.currentTradeDetails.giveItem = InventoryManager.instance.GetRandomUseItemFromInventory();
 					// Rejected picks restart the whole method recursively and return, which
 					// discards the counts set so far.
-					if (this.currentTradeDetails.giveItem == ITEM_TYPES.SNAP)
+					if (this.currentTradeDetails.giveItem == ITEM_TYPES.TRASH)
 					{
 						this.CreateNewTrade();
 						return;
@@ -159,7 +159,7 @@ public class BridgeMenu : MonoBehaviour
 					this.currentTradeDetails.getItem = InventoryManager.instance.GetRandomClothingReward();
 					this.currentTradeDetails.giveItemCount = Random.Range(2, 5);
 					this.currentTradeDetails.getItemCount = Random.Range(1, 4);
-					if (this.currentTradeDetails.giveItem == ITEM_TYPES.SNAP ||
+					if (this.currentTradeDetails.giveItem == ITEM_TYPES.TRASH ||
 					    this.currentTradeDetails.giveItem == ITEM_TYPES.BEER ||
 					    this.currentTradeDetails.getItem == ITEM_TYPES.BEER)
 					{

@@ -47,7 +47,7 @@ public class CampMenu : MonoBehaviour
 	/// </summary>
 	public bool isDone;
 	/// <summary>
-	/// A struct, so an untouched value has getItem at its default; Setup treats ITEM_TYPES.EMPTY as
+	/// A struct, so an untouched value has getItem at its default; Setup treats ITEM_TYPES.TRASH (0) as
 	/// "no trade rolled yet".
 	/// </summary>
 	private TradeDetails currentTradeDetails;
@@ -71,21 +71,21 @@ public class CampMenu : MonoBehaviour
 	{
 		// Placeholder mode; always overwritten by the state checks below.
 		this.currentMode = CampModes.BOTH;
-		if (currentTradeDetails.getItem == ITEM_TYPES.EMPTY)
+		if (currentTradeDetails.getItem == ITEM_TYPES.TRASH)
 		{
 			this.CreateTrade();
 		}
 		this.repBarText.text = ((int)Tramp.theTramp.homelessReputation).ToString();
 		this.repBarImage.fillAmount = Tramp.theTramp.homelessReputation / 100f;
-		if (HomelessManager.instance.GetCharacter(TRAMP_TYPES.MAGGIE).currentState == STATE_TYPES.STATE && HomelessManager.instance.GetCharacter(TRAMP_TYPES.JOE).currentState == STATE_TYPES.STATE)
+		if (HomelessManager.instance.GetCharacter(TRAMP_TYPES.MAGGIE).currentState == HOMELESS_STATES.NOT_IN_STREET && HomelessManager.instance.GetCharacter(TRAMP_TYPES.JOE).currentState == HOMELESS_STATES.NOT_IN_STREET)
 		{
 			this.currentMode = CampModes.BOTH;
 		}
-		else if (HomelessManager.instance.GetCharacter(TRAMP_TYPES.MAGGIE).currentState == STATE_TYPES.STATE)
+		else if (HomelessManager.instance.GetCharacter(TRAMP_TYPES.MAGGIE).currentState == HOMELESS_STATES.NOT_IN_STREET)
 		{
 			this.currentMode = CampModes.MAGGIE_ALONE;
 		}
-		else if (HomelessManager.instance.GetCharacter(TRAMP_TYPES.JOE).currentState == STATE_TYPES.STATE)
+		else if (HomelessManager.instance.GetCharacter(TRAMP_TYPES.JOE).currentState == HOMELESS_STATES.NOT_IN_STREET)
 		{
 			this.currentMode = CampModes.JOE_ALONE;
 		}
@@ -118,7 +118,7 @@ public class CampMenu : MonoBehaviour
 			this.descText.text = "这里没有人……";
 			break;
 		case CampModes.JOE_ALONE:
-			if (StoryManager.instance.joeRelationshipStatus > RelationshipStatus.NOT_MET)
+			if (StoryManager.instance.joeRelationshipStatus > RelationshipStatus.STRANGER)
 			{
 				this.theTalkButton.SetActive(true);
 			}
@@ -131,7 +131,7 @@ public class CampMenu : MonoBehaviour
 			}
 			// Only Joe trades, and only once met and not hated; with both present trading is never
 			// offered.
-			if (Tramp.theTramp.homelessReputation >= (float)(HomelessManager.TradeReputationRequirement + num) && StoryManager.instance.joeRelationshipStatus != RelationshipStatus.HATED && StoryManager.instance.joeRelationshipStatus != RelationshipStatus.NOT_MET)
+			if (Tramp.theTramp.homelessReputation >= (float)(HomelessManager.TradeReputationRequirement + num) && StoryManager.instance.joeRelationshipStatus != RelationshipStatus.HATED && StoryManager.instance.joeRelationshipStatus != RelationshipStatus.STRANGER)
 			{
 				this.theTradeButton.SetActive(true);
 			}
@@ -141,7 +141,7 @@ public class CampMenu : MonoBehaviour
 			this.descText.text = "帐篷旁边有人……";
 			break;
 		case CampModes.MAGGIE_ALONE:
-			if (StoryManager.instance.maggieRelationshipStatus > RelationshipStatus.NOT_MET)
+			if (StoryManager.instance.maggieRelationshipStatus > RelationshipStatus.STRANGER)
 			{
 				this.theTalkButton.SetActive(true);
 			}
@@ -152,7 +152,7 @@ public class CampMenu : MonoBehaviour
 			this.descText.text = "帐篷旁边有人……";
 			break;
 		case CampModes.BOTH:
-			if (StoryManager.instance.maggieRelationshipStatus > RelationshipStatus.NOT_MET || StoryManager.instance.joeRelationshipStatus > RelationshipStatus.NOT_MET)
+			if (StoryManager.instance.maggieRelationshipStatus > RelationshipStatus.STRANGER || StoryManager.instance.joeRelationshipStatus > RelationshipStatus.STRANGER)
 			{
 				this.theTalkButton.SetActive(true);
 			}

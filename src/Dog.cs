@@ -77,14 +77,14 @@ public class Dog : MonoBehaviour
         {
             return;
         }
-        // moveBoost adds to the Tramp's own speed. Example: GOOD_DOG with hunger above 80 (+0.45),
+        // moveBoost adds to the Tramp's own speed. Example: EXPLORER with hunger above 80 (+0.45),
         // new shoes (+0.35), rain without STRONG_LEGS (-0.35) gives 0.45.
         float moveBoost = 0f;
-        if (GameManager.theGameManager.perkCollection[(int)GameManager.thePerks.GOOD_DOG] && Tramp.theTramp.hunger > 80f)
+        if (GameManager.theGameManager.perkCollection[(int)GameManager.thePerks.EXPLORER] && Tramp.theTramp.hunger > 80f)
         {
             moveBoost += .45f;
         }
-        if(GameManager.theGameManager.perkCollection[(int)GameManager.thePerks.REFORMED_ADDICT])
+        if(GameManager.theGameManager.perkCollection[(int)GameManager.thePerks.TRAVELLER])
         {
             moveBoost += .25f;
         }

@@ -24,7 +24,7 @@ public class EatButton : MonoBehaviour {
 		if(InventoryManager.instance.HasFood())
 		{
 			Tramp.theTramp.StopMoving();
-			// Any mode other than HIGHEST_VALUE_FOOD, including NEVER_REMIND, eats the cheapest
+			// Any mode other than HIGHEST_VALUE_FOOD, including OFF, eats the cheapest
 			// food.
 			switch(PauseMenu.currentEatReminderMode)
 			{
@@ -153,7 +153,7 @@ public class EatButton : MonoBehaviour {
 	{
 		// Shows only on exactly zero hunger and only if not already showing; the showing flag
 		// stops the slide-in from restarting every physics step.
-		if(Tramp.theTramp.hunger == 0 && !showing && PauseMenu.currentEatReminderMode != EatReminderMode.NEVER_REMIND)
+		if(Tramp.theTramp.hunger == 0 && !showing && PauseMenu.currentEatReminderMode != EatReminderMode.OFF)
 		{
 			if(InventoryManager.instance.HasFood())
 			{
@@ -176,7 +176,7 @@ public class EatButton : MonoBehaviour {
 				StartCoroutine(BringOutIcon());
 			}
 		}
-		else if(showing && Tramp.theTramp.hunger > 0 || PauseMenu.currentEatReminderMode == EatReminderMode.NEVER_REMIND)
+		else if(showing && Tramp.theTramp.hunger > 0 || PauseMenu.currentEatReminderMode == EatReminderMode.OFF)
 		{
 			StopAllCoroutines();
 			StartCoroutine(BringOutIcon());

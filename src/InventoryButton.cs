@@ -263,7 +263,7 @@ public class InventoryButton : MonoBehaviour, IPointerEnterHandler, IPointerExit
                 {
                     // A book can be used when no effect is active yet or when today's book has not
                     // been used. After that, the "already read" text is shown.
-                    if (LibraryMenu.instance.currentBookEffect == LibraryMenu.LibraryBookEffects.NONE || !GameManager.theGameManager.currentLibraryBookUsed)
+                    if (LibraryMenu.instance.currentBookEffect == BOOK_EFFECTS.NONE || !GameManager.theGameManager.currentLibraryBookUsed)
                     {
                         GameManager.theGameManager.currentLibraryBookUsed = true;
                         LibraryMenu.instance.CreateLibraryBookEffect();

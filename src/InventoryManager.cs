@@ -288,7 +288,7 @@ public class InventoryManager : MonoBehaviour
     /// Adds howMany of a type. An existing entry is merged; otherwise the catalogue entry for the
     /// type is added. Every call ends with SaveData.
     /// </summary>
-    public void AddItemToInventory(ITEM_TYPES theType, int howMany)
+    public void AddItemToInventory(ITEM_TYPES theType, int howMany = 1)
     {
         // LoadData passes 0 for every type with no saved key. Returning here keeps those types out
         // of the inventory and avoids icons, sounds and saves for them.
@@ -422,7 +422,7 @@ public class InventoryManager : MonoBehaviour
     /// Subtracts amount from the entry of this type. An entry reaching 0 or less is removed from
     /// the list and its save key is set to 0.
     /// </summary>
-    public void RemoveItemFromInventory(ITEM_TYPES theType, int amount)
+    public void RemoveItemFromInventory(ITEM_TYPES theType, int amount = 1)
     {
         bool sentPopulate = false;
         InventoryItem itemToRemove = new InventoryItem();
@@ -3197,7 +3197,7 @@ public class InventoryManager : MonoBehaviour
                 {
                     // A book can be used when no effect is active, or when the current book has
                     // not been used yet. Using it marks it used.
-                    if ((LibraryMenu.instance.currentBookEffect == BOOK_EFFECTS.NOTHING) || !GameManager.theGameManager.currentLibraryBookUsed)
+                    if ((LibraryMenu.instance.currentBookEffect == BOOK_EFFECTS.NONE) || !GameManager.theGameManager.currentLibraryBookUsed)
                     {
                         GameManager.theGameManager.currentLibraryBookUsed = true;
                         LibraryMenu.instance.CreateLibraryBookEffect();

@@ -69,11 +69,11 @@ public class JobInfoMenu : MonoBehaviour {
                 startTimeText.text = string.Empty;
                 jobHoursText.text = "?H";
 
-                // Newspaper pay is per copy sold and ignores the buff multiplier. GOODCURRENCE
+                // Newspaper pay is per copy sold and ignores the buff multiplier. WORKETHICS
                 // raises it from 1.50 to 1.75.
                 float bigIssueValue = 1.50f;
 
-                if (GameManager.theGameManager.perkCollection[(int)GameManager.thePerks.GOODCURRENCE])
+                if (GameManager.theGameManager.perkCollection[(int)GameManager.thePerks.WORKETHICS])
                 {
                     bigIssueValue = 1.75f;
                 }

@@ -21,7 +21,7 @@ public class JobsMenu : MonoBehaviour
     // Shop Properies
     public const int CAFE_STARTHOUR = 10, CONSTRUCTION_STARTHOURS = 9, SHOP_STARTHOUR = 10, FAST_FOOD_STARTHOUR = 11, STREET_CLEANER_STARTHOUR = 9, CAFE_HOURS = 6, CONSTRUCTION_HOURS = 5, SHOP_HOURS = 5, FAST_FOOD_HOURS = 4, STREET_CLEANER_HOURS = 6;
     public const float CAFE_CASHPERHOUR = 3.0f, CONSTRUCT_CASHPERHOUR = 4.25f, SHOP_CASHPERHOUR = 3.25f, FAST_FOOD_CASHPERHOUR = 2.75f, STREET_CLEANER_CASHPERHOUR = 2.25f;
-    public enum jobTypes { BIG_ISSUE, CONSTRUCTION, SHOP_ASSISTANT, CAFE, FAST_FOOD, STREET_CLEANER }
+    public enum jobTypes { BIG_ISSUE, CONSTRUCTION, SHOP_ASSISTANT, CAFE, FAST_FOOD, STREET_CLEANER, NONE }
     private AudioSource theAudio;
     // ------------------------------------------------- MINI GAMES -------------------------
     public JOB_EVENT_TYPES currentJobEvent = JOB_EVENT_TYPES.SHOP_OVERTIME;

@@ -23,10 +23,10 @@ public class LampSprite : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Leaves isOn untouched, so the next changeSprite toggles from the earlier state.
+	/// Leaves the field isOn untouched, so the next changeSprite toggles from the earlier state.
 	/// </summary>
-	public void ForceSwitch(bool on)
+	public void ForceSwitch(bool isOn)
 	{
-		glow.enabled = on;
+		glow.enabled = isOn;
 	}
 }

@@ -11,6 +11,10 @@ public class MessageBubbleManager : MonoBehaviour
     public MessageBubble[] leftPointBubblePool;
 
     public List<MessageBubble> currentBubbles = new List<MessageBubble>();
+    /// <summary>
+    /// The speech audio; callers wait while it still plays. Unset, it never plays.
+    /// </summary>
+    public AudioSource am;
 
     // Use this for initialization
     void Start()
@@ -23,7 +27,7 @@ public class MessageBubbleManager : MonoBehaviour
     /// Shows text in the first free bubble of the chosen pool. A bubble counts as free when it is
     /// not in currentBubbles. If every bubble is busy, the message is dropped silently.
     /// </summary>
-    public void SaySomething(string s, Vector3 thePosition, bool isShout, bool isBlack = false,
+    public void SaySomething(string s, Vector3 thePosition, bool isShout = false, bool isBlack = false,
         bool isTramp = false, GameObject followObject = null)
     {
         if (!GameManager.canSwear)
@@ -67,7 +71,7 @@ public class MessageBubbleManager : MonoBehaviour
     /// Same as SaySomething but uses the phone pool, ignores isBlack, always passes isTramp false
     /// and adds no depth offset.
     /// </summary>
-    public void SayPhoneResponse(string s, Vector3 thePosition, bool isShout, GameObject followObject = null)
+    public void SayPhoneResponse(string s, Vector3 thePosition, bool isShout = false, GameObject followObject = null)
     {
 
         if (!GameManager.canSwear)
@@ -89,7 +93,7 @@ public class MessageBubbleManager : MonoBehaviour
     /// <summary>
     /// Same as SayPhoneResponse but draws from the left-pointing pool.
     /// </summary>
-    public void SayLeftPointedResponse(string s, Vector3 thePosition, bool isShout, GameObject followObject = null)
+    public void SayLeftPointedResponse(string s, Vector3 thePosition, bool isShout = false, GameObject followObject = null)
     {
 
         if (!GameManager.canSwear)

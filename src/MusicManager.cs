@@ -53,6 +53,7 @@ public class MusicManager : MonoBehaviour
     public AudioClip subwayAmbience;
     public AudioClip clockTickClip;
     public AudioClip minorFanfare;
+    public AudioClip busClip;
     List<AudioClip> previousClips = new List<AudioClip>();
     AudioSource currentLoopingSource;
     int currentPitchID = 0;
@@ -433,6 +434,10 @@ public class MusicManager : MonoBehaviour
     public void DeoSound()
     {
         DoSFX(deoClip, .9f);
+    }
+    public void BusSound()
+    {
+        DoSFX(busClip, 1f);
     }
     public void Drink()
     {

@@ -64,7 +64,7 @@ public class MysteryParkEvent : MonoBehaviour
             int itemCount = 1;
 
             //scrap is 4 - 11
-            if (currentItem == ITEM_TYPES.SCRAP)
+            if (currentItem == ITEM_TYPES.TRASH)
             {
                 // Gives 4 to 11 pieces of scrap, since the upper bound of the int Range is
                 // excluded.

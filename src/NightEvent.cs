@@ -155,7 +155,7 @@ public class NightEvent : MonoBehaviour
 		Popup.isShowing = false;
 		if ((bool)MusicManager.theMusicManager)
 		{
-			MusicManager.theMusicManager.StopMusic(fade: true);
+			MusicManager.theMusicManager.StopMusic(fadeOut: true);
 		}
 		if ((bool)GameManager.theGameManager)
 		{
@@ -1253,24 +1253,24 @@ public class NightEvent : MonoBehaviour
 	{
 		if (showWinter && GameManager.theGameManager.isWinter)
 		{
-			MusicManager.theMusicManager.PlayMusic(MusicManager.MUSIC_TYPES.WINTER, playRandomClip: true, 1f, 0.031f);
+			MusicManager.theMusicManager.PlayMusic(MusicManager.MUSIC_TYPES.WINTER, fading: true, 1f, 0.031f);
 			return;
 		}
 		if (rewardIcon.sprite == rewardHappy)
 		{
-			MusicManager.theMusicManager.PlayMusic(MusicManager.MUSIC_TYPES.HAPPY_MOMENT, playRandomClip: true, 1f, 0.031f);
+			MusicManager.theMusicManager.PlayMusic(MusicManager.MUSIC_TYPES.HAPPY_MOMENT, fading: true, 1f, 0.031f);
 			if (UnityEngine.Random.value < 0.2f)
 			{
-				MusicManager.theMusicManager.PlayMusic(MusicManager.MUSIC_TYPES.OUTRO, playRandomClip: true, 1f, 0.031f);
+				MusicManager.theMusicManager.PlayMusic(MusicManager.MUSIC_TYPES.OUTRO, fading: true, 1f, 0.031f);
 			}
 		}
 		else
 		{
-			MusicManager.theMusicManager.PlayMusic(MusicManager.MUSIC_TYPES.SAD_MOMENT, playRandomClip: true, 1f, 0.031f);
+			MusicManager.theMusicManager.PlayMusic(MusicManager.MUSIC_TYPES.SAD_MOMENT, fading: true, 1f, 0.031f);
 		}
 		if (UnityEngine.Random.value > 0.65f)
 		{
-			MusicManager.theMusicManager.PlayMusic(MusicManager.MUSIC_TYPES.OUTRO, playRandomClip: true, 1f, 0.031f);
+			MusicManager.theMusicManager.PlayMusic(MusicManager.MUSIC_TYPES.OUTRO, fading: true, 1f, 0.031f);
 		}
 	}
 
@@ -1301,7 +1301,7 @@ public class NightEvent : MonoBehaviour
             if (dontUseObjectInfo)
             {
                 rewardIcon.enabled = true;
-                if (currentNightEventObject.theType == GAME_TYPES.GOOD || currentEvent == eventType.EVENT_DOG)
+                if (currentNightEventObject.theType == NightEventTypes.GOOD || currentEvent == eventType.EVENT_DOG)
                 {
                     rewardIcon.sprite = rewardHappy;
                 }

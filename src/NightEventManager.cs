@@ -643,7 +643,7 @@ public class NightEventManager : MonoBehaviour
                     }
                     // Being sent to a shelter also counts as warming and marks the player as
                     // indoors.
-                    if (theNightEvent.sendToBuilding == BUILDINGTYPES.SHELTER)
+                    if (theNightEvent.sendToBuilding == BusManager.destinations.SHELTER)
                     {
                         Tramp.theTramp.SetWarmed();
                         Tramp.theTramp.isInShelter = true;

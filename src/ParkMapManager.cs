@@ -170,7 +170,7 @@ public class ParkMapManager : MonoBehaviour
                 nodes[j].TurnOff();
             }
         }
-        MusicManager.theMusicManager.StartLoopingSFX(walkClip, 1f, loop: true);
+        MusicManager.theMusicManager.StartLoopingSFX(walkClip, 1f);
         var startPos = currentNode.transform.position;
         var lerpVal = 0f;
         while (lerpVal < 1f)

@@ -102,8 +102,8 @@ public class ParkMapNode : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Each active mode blocks one path in both directions: HOME to CAMP, HOME to PICNIC or HOME to
-	/// EXIT. HIDDEN and any other mode block nothing.
+	/// Each active mode blocks one path in both directions: BRIDGE to CAMP, BRIDGE to PICNIC or
+	/// BRIDGE to EXIT. NONE and any other mode block nothing.
 	/// </summary>
 	private bool PathBlockedByMystery(ParkMapNode targetNode)
 	{
@@ -111,13 +111,13 @@ public class ParkMapNode : MonoBehaviour
 
 		switch (mystMode)
 		{
-			case MysteryNodeModes.HIDDEN:
+			case MysteryNodeModes.NONE:
 				{
 					return false;
 				}
 			case MysteryNodeModes.TOP_ACTIVE:
 				{
-					if (mapType == MapIDs.HOME && targetNode.mapType == MapIDs.CAMP || mapType == MapIDs.CAMP && targetNode.mapType == MapIDs.HOME)
+					if (mapType == MapIDs.BRIDGE && targetNode.mapType == MapIDs.CAMP || mapType == MapIDs.CAMP && targetNode.mapType == MapIDs.BRIDGE)
 					{
 						return true;
 					}
@@ -125,7 +125,7 @@ public class ParkMapNode : MonoBehaviour
 				break;
 			case MysteryNodeModes.MID_ACTIVE:
 				{
-					if (mapType == MapIDs.HOME && targetNode.mapType == MapIDs.PICNIC || mapType == MapIDs.PICNIC && targetNode.mapType == MapIDs.HOME)
+					if (mapType == MapIDs.BRIDGE && targetNode.mapType == MapIDs.PICNIC || mapType == MapIDs.PICNIC && targetNode.mapType == MapIDs.BRIDGE)
 					{
 						return true;
 					}
@@ -133,7 +133,7 @@ public class ParkMapNode : MonoBehaviour
 				break;
 			case MysteryNodeModes.BOT_ACTIVE:
 				{
-					if (mapType == MapIDs.HOME && targetNode.mapType == MapIDs.EXIT || mapType == MapIDs.EXIT && targetNode.mapType == MapIDs.HOME)
+					if (mapType == MapIDs.BRIDGE && targetNode.mapType == MapIDs.EXIT || mapType == MapIDs.EXIT && targetNode.mapType == MapIDs.BRIDGE)
 					{
 						return true;
 					}

@@ -1404,7 +1404,7 @@ public class Popup : MonoBehaviour
                 theTitleText.text = "零工完成！";
                 switch(DayLabourManager.instance.currentJob.theBadEvent)
                 {
-                    case DayLabourManager.LABOUR_EVENTS.NONE:
+                    case DayLabourManager.LABOUR_EVENTS.NO_PAY:
                         theBodyText.text = "工作做完了……但我真的付不起你的钱。抱歉了！";
                         break;
                     case DayLabourManager.LABOUR_EVENTS.INJURY:
@@ -1425,7 +1425,7 @@ public class Popup : MonoBehaviour
                 theTitleText.text = "零工完成！";
                 switch(DayLabourManager.instance.currentJob.jobType)
                 {
-                    case DayLabourManager.JOB_TYPES.GARDEN_WORK:
+                    case DayLabourManager.JOB_TYPES.HOUSEKEEPING:
                         theBodyText.text = "你为一个生活优越的人打扫了房间。\n\n赚得 £" + DayLabourManager.instance.currentJob.wages.ToString("F2")+"!";
                         break;
                     case DayLabourManager.JOB_TYPES.FACTORY_WORK:
@@ -1886,7 +1886,7 @@ public class Popup : MonoBehaviour
         theBodyText.text = desc;
     }
 
-    public void ShowPopup(POPUP_TYPES aType, string someText, Sprite iconSprite = null, PERK_TYPES perkType = PERK_TYPES.BEGGING, float customSize = 0)
+    public void ShowPopup(POPUP_TYPES aType, string someText = "", Sprite iconSprite = null, PERK_TYPES perkType = PERK_TYPES.BEGGING, float customSize = 0)
     {
         // A popup is shown at once only when no other popup or night event is up and none of the
         // blocking screens or states below applies. Otherwise it falls through to the queue at the

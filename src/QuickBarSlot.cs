@@ -63,7 +63,7 @@ public class QuickBarSlot : InventoryButton
     {
         // Cigarettes can never be used from a quick slot. Other items are used only while at least
         // one is held, and the count is then refreshed.
-        if (theItem != InventoryManager.ItemTypes.FOOD_CIGARETTES_1)
+        if (theItem != ITEM_TYPES.CIGARETTES)
         {
             if (InventoryManager.instance.GetItemCount(theItem) > 0)
             {

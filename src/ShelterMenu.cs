@@ -50,7 +50,7 @@ public class ShelterMenu : MonoBehaviour
         // Morning through midday the shelter is shut. This repeats the check behind the hidden
         // rest button, so a stray click cannot bypass it.
         if (TimeManager.theTimeManager.currentTimeState == TimeManager.TIME_STATES.AM_RUSHHOUR
-            || TimeManager.theTimeManager.currentTimeState == TimeManager.TIME_STATES.MORNING || TimeManager.theTimeManager.currentTimeState == TimeManager.TIME_STATES.MIDDAY)
+            || TimeManager.theTimeManager.currentTimeState == TimeManager.TIME_STATES.DAWN || TimeManager.theTimeManager.currentTimeState == TimeManager.TIME_STATES.MIDDAY)
         {
             return;
         }
@@ -227,7 +227,7 @@ public class ShelterMenu : MonoBehaviour
         {
             theText.text = "宵禁之后\n无法进入该收容所。";
         }
-        else if (TimeManager.theTimeManager.currentTimeState == TimeManager.TIME_STATES.AM_RUSHHOUR || TimeManager.theTimeManager.currentTimeState == TimeManager.TIME_STATES.MORNING || TimeManager.theTimeManager.currentTimeState == TimeManager.TIME_STATES.MIDDAY)
+        else if (TimeManager.theTimeManager.currentTimeState == TimeManager.TIME_STATES.AM_RUSHHOUR || TimeManager.theTimeManager.currentTimeState == TimeManager.TIME_STATES.DAWN || TimeManager.theTimeManager.currentTimeState == TimeManager.TIME_STATES.MIDDAY)
         {
             theText.text = "抱歉，我们\n4:30PM关门";
         }
@@ -286,7 +286,7 @@ public class ShelterMenu : MonoBehaviour
 
         // The button's visibility must match the refusals in restButton and the message chosen
         // above.
-        if (TimeManager.theTimeManager.currentTimeState == TimeManager.TIME_STATES.AM_RUSHHOUR || TimeManager.theTimeManager.currentTimeState == TimeManager.TIME_STATES.MORNING || TimeManager.theTimeManager.currentTimeState == TimeManager.TIME_STATES.MIDDAY || refusedAtFamilyShelter || thecurf || (Tramp.theTramp.isDrunk && !MaladyManager.instance.HasMalady(MaladyTypes.MASKING_MASTER)))
+        if (TimeManager.theTimeManager.currentTimeState == TimeManager.TIME_STATES.AM_RUSHHOUR || TimeManager.theTimeManager.currentTimeState == TimeManager.TIME_STATES.DAWN || TimeManager.theTimeManager.currentTimeState == TimeManager.TIME_STATES.MIDDAY || refusedAtFamilyShelter || thecurf || (Tramp.theTramp.isDrunk && !MaladyManager.instance.HasMalady(MaladyTypes.MASKING_MASTER)))
         {
             theRestButton.gameObject.SetActive(false);
         }

@@ -304,7 +304,7 @@ public class StatIconManager : MonoBehaviour
                 }
                 else if (icon.thisType == StatIcon.STAT_TYPE.LIBRARY_BOOK)
                 {
-                    if (LibraryMenu.instance.currentBookEffect == LibraryMenu.BOOK_EFFECTS.NONE)
+                    if (LibraryMenu.instance.currentBookEffect == BOOK_EFFECTS.NONE)
                     {
                         icon.Hide();
                     }
@@ -441,7 +441,7 @@ public class StatIconManager : MonoBehaviour
                 // of the tick.
                 stat1.ShowIcon(StatIcon.STAT_TYPE.EXPOSED);
             }
-            else if (LibraryMenu.instance && LibraryMenu.instance.currentBookEffect != LibraryMenu.BOOK_EFFECTS.NONE && !libraryDone)
+            else if (LibraryMenu.instance && LibraryMenu.instance.currentBookEffect != BOOK_EFFECTS.NONE && !libraryDone)
             {
                 // The truth test on LibraryMenu.instance comes first. When no library menu
                 // instance exists, currentBookEffect is not read and the chain moves on.
@@ -551,7 +551,7 @@ public class StatIconManager : MonoBehaviour
             {
                 stat2.ShowIcon(StatIcon.STAT_TYPE.EXPOSED);
             }
-            else if (LibraryMenu.instance && LibraryMenu.instance.currentBookEffect != LibraryMenu.BOOK_EFFECTS.NONE && !libraryDone)
+            else if (LibraryMenu.instance && LibraryMenu.instance.currentBookEffect != BOOK_EFFECTS.NONE && !libraryDone)
             {
                 stat2.ShowIcon(StatIcon.STAT_TYPE.LIBRARY_BOOK);
             }
@@ -649,7 +649,7 @@ public class StatIconManager : MonoBehaviour
             {
                 stat3.ShowIcon(StatIcon.STAT_TYPE.EXPOSED);
             }
-            else if (LibraryMenu.instance && LibraryMenu.instance.currentBookEffect != LibraryMenu.BOOK_EFFECTS.NONE && !libraryDone)
+            else if (LibraryMenu.instance && LibraryMenu.instance.currentBookEffect != BOOK_EFFECTS.NONE && !libraryDone)
             {
                 stat3.ShowIcon(StatIcon.STAT_TYPE.LIBRARY_BOOK);
             }
@@ -746,7 +746,7 @@ public class StatIconManager : MonoBehaviour
             {
                 stat4.ShowIcon(StatIcon.STAT_TYPE.EXPOSED);
             }
-            else if (LibraryMenu.instance && LibraryMenu.instance.currentBookEffect != LibraryMenu.BOOK_EFFECTS.NONE && !libraryDone)
+            else if (LibraryMenu.instance && LibraryMenu.instance.currentBookEffect != BOOK_EFFECTS.NONE && !libraryDone)
             {
                 stat4.ShowIcon(StatIcon.STAT_TYPE.LIBRARY_BOOK);
             }
@@ -842,7 +842,7 @@ public class StatIconManager : MonoBehaviour
             {
                 stat5.ShowIcon(StatIcon.STAT_TYPE.EXPOSED);
             }
-            else if (LibraryMenu.instance && LibraryMenu.instance.currentBookEffect != LibraryMenu.BOOK_EFFECTS.NONE && !libraryDone)
+            else if (LibraryMenu.instance && LibraryMenu.instance.currentBookEffect != BOOK_EFFECTS.NONE && !libraryDone)
             {
                 stat5.ShowIcon(StatIcon.STAT_TYPE.LIBRARY_BOOK);
             }
@@ -937,7 +937,7 @@ public class StatIconManager : MonoBehaviour
             {
                 stat6.ShowIcon(StatIcon.STAT_TYPE.EXPOSED);
             }
-            else if (LibraryMenu.instance && LibraryMenu.instance.currentBookEffect != LibraryMenu.BOOK_EFFECTS.NONE && !libraryDone)
+            else if (LibraryMenu.instance && LibraryMenu.instance.currentBookEffect != BOOK_EFFECTS.NONE && !libraryDone)
             {
                 stat6.ShowIcon(StatIcon.STAT_TYPE.LIBRARY_BOOK);
             }
@@ -1031,7 +1031,7 @@ public class StatIconManager : MonoBehaviour
             {
                 stat7.ShowIcon(StatIcon.STAT_TYPE.EXPOSED);
             }
-            else if (LibraryMenu.instance && LibraryMenu.instance.currentBookEffect != LibraryMenu.BOOK_EFFECTS.NONE && !libraryDone)
+            else if (LibraryMenu.instance && LibraryMenu.instance.currentBookEffect != BOOK_EFFECTS.NONE && !libraryDone)
             {
                 stat7.ShowIcon(StatIcon.STAT_TYPE.LIBRARY_BOOK);
             }
@@ -1124,7 +1124,7 @@ public class StatIconManager : MonoBehaviour
             {
                 stat8.ShowIcon(StatIcon.STAT_TYPE.EXPOSED);
             }
-            else if (LibraryMenu.instance && LibraryMenu.instance.currentBookEffect != LibraryMenu.BOOK_EFFECTS.NONE && !libraryDone)
+            else if (LibraryMenu.instance && LibraryMenu.instance.currentBookEffect != BOOK_EFFECTS.NONE && !libraryDone)
             {
                 stat8.ShowIcon(StatIcon.STAT_TYPE.LIBRARY_BOOK);
             }
@@ -1216,7 +1216,7 @@ public class StatIconManager : MonoBehaviour
             {
                 stat9.ShowIcon(StatIcon.STAT_TYPE.EXPOSED);
             }
-            else if (LibraryMenu.instance && LibraryMenu.instance.currentBookEffect != LibraryMenu.BOOK_EFFECTS.NONE && !libraryDone)
+            else if (LibraryMenu.instance && LibraryMenu.instance.currentBookEffect != BOOK_EFFECTS.NONE && !libraryDone)
             {
                 stat9.ShowIcon(StatIcon.STAT_TYPE.LIBRARY_BOOK);
             }
@@ -1307,7 +1307,7 @@ public class StatIconManager : MonoBehaviour
             {
                 stat10.ShowIcon(StatIcon.STAT_TYPE.EXPOSED);
             }
-            else if (LibraryMenu.instance && LibraryMenu.instance.currentBookEffect != LibraryMenu.BOOK_EFFECTS.NONE && !libraryDone)
+            else if (LibraryMenu.instance && LibraryMenu.instance.currentBookEffect != BOOK_EFFECTS.NONE && !libraryDone)
             {
                 stat10.ShowIcon(StatIcon.STAT_TYPE.LIBRARY_BOOK);
             }
@@ -1398,7 +1398,7 @@ public class StatIconManager : MonoBehaviour
             {
                 stat11.ShowIcon(StatIcon.STAT_TYPE.EXPOSED);
             }
-            else if (LibraryMenu.instance && LibraryMenu.instance.currentBookEffect != LibraryMenu.BOOK_EFFECTS.NONE && !libraryDone)
+            else if (LibraryMenu.instance && LibraryMenu.instance.currentBookEffect != BOOK_EFFECTS.NONE && !libraryDone)
             {
                 stat11.ShowIcon(StatIcon.STAT_TYPE.LIBRARY_BOOK);
             }
@@ -1487,7 +1487,7 @@ public class StatIconManager : MonoBehaviour
             {
                 stat12.ShowIcon(StatIcon.STAT_TYPE.EXPOSED);
             }
-            else if (LibraryMenu.instance && LibraryMenu.instance.currentBookEffect != LibraryMenu.BOOK_EFFECTS.NONE && !libraryDone)
+            else if (LibraryMenu.instance && LibraryMenu.instance.currentBookEffect != BOOK_EFFECTS.NONE && !libraryDone)
             {
                 stat12.ShowIcon(StatIcon.STAT_TYPE.LIBRARY_BOOK);
             }
@@ -1575,7 +1575,7 @@ public class StatIconManager : MonoBehaviour
             {
                 stat13.ShowIcon(StatIcon.STAT_TYPE.EXPOSED);
             }
-            else if (LibraryMenu.instance && LibraryMenu.instance.currentBookEffect != LibraryMenu.BOOK_EFFECTS.NONE && !libraryDone)
+            else if (LibraryMenu.instance && LibraryMenu.instance.currentBookEffect != BOOK_EFFECTS.NONE && !libraryDone)
             {
                 stat13.ShowIcon(StatIcon.STAT_TYPE.LIBRARY_BOOK);
             }
@@ -1665,7 +1665,7 @@ public class StatIconManager : MonoBehaviour
             {
                 stat14.ShowIcon(StatIcon.STAT_TYPE.EXPOSED);
             }
-            else if (LibraryMenu.instance && LibraryMenu.instance.currentBookEffect != LibraryMenu.BOOK_EFFECTS.NONE && !libraryDone)
+            else if (LibraryMenu.instance && LibraryMenu.instance.currentBookEffect != BOOK_EFFECTS.NONE && !libraryDone)
             {
                 stat14.ShowIcon(StatIcon.STAT_TYPE.LIBRARY_BOOK);
             }

@@ -1017,7 +1017,7 @@ public class TalkManager : MonoBehaviour
 
 		// Stops the camp menu's own speech timer so the speech object turned on below is not
 		// hidden again while the talk is open.
-		CampMenu.instance.StopCoroutine ("showSpeech");
+		CampMenu.instance.StopCoroutine ("ShowSpeech");
 		if (currentTrampType == TRAMP_TYPES.MAGGIE) {
 			CampMenu.instance.maggieSpeechObject.SetActive (true);
 		}

@@ -181,7 +181,7 @@ public class TheAnimator : MonoBehaviour
 				{
 					yield return new WaitForSeconds(animationSpeed * 4f);
 				}
-				else if (currentState == animStates.STATE_WALK && isTramp && (bool)ProgressionManager.instance && ProgressionManager.instance.currentCharacterClass == GameManager.CHARACTER_CLASS.FIRST_TIMER)
+				else if (currentState == animStates.STATE_WALK && isTramp && (bool)ProgressionManager.instance && ProgressionManager.instance.currentCharacterClass == GameManager.CHARACTER_CLASS.POVERTY)
 				{
 					yield return new WaitForSeconds(animationSpeed * 1.25f);
 				}

@@ -1030,7 +1030,7 @@ public class TimeManager : MonoBehaviour
             {
                 if (theLampSwitches[m].theRenderer.isVisible)
                 {
-                    MusicManager.theMusicManager.DoSFX(MusicManager.theMusicManager.lampOnClip, 0.75f, useLowPass: true);
+                    MusicManager.theMusicManager.DoSFX(MusicManager.theMusicManager.lampOnClip, 0.75f);
                     break;
                 }
             }

@@ -64,7 +64,7 @@ public class ToiletMenu : MonoBehaviour
 		MusicManager.theMusicManager.FadeAmbienceIn();
 		// Stops a running slide-in so it cannot fight the slide-out.
 		StopAllCoroutines();
-		Tramp.theTramp.DoZoom(value: false);
+		Tramp.theTramp.DoZoom(zoomIn: false);
 		StartCoroutine("movePanelsBack");
 		StartCoroutine("shopFade");
 	}

@@ -91,6 +91,7 @@ public class Tramp : MonoBehaviour
     public Text buskingMultiText;
     public AudioClip cashClip;
     private float lastPitch = 1;
+    public bool hasReviewed;
 
     //selling papers
     public Boolean isSellingPapers;
@@ -1085,7 +1086,7 @@ public class Tramp : MonoBehaviour
     /// damping, perks and books, then animates towards the result. Order matters: each step sees
     /// the x left by the one before.
     /// </summary>
-    public void changeHappiness(int x, Boolean showText = false, float textDelay = 0)
+    public void changeHappiness(int x, Boolean visible = false, float textDelay = 0)
     {
         // During the first days, losses greater than 1 are softened by one.
         if (x < -1 && GameManager.theGameManager.dayCount < 2)
@@ -1188,7 +1189,7 @@ public class Tramp : MonoBehaviour
             StopCoroutine(theCurrentHappinessCoroutine);
         }
 
-        if (showText)
+        if (visible)
         {
             if (x != 0)
             {

@@ -1,0 +1,5 @@
+// Part of the headless stand-in for the Unity engine: TextAnchor, where text sits in its rectangle.
+namespace UnityEngine
+{
+    public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
+}
