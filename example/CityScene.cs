@@ -30,6 +30,14 @@ public static partial class SceneSetup
         return go;
     }
 
+    /// <summary>A UI button with its label, for the menus that read the label of a button object.</summary>
+    static GameObject Button(Component owner, string name)
+    {
+        GameObject go = Obj(name, owner.transform, typeof(Image), typeof(Button));
+        Child(go, "Text", typeof(Text));
+        return go;
+    }
+
     static GameObject Inactive(GameObject go)
     {
         go.SetActive(false);
@@ -155,7 +163,10 @@ public static partial class SceneSetup
         selector.theJobsMenu.currentWorkBuffs = GameData.WorkBuffs();
         GameData.SetPrices(selector.thePanel);
         selector.theLibraryMenu.theBuildingSpeech = Speech("LibrarianSpeech", selector.theLibraryMenu.transform);
-        selector.theBankMenu.openAccountButton = Child(selector.theBankMenu.gameObject, "OpenAccountButton", typeof(Button));
+        selector.theBankMenu.openAccountButton = Button(selector.theBankMenu, "OpenAccountButton");
+        // Outside the jobs panel: the night's close (NightEvent.hide -> JobsMenu.setupJob) writes its label while the panel is hidden.
+        selector.theJobsMenu.applyButton = Button(canvas.transform, "JobsApplyButton");
+        selector.theBarMenu.theRestButton = Button(selector.theBarMenu, "RestButton");
         selector.theBarMenu.barEvent = Inactive(Child(selector.theBarMenu.gameObject, "BarEvent", typeof(BarEvent)));
         BuildParkMap(selector.theParkMenu.transform.parent);
 
@@ -195,7 +206,7 @@ public static partial class SceneSetup
         GameObject dog = Obj("Dog", typeof(Dog));
         dog.transform.position = new Vector3(9999, -1.95f, 4.75f);
 
-        var timeManager = Obj("TimeManager", typeof(TimeManager), typeof(DontDestroy), typeof(AudioSource)).GetComponent<TimeManager>();
+        var timeManager = Obj("TimeManager", typeof(TimeManager), typeof(AudioSource)).GetComponent<TimeManager>();
         timeManager.theSunLight = Obj("Sun", typeof(Light));
         timeManager.warningText = warningText;
         timeManager.nightEvent = Inactive(Obj("NightEvent", ui, typeof(NightEvent)));
@@ -210,6 +221,9 @@ public static partial class SceneSetup
 
         var pause = Add<PauseMenu>("PauseMenu", ui);
         timeManager.thePauseMenu = pause;
+        // The pause menu's resolution change asks for confirmation through the scene's timer.
+        var resolutionTimer = Add<ResolutionTimer>("ResolutionTimer", ui);
+        resolutionTimer.theCanvasGroup = MenuHiddenGroup("ResolutionTimerPanel", resolutionTimer.transform);
         pause.mobileMenuObject = Inactive(Child(pause.gameObject, "MobileMenu", typeof(MobileMenu)));
         pause.cityMenu = Inactive(Child(pause.gameObject, "CityMenu", typeof(CityMenu)));
         pause.jobsMenu = Inactive(Child(pause.gameObject, "JobInfoMenu", typeof(JobInfoMenu)));
@@ -270,6 +284,7 @@ public static partial class SceneSetup
         map.theBridgeMenu = Menu<BridgeMenu>("BridgeMenu", parkPanel, out map.bridgeCanvasGroup);
         map.theCampMenu = Menu<CampMenu>("CampMenu", parkPanel, out map.campCanvasGroup);
         map.thePicnicMenu = Menu<PicnicMenu>("PicnicMenu", parkPanel, out map.picnicCanvasGroup);
+        map.thePicnicMenu.theRestButton = Button(map.thePicnicMenu, "RestButton");
         map.theBridgeMenu.billBuildingText = Speech("BillSpeech", map.theBridgeMenu.transform);
         map.theCampMenu.maggieBuildingText = Speech("MaggieSpeech", map.theCampMenu.transform);
         map.theCampMenu.joeBuildingText = Speech("JoeSpeech", map.theCampMenu.transform);

@@ -132,36 +132,6 @@ public static partial class SceneSetup
         cam.GetComponent<PostProcessingBehaviour>().profile = ScriptableObject.CreateInstance<PostProcessingProfile>();
     }
 
-    static void BuildMenu()
-    {
-        BuildPersistent();
-        Add<Tooltip>("Tooltip");
-        var manager = Add<Manager>("Manager");
-        manager.fadeSprite = Add<AutoSpriteFade>("FadeSprite");
-        manager.beginText = Add<AutoTextFade>("BeginText").GetComponent<Text>();
-        manager.itemUnlockImages = new Image[8];
-        Add<CharacterSelectorMenu>("CharacterSelectorMenu");
-        var settings = Add<SettingsManager>("SettingsManager");
-        settings.theGrain = GameObject.FindGameObjectWithTag("MainCamera").GetComponent<PostProcessingBehaviour>();
-        Add<ResolutionTimer>("ResolutionTimer");
-        foreach (string lockText in new[] { "veteranLockText", "mentalLockText", "abandonedLockText", "addictLockText" })
-            Add<CharacterMenuLockText>(lockText);
-    }
-
-    static void BuildDeath()
-    {
-        BuildPersistent();
-        Add<DeathManager>("DeathManager");
-    }
-
-    static void BuildEnding()
-    {
-        BuildPersistent();
-        Add<EndingDirector>("EndingDirector");
-        Add<HopeManager>("HopeManager");
-        Add<EndingCam>("EndingCam");
-    }
-
     /// <summary>What the player would see: the scene, day and time, cash and the tramp's stats.</summary>
     public static string Describe()
     {

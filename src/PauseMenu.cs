@@ -954,6 +954,7 @@ public class PauseMenu : MonoBehaviour
         {
             GameManager.canSwear = false;
         }
+        SaveData();
     }
 
     void StatDetailsToggleChanged()

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -23,6 +24,7 @@ public static class Game
             Application.logMessageReceived += (text, stack, type) => { if (type == LogType.Exception || type == LogType.Error) Errors.Add(text + "\n" + stack); };
         }
         EngineLoop.Shutdown();
+        RestoreStatics();
         if (!keepSave)
         {
             string dir = Path.Combine(Path.GetTempPath(), "game-tests-" + Environment.ProcessId);
@@ -32,8 +34,37 @@ public static class Game
         PlayerPrefs.Load();
         Errors.Clear();
         Application.quitRequests = 0;
+        Application.platform = RuntimePlatform.LinuxPlayer;
         Application.lastOpenedURL = null;
         SceneSetup.Boot(scene);
+    }
+
+    static List<KeyValuePair<FieldInfo, object>> statics;
+
+    /// <summary>A new process starts with the game's static fields at their first values: put them back.</summary>
+    static void RestoreStatics()
+    {
+        if (statics == null)
+        {
+            statics = new List<KeyValuePair<FieldInfo, object>>();
+            foreach (Type type in typeof(GameManager).Assembly.GetTypes())
+                foreach (FieldInfo f in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                    if (!f.IsLiteral && !f.IsInitOnly && !type.ContainsGenericParameters) statics.Add(new KeyValuePair<FieldInfo, object>(f, Copy(f.GetValue(null))));
+            return;
+        }
+        foreach (var pair in statics) pair.Key.SetValue(null, Copy(pair.Value));
+    }
+
+    static object Copy(object value)
+    {
+        if (value is Array array) return array.Clone();
+        if (value is System.Collections.IList list && !(value is Array))
+        {
+            var copy = (System.Collections.IList)Activator.CreateInstance(value.GetType());
+            foreach (object item in list) copy.Add(item);
+            return copy;
+        }
+        return value;
     }
 
     /// <summary>Quits and starts the game again: everything in memory goes, the saved file stays.</summary>

@@ -16,6 +16,7 @@ namespace UnityEngine
         static readonly List<KeyValuePair<Object, float>> destroyQueue = new List<KeyValuePair<Object, float>>();
         static readonly Dictionary<int, KeyValuePair<string, Action>> scenes = new Dictionary<int, KeyValuePair<string, Action>>();
         static readonly Dictionary<(Type, string, int), MethodInfo> methods = new Dictionary<(Type, string, int), MethodInfo>();
+        static readonly Dictionary<Type, Dictionary<string, MethodInfo>> messages = new Dictionary<Type, Dictionary<string, MethodInfo>>();
         static int batchDepth;
         static int pendingScene = -1;
         static float fixedAccumulator;
@@ -104,6 +105,7 @@ namespace UnityEngine
             gameObjects.Clear(); behaviours.Clear(); pendingAwake.Clear(); invokers.Clear(); destroyQueue.Clear();
             pendingScene = -1; batchDepth = 0; fixedAccumulator = 0;
             Time.ResetClock();
+            Screen.Reset();
             Input.EndFrame();
         }
 
@@ -203,15 +205,24 @@ namespace UnityEngine
         {
             foreach (MonoBehaviour mb in behaviours.ToArray())
             {
-                if (mb.isDestroyed || !mb.started || !mb.isActiveAndEnabled) continue;
-                Send(mb, message);
+                MethodInfo m = Messages(mb.GetType(), message);
+                if (m == null || mb.isDestroyed || !mb.started || !mb.isActiveAndEnabled) continue;
+                Call(mb, m);
             }
         }
 
         static void Send(MonoBehaviour mb, string message)
         {
-            MethodInfo m = FindMethod(mb.GetType(), message, 0);
+            MethodInfo m = Messages(mb.GetType(), message);
             if (m != null) Call(mb, m);
+        }
+
+        /// <summary>The type's parameterless message of that name, looked up once per type.</summary>
+        static MethodInfo Messages(Type type, string message)
+        {
+            if (!messages.TryGetValue(type, out var table)) messages[type] = table = new Dictionary<string, MethodInfo>();
+            if (!table.TryGetValue(message, out MethodInfo m)) table[message] = m = FindMethod(type, message, 0);
+            return m;
         }
 
         /// <summary>Calls a message such as OnTriggerEnter(Collider) on every script of a GameObject.</summary>
@@ -223,6 +234,14 @@ namespace UnityEngine
                 MethodInfo m = FindMethod(mb.GetType(), message, 1) ?? FindMethod(mb.GetType(), message, 0);
                 if (m != null) Call(mb, m, m.GetParameters().Length == 1 ? new[] { argument } : null);
             }
+        }
+
+        /// <summary>Whether a script on the object has a method for the message (with one argument).</summary>
+        internal static bool Listens(GameObject go, string message)
+        {
+            foreach (Component c in go.components)
+                if (c is MonoBehaviour && FindMethod(c.GetType(), message, 1) != null) return true;
+            return false;
         }
 
         internal static MethodInfo FindMethod(Type type, string name, int parameterCount)

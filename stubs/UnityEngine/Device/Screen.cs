@@ -60,5 +60,11 @@ namespace UnityEngine
             Screen.height = height;
             mode = fullscreenMode;
         }
+
+        /// <summary>Back to the display the game starts on (a fresh start of the engine).</summary>
+        internal static void Reset()
+        {
+            SetResolution(desktop.width, desktop.height, FullScreenMode.FullScreenWindow);
+        }
     }
 }

@@ -38,18 +38,13 @@ namespace UnityEngine
 
         static void CheckTriggers()
         {
-            List<Collider> live = LiveColliders();
-            var boxes = new Bounds[live.Count];
-            bool anyTrigger = false;
-            for (int i = 0; i < live.Count; i++)
-            {
-                boxes[i] = live[i].bounds;
-                anyTrigger |= live[i].isTrigger;
-            }
             var now = new HashSet<(Collider, Collider)>();
             var entered = new List<(Collider, Collider)>();
-            if (anyTrigger)
+            List<Collider> live = LiveColliders();
+            if (live.Exists(c => c.isTrigger) && live.Exists(c => EngineLoop.Listens(c.gameObject, "OnTriggerEnter")))
             {
+                var boxes = new Bounds[live.Count];
+                for (int i = 0; i < live.Count; i++) boxes[i] = live[i].bounds;
                 for (int i = 0; i < live.Count; i++)
                 {
                     if (!live[i].isTrigger) continue;
