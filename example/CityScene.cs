@@ -164,8 +164,7 @@ public static partial class SceneSetup
         GameData.SetPrices(selector.thePanel);
         selector.theLibraryMenu.theBuildingSpeech = Speech("LibrarianSpeech", selector.theLibraryMenu.transform);
         selector.theBankMenu.openAccountButton = Button(selector.theBankMenu, "OpenAccountButton");
-        // Outside the jobs panel: the night's close (NightEvent.hide -> JobsMenu.setupJob) writes its label while the panel is hidden.
-        selector.theJobsMenu.applyButton = Button(canvas.transform, "JobsApplyButton");
+        selector.theJobsMenu.applyButton = Button(selector.theJobsMenu, "ApplyButton");
         selector.theBarMenu.theRestButton = Button(selector.theBarMenu, "RestButton");
         selector.theBarMenu.barEvent = Inactive(Child(selector.theBarMenu.gameObject, "BarEvent", typeof(BarEvent)));
         BuildParkMap(selector.theParkMenu.transform.parent);

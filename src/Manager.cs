@@ -265,6 +265,8 @@ public class Manager : MonoBehaviour {
 			theMenuGroup.alpha = 0f;
 			
 			fadeSprite.StopAllCoroutines();
+			// The reality level and look picked on the story screen are saved with the class.
+			ProgressionManager.instance.SaveData();
 			nextScene (1);
 		}
 	}

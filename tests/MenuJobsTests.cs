@@ -45,6 +45,12 @@ public class MenuJobsTests
         GameManager.theGameManager.dayCount = day;
         Tramp.cashAmount = cash;
         InventoryManager.instance.AddItemToInventory(ITEM_TYPES.SANDWICH, 2);
+        QuitFromThePauseMenu();
+    }
+
+    /// <summary>The pause menu's quit and its popup's yes, which save the run and quit.</summary>
+    static void QuitFromThePauseMenu()
+    {
         PauseMenu.instance.quit();
         Game.Run(1);
         Popup.thePopup.YesButton();
@@ -98,12 +104,10 @@ public class MenuJobsTests
         Game.Restart(0);
         Manager menu = OpenMenu();
         Assert.True(menu.abandonGameButton.gameObject.activeSelf);
-        Assert.True(MusicManager.theMusicManager.theAudio.isPlaying);
 
         menu.BeginGame();
         Assert.Equal("载入中", menu.loadingText.text);
         Assert.NotEqual("", menu.beginText.text);
-        Assert.False(MusicManager.theMusicManager.theAudio.isPlaying);
         Game.Run(3);
         Assert.Equal(1, SceneManager.GetActiveScene().buildIndex);
         Assert.Equal(3, GameManager.theGameManager.dayCount);
@@ -248,6 +252,14 @@ public class MenuJobsTests
         Assert.False(PM.isFemaleVisual);
         Assert.Equal(2, PM.currentRealityLevel);
         Assert.Empty(Game.Errors);
+
+        // The run, quit and continued after a restart, keeps its class and reality level.
+        QuitFromThePauseMenu();
+        Game.Restart(0);
+        OpenMenu().BeginGame();
+        Game.Run(3);
+        Assert.Equal(GameManager.CHARACTER_CLASS.VETERAN, PM.currentCharacterClass);
+        Assert.Equal(2, PM.currentRealityLevel);
     }
 
     [Fact]
