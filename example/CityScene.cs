@@ -112,7 +112,7 @@ public static partial class SceneSetup
         Text warningText = Tagged("WARNINGTEXT", Child(canvas, "WarningText", typeof(Text))).GetComponent<Text>();
         Image newImage = Tagged("NEWIMAGE", Child(canvas, "NewImage", typeof(Image))).GetComponent<Image>();
         GameObject winterParticles = Tagged("WINTERPARTICLES", Obj("WinterParticles", typeof(ParticleSystem)));
-        Tagged("TREEPARENT", Obj("Trees"));
+        GameObject treeParent = Tagged("TREEPARENT", Obj("Trees"));
         GameObject busMenu = Tagged("BUSMENU", Child(canvas, "BusMenu", typeof(CanvasGroup)));
 
         Add<Tooltip>("Tooltip", ui);
@@ -175,6 +175,7 @@ public static partial class SceneSetup
         gameManager.newImage = newImage;
         gameManager.pauseButton = bag;
         gameManager.theWinterParticles = winterParticles;
+        gameManager.theTreeParent = treeParent;
         gameManager.perkCollection = GameData.PerkCollection();
         gameManager.theRewardPopIcon = prefabs["rewardPopIcon"].GetComponent<RewardPopIcon>();
         gameManager.resScenes = BuildBlocks(prefabs);
@@ -349,7 +350,10 @@ public static partial class SceneSetup
                 building.theBuildings[h] = house;
                 building.theDoors[h] = Child(house, "Door", typeof(SpriteRenderer)).GetComponent<SpriteRenderer>();
                 building.theColliders[h] = house.GetComponent<BoxCollider>();
-                Child(house, "WindowLight", typeof(WindowLight), typeof(SpriteRenderer), typeof(Light)).transform.localPosition = new Vector3(0, 2, 0);
+                var window = Child(house, "WindowLight", typeof(WindowLight), typeof(SpriteRenderer), typeof(Light)).GetComponent<WindowLight>();
+                window.transform.localPosition = new Vector3(0, 2, 0);
+                window.theRenderer = window.GetComponent<SpriteRenderer>();
+                window.theLight = window.GetComponent<Light>();
             }
             building.enterIconPrefab = prefabs["enterIcon"];
             building.enterIcon = Child(block, "EnterIcon", typeof(EnterBuildingIcon)).GetComponent<EnterBuildingIcon>();
@@ -456,6 +460,7 @@ public static partial class SceneSetup
         p["junk"] = Sprite("Junk", typeof(RandomDecor), typeof(BoxCollider));
         SetDecor(p["junk"].GetComponent<RandomDecor>(), false);
         p["animatedDecor"] = Sprite("AnimatedDecor", typeof(AnimatedDecor));
+        p["animatedDecor"].GetComponent<AnimatedDecor>().theAnimator = p["animatedDecor"].GetComponent<Animator>();
 
         GameObject Pedestrian(string name, Action<Person> set)
         {

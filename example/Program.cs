@@ -18,7 +18,12 @@ public static class Program
         Application.logMessageReceived += (text, stack, type) => { if (type == LogType.Exception || type == LogType.Error) errors++; };
         SceneManager.sceneLoaded += (loaded, mode) => Console.WriteLine("== scene " + loaded.buildIndex + " (" + loaded.name + ") loaded");
         SceneSetup.Boot(scene);
-        EngineLoop.Run(seconds);
+        for (float t = 0; t < seconds; t += 1f)
+        {
+            // The player clicks through the city's intro pages, as they ask.
+            if (StartText.isShowing && (int)t % 3 == 2) Input.ClickMouse(0);
+            EngineLoop.Run(1f);
+        }
         Console.WriteLine(SceneSetup.Describe());
         Console.WriteLine(errors + " errors logged");
         return 0;
