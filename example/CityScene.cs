@@ -13,6 +13,8 @@ using Object = UnityEngine.Object;
 public static partial class SceneSetup
 {
     static Transform prefabRoot;
+    static Dictionary<string, GameObject> cityPrefabs;
+    static GameObject[] cityBlocks;
 
     static GameObject Prefab(string name, params Type[] components)
     {
@@ -95,14 +97,27 @@ public static partial class SceneSetup
         cam.transform.localPosition = Vector3.zero;
         cam.GetComponent<Camera>().orthographicSize = 4;
 
-        prefabRoot = Obj("(prefabs)").transform;
-        prefabRoot.gameObject.SetActive(false);
-        var prefabs = BuildCityPrefabs();
+        // Prefabs are assets, not scene objects: built once and kept across scene loads, since the
+        // GameManager that outlives the city builds every new city from them.
+        if (!prefabRoot)
+        {
+            prefabRoot = Obj("(prefabs)").transform;
+            prefabRoot.gameObject.SetActive(false);
+            Object.DontDestroyOnLoad(prefabRoot.gameObject);
+            cityPrefabs = BuildCityPrefabs();
+            cityBlocks = BuildBlocks(cityPrefabs);
+        }
+        var prefabs = cityPrefabs;
 
         // UI the scripts find by name or tag.
         GameObject canvas = Tagged("UICANVAS", Obj("UICanvas", typeof(Canvas), typeof(RectTransform)));
         Transform ui = canvas.transform;
         Child(canvas, "RewardLayout", typeof(HorizontalLayoutGroup));
+        Obj("EventSystem", typeof(UnityEngine.EventSystems.EventSystem));
+        // The street behind the blocks: a click on the screen lands on it (Tramp.updateInput's raycast).
+        GameObject ground = Obj("Ground", typeof(BoxCollider));
+        ground.transform.position = new Vector3(0, 0, 40);
+        ground.GetComponent<BoxCollider>().size = new Vector3(2400, 40, 1);
         var uiCam = Add<Camera>("UICamera");
         foreach (string bar in new[] { "hungerBar", "happinessBar", "hygieneBar", "buskingBar" })
             Child(canvas, bar, typeof(Image));
@@ -129,13 +144,31 @@ public static partial class SceneSetup
         var popup = Add<Popup>("Popup", ui);
         popup.popupObject = Child(popup.gameObject, "PopupObject");
         popup.startBonusObject = Inactive(Child(popup.gameObject, "StartBonus", typeof(StartBonus)));
+        // The three bonus choices, each a button whose onClick presses its own index.
+        var startBonus = popup.startBonusObject.GetComponent<StartBonus>();
+        startBonus.buttonObjects = new GameObject[3];
+        startBonus.buttonTexts = new Text[3];
+        startBonus.buttonIcons = new Image[3];
+        for (int i = 0; i < 3; i++)
+        {
+            int choice = i;
+            startBonus.buttonObjects[i] = Inactive(Button(startBonus, "BonusButton" + i));
+            startBonus.buttonObjects[i].GetComponent<Button>().onClick.AddListener(() => startBonus.ButtonPress(choice));
+            startBonus.buttonTexts[i] = startBonus.buttonObjects[i].GetComponentInChildren<Text>(true);
+            startBonus.buttonIcons[i] = Child(startBonus.buttonObjects[i], "Icon", typeof(Image)).GetComponent<Image>();
+        }
         popup.perkAwardMenuObject = Inactive(Child(popup.gameObject, "PerkChooser", typeof(PerkChooser)));
-        Add<PopupInterrupter>("PopupInterrupter", ui);
+        // The job-event question starts hidden; its Show switches the panel on and fades it in.
+        var interrupter = Add<PopupInterrupter>("PopupInterrupter", ui);
+        interrupter.theCanvasGroup = Inactive(MenuHiddenGroup("InterrupterPanel", interrupter.transform).gameObject).GetComponent<CanvasGroup>();
         Add<PerkManager>("PerkManager").perkPointLevelAmounts = GameData.PerkPointLevelAmounts();
         Add<MaladyManager>("MaladyManager");
         Add<TalkManager>("TalkManager", ui).uiCam = uiCam;
-        Add<CharityEvent>("CharityEvent", ui);
-        Add<DayLabourManager>("DayLabourManager", ui);
+        // The day-labour panel starts hidden, and its truck waits off-screen (x 10000, where the code parks it).
+        var labour = Add<DayLabourManager>("DayLabourManager", ui);
+        labour.theCanvasGroup = MenuHiddenGroup("DayLabourPanel", labour.transform);
+        labour.truck = Obj("Truck", typeof(SpriteRenderer));
+        labour.truck.transform.position = new Vector3(10000, -2.2f, 2);
         var floating = Add<FloatingTextManager>("FloatingTextManager", ui);
         floating.uiCam = uiCam;
         floating.worldCam = cam.GetComponent<Camera>();
@@ -148,6 +181,8 @@ public static partial class SceneSetup
         // The building menus; Building.Start hands them out and hides their panels.
         selector.thePanel = Menu<BuildingMenu>("ShopMenu", ui, out selector.theShop);
         selector.shelterPanel = Menu<ShelterMenu>("ShelterMenu", ui, out selector.theShelter);
+        // The charity panel slides in beside the shelter menu and refreshes its event each time the shelter opens.
+        selector.shelterPanel.theCharityEventPanel = Add<CharityEvent>("CharityEvent", selector.shelterPanel.transform.parent).GetComponent<RectTransform>();
         selector.theLaundretteMenu = Menu<LaundretteMenu>("LaundretteMenu", ui, out selector.theLaundrette);
         selector.theParkMenu = Menu<ParkMenu>("ParkMenu", ui, out selector.thePark);
         selector.theJobsMenu = Menu<JobsMenu>("JobsMenu", ui, out selector.theJob);
@@ -169,6 +204,10 @@ public static partial class SceneSetup
         selector.theBarMenu.barEvent = Inactive(Child(selector.theBarMenu.gameObject, "BarEvent", typeof(BarEvent)));
         BuildParkMap(selector.theParkMenu.transform.parent);
 
+        // Started before GameManager, whose level build hands the bus the city's buildings (BusManager.Init).
+        var bus = Add<BusManager>("BusManager", busMenu.transform);
+        bus.theBus = Obj("Bus", typeof(SpriteRenderer), typeof(AudioSource));
+
         var gameManager = Add<GameManager>("GameManager");
         gameManager.theUICam = uiCam;
         gameManager.warningText = warningText;
@@ -178,7 +217,7 @@ public static partial class SceneSetup
         gameManager.theTreeParent = treeParent;
         gameManager.perkCollection = GameData.PerkCollection();
         gameManager.theRewardPopIcon = prefabs["rewardPopIcon"].GetComponent<RewardPopIcon>();
-        gameManager.resScenes = BuildBlocks(prefabs);
+        gameManager.resScenes = cityBlocks;
         gameManager.parkObject = prefabs["park"];
         gameManager.backgroundBuildings = new[] { prefabs["background0"], prefabs["background1"], prefabs["background2"] };
         gameManager.theSmallBackgroundBuildingsLight = new[] { prefabs["smallLight0"], prefabs["smallLight1"] };
@@ -200,6 +239,10 @@ public static partial class SceneSetup
         trampObject.transform.position = new Vector3(0, -1.2f, 5);
         Child(trampObject, "ColdBreath", typeof(ColdBreath));
         var tramp = trampObject.GetComponent<Tramp>();
+        // Walking pace: above a pedestrian's 1.6, below a chasing policeman's threefold pace.
+        tramp.moveSpeed = 2;
+        // The bag beside the tramp: GameManager finds the pause button through it in a new city.
+        tramp.pauseButton = bag.gameObject;
         tramp.winterParticles = winterParticles;
         tramp.theMessageBubble = prefabs["whiteBubble"].GetComponent<MessageBubble>();
         tramp.theNote = prefabs["musicNote"];
@@ -208,6 +251,13 @@ public static partial class SceneSetup
 
         var timeManager = Obj("TimeManager", typeof(TimeManager), typeof(AudioSource)).GetComponent<TimeManager>();
         timeManager.theSunLight = Obj("Sun", typeof(Light));
+        // The sunlight's colours through the day, as the scene sets them.
+        timeManager.dawnColour = new Color(1f, 0.8f, 0.6f, 1f);
+        timeManager.dawnColour2 = new Color(1f, 0.92f, 0.8f, 1f);
+        timeManager.noonColour = Color.white;
+        timeManager.duskColour = new Color(1f, 0.7f, 0.5f, 1f);
+        timeManager.duskColour2 = new Color(0.6f, 0.5f, 0.7f, 1f);
+        timeManager.nightColour = new Color(0.25f, 0.3f, 0.5f, 1f);
         timeManager.warningText = warningText;
         timeManager.nightEvent = Inactive(Obj("NightEvent", ui, typeof(NightEvent)));
         var nights = Add<NightEventManager>("NightEventManager");
@@ -227,6 +277,9 @@ public static partial class SceneSetup
         pause.mobileMenuObject = Inactive(Child(pause.gameObject, "MobileMenu", typeof(MobileMenu)));
         pause.cityMenu = Inactive(Child(pause.gameObject, "CityMenu", typeof(CityMenu)));
         pause.jobsMenu = Inactive(Child(pause.gameObject, "JobInfoMenu", typeof(JobInfoMenu)));
+        pause.jobsMenu.GetComponent<JobInfoMenu>().workBuffIcons = Pool<WorkBuffIcon>("WorkBuffIcon", pause.jobsMenu.transform, 5, true);
+        // One icon per work-buff slot (JobsMenu.currentWorkBuffs holds five).
+        pause.jobsMenu.GetComponent<JobInfoMenu>().workBuffIcons = Pool<WorkBuffIcon>("WorkBuffIcon", pause.jobsMenu.transform, 5, true);
         pause.theInventoryButtons = Pool<InventoryButton>("InventoryButton", pause.transform, Enum.GetValues(typeof(ITEM_TYPES)).Length, false);
         foreach (InventoryManager inventory in Object.FindObjectsOfType<InventoryManager>())
             inventory.inventoryButtonPrefab = prefabs["inventoryButton"];
@@ -259,11 +312,13 @@ public static partial class SceneSetup
             pedestrians.personPool.Add(Inactive(Object.Instantiate(prefabs["person" + (i + 1)], pedestrians.transform)));
             pedestrians.personWinterPool.Add(Inactive(Object.Instantiate(prefabs["person" + (8 - i)], pedestrians.transform)));
         }
+        pedestrians.theCurrentPoliceman = Inactive(Object.Instantiate(prefabs["police"], pedestrians.transform)).GetComponent<Person>();
         Add<HomelessManager>("HomelessManager").TrampPrefabs = new[] { prefabs["Bill"], prefabs["Maggie"], prefabs["Joe"], prefabs["dealer"] };
 
-        var bus = Add<BusManager>("BusManager", busMenu.transform);
-        bus.theBus = Obj("Bus", typeof(SpriteRenderer), typeof(AudioSource));
-        Add<GPSManager>("GPSManager", ui);
+        // The GPS arrows are hidden until a search shows one (GPSManager.DoActivation).
+        var gps = Add<GPSManager>("GPSManager", ui);
+        gps.leftMarker = Inactive(Child(gps.gameObject, "LeftMarker", typeof(Image))).GetComponent<Image>();
+        gps.rightMarker = Inactive(Child(gps.gameObject, "RightMarker", typeof(Image))).GetComponent<Image>();
         Add<PoliceLookController>("PoliceLookController", ui);
         Obj("TimerText", ui, typeof(TimerTextColourPulse));
         Add<SyndicateManager>("SyndicateManager", ui);
@@ -281,8 +336,10 @@ public static partial class SceneSetup
     static void BuildParkMap(Transform parkPanel)
     {
         var map = Add<ParkMapManager>("ParkMapManager", parkPanel);
-        map.theBridgeMenu = Menu<BridgeMenu>("BridgeMenu", parkPanel, out map.bridgeCanvasGroup);
-        map.theCampMenu = Menu<CampMenu>("CampMenu", parkPanel, out map.campCanvasGroup);
+        // The bridge and camp menus show through their CanvasGroups and never switch off: every street
+        // or phone talk slides their panels, so they sit beside the park panel, not in it.
+        map.theBridgeMenu = Menu<BridgeMenu>("BridgeMenu", parkPanel.parent, out map.bridgeCanvasGroup);
+        map.theCampMenu = Menu<CampMenu>("CampMenu", parkPanel.parent, out map.campCanvasGroup);
         map.thePicnicMenu = Menu<PicnicMenu>("PicnicMenu", parkPanel, out map.picnicCanvasGroup);
         map.thePicnicMenu.theRestButton = Button(map.thePicnicMenu, "RestButton");
         map.theBridgeMenu.billBuildingText = Speech("BillSpeech", map.theBridgeMenu.transform);
@@ -357,13 +414,15 @@ public static partial class SceneSetup
             }
             building.enterIconPrefab = prefabs["enterIcon"];
             building.enterIcon = Child(block, "EnterIcon", typeof(EnterBuildingIcon)).GetComponent<EnterBuildingIcon>();
+            // The payphone and the vendors stand on the pavement at the tramp's depth (world z 5): they
+            // open once the tramp is within their collider's reach, measured in three dimensions.
             GameObject phone = Child(block, "PayPhone", typeof(PayPhone), typeof(SpriteRenderer));
-            phone.transform.localPosition = new Vector3(4, -3, -1);
+            phone.transform.localPosition = new Vector3(4, -3, -23);
             building.thePayphones = new[] { phone.GetComponent<PayPhone>() };
             StreetVendor Vendor(string name, STREET_VENDOR_TYPES type, float x)
             {
                 GameObject go = Child(block, name, typeof(StreetVendor), typeof(SpriteRenderer));
-                go.transform.localPosition = new Vector3(x, -3, -1);
+                go.transform.localPosition = new Vector3(x, -3, -23);
                 var vendor = go.GetComponent<StreetVendor>();
                 vendor.vendorType = type;
                 vendor.messageBubble = prefabs["whiteBubble"].GetComponent<MessageBubble>();

@@ -271,10 +271,14 @@ public static class GameData
             new[] { Reward(NightRewardTypes.GetDog, 0, 0), Reward(NightRewardTypes.Happiness, -10, -5) });
     }
 
-    /// <summary>NightEventManager.drugsEvent: yes takes the drugs (HadDrugs, GameManager.DoDrugs).</summary>
+    /// <summary>
+    /// NightEventManager.drugsEvent: yes takes the drugs (HadDrugs, GameManager.DoDrugs); no refuses
+    /// them for the 10 happiness that NightEvent.noButton's own drugs case grants.
+    /// </summary>
     public static NightEventObject DrugsEvent()
     {
-        return Event("drugs", NightEventTypes.BAD, new NightEventReward[0], new[] { Reward(NightRewardTypes.HadDrugs, 0, 0) });
+        return Event("drugs", NightEventTypes.BAD, new NightEventReward[0], new[] { Reward(NightRewardTypes.HadDrugs, 0, 0) },
+            new[] { Reward(NightRewardTypes.Happiness, 10, 10) });
     }
 
     /// <summary>

@@ -124,7 +124,8 @@ public static partial class SceneSetup
     {
         Add<ProgressionManager>("ProgressionManager").playerDataList = GameData.Levels();
         Add<InventoryManager>("InventoryManager").AllPossibleItems = GameData.Items();
-        Obj("MusicManager", typeof(MusicManager), typeof(DontDestroy));
+        // Four small-money clips, then the big ones that MoneySound picks from index 4 on.
+        Obj("MusicManager", typeof(MusicManager), typeof(DontDestroy)).GetComponent<MusicManager>().moneyClips = new AudioClip[6];
         Obj("SteamContoller", typeof(SteamContoller), typeof(SteamManager), typeof(DontDestroy));
         GameObject cam = Obj("Main Camera", typeof(Camera), typeof(PostProcessingBehaviour));
         cam.tag = "MainCamera";

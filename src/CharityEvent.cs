@@ -115,9 +115,7 @@ public class CharityEvent : MonoBehaviour
 	{
 		allEvents.Clear();
 		allEventDays.Clear();
-		// The bound is Count - 1, so the last shelter never gets an entry. Its index has no slot
-		// in allEvents or allEventDays.
-		for (int i = 0; i < theShelters.Count - 1; i++)
+		for (int i = 0; i < theShelters.Count; i++)
 		{
 			CharityEvent.TYPES type = GenerateEvent(i);
 			if (ShelterMenu.instance.closedShelterBuildings.Contains(theShelters[i]))
@@ -241,7 +239,7 @@ public class CharityEvent : MonoBehaviour
 	public void UpdateEventForShelter(Building theShelter)
 	{
 		int index = this.theShelters.IndexOf(theShelter);
-		// theShelter must be in theShelters and below its last index, or this indexing throws.
+		// theShelter must be in theShelters, or this indexing throws.
 		this.theEventType = this.allEvents[index];
 		this.theEventDay = this.allEventDays[index];
 		this.SetupUI();
@@ -352,7 +350,7 @@ public class CharityEvent : MonoBehaviour
 
 	public void CheckEndedEvents()
 	{
-		for (int i = 0; i < this.allEventDays.Count - 1; i++)
+		for (int i = 0; i < this.allEventDays.Count; i++)
 		{
 			if (GameManager.theGameManager.dayCount >= this.allEventDays[i])
 			{

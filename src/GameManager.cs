@@ -2583,6 +2583,7 @@ public class GameManager : MonoBehaviour
         }
         else
         {
+            PlayerPrefs.SetInt("hasJob", 0);
             PlayerPrefs.SetInt("jobType", -1);
         }
         // Perks are stored under "PERKS" plus the enum's integer value. Inserting or reordering

@@ -154,7 +154,7 @@ public class GovEvent : MonoBehaviour {
 			break;
 		}
 
-		if(previousEventTypes.Count>0)
+		if(previousEventTypes.Count>0 || currentEventLevels.Count>0)
 		{
 			int findMatchCount = 0;
 

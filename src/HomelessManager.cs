@@ -125,7 +125,8 @@ public class HomelessManager : MonoBehaviour {
 	/// </summary>
 	public OtherTramp GetCharacter(TRAMP_TYPES theType) {
 		for (int i = 0; i < otherTrampPool.Length; i++) {
-			if (otherTrampPool[i].characterType == theType) {
+			// Talk and phone code name the dealer STRANGER; the dealer's own characterType is DRUG_DEALER.
+			if (otherTrampPool[i].characterType == theType || theType == TRAMP_TYPES.STRANGER && otherTrampPool[i].characterType == TRAMP_TYPES.DRUG_DEALER) {
 				return otherTrampPool[i];
 			}
 		}

@@ -2756,7 +2756,7 @@ public class InventoryManager : MonoBehaviour
             case ITEM_TYPES.FISH_N_CHIPS:
                 return BuildingMenu.instance.fishnchipsPrice;
             case ITEM_TYPES.SANITARIES:
-                return BuildingMenu.instance.sanitizerPrice;
+                return BuildingMenu.instance.sanitariesPrice;
         }
 
         return -1;

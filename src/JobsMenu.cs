@@ -602,7 +602,7 @@ public class JobsMenu : MonoBehaviour
             // hasJob and the saved jobType are written only after the second delay. Leaving the
             // menu in between stops the coroutine, and the job is never granted.
             Tramp.hasJob = true;
-            PlayerPrefs.SetInt("jobType", (int)currentJob);
+            GameManager.theGameManager.saveGame();
             PlayerPrefs.Save();
             updateText();
         } else {

@@ -2416,10 +2416,10 @@ public class Popup : MonoBehaviour
     {
         StopCoroutine("DoClock");
         theClock.fillAmount = 1f;
-        TimeManager.theTimeManager.StopWaitingAndSpeedUp();
-        // This is read once by the next JOB text setup, which halves the shown pay and then clears
-        // the flag.
+        // This is read once by the next JOB text setup, the one StopWaitingAndSpeedUp runs now,
+        // which halves the shown pay and then clears the flag.
         stoppedEarly = true;
+        TimeManager.theTimeManager.StopWaitingAndSpeedUp();
     }
 
     IEnumerator ShowReward()

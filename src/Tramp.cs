@@ -515,7 +515,7 @@ public class Tramp : MonoBehaviour
             changeStudy(GameManager.theGameManager.studyLevel);
         }
 
-        changeDogHunger(GameManager.theGameManager.dogHunger);
+        changeDogHunger(GameManager.theGameManager.dogHunger - dogHunger);
         if (GameManager.theGameManager.isWinter)
         {
             theColdBreath.Activate();

@@ -173,6 +173,8 @@ namespace UnityEngine
             foreach (Component c in go.components.ToArray())
             {
                 if (!(c is MonoBehaviour mb) || mb.isDestroyed) continue;
+                // An object switched off again by one of its own OnEnable calls wakes nothing more.
+                if (nowActive && !go.activeInHierarchy) return;
                 if (nowActive) Activate(mb);
                 else
                 {
@@ -181,7 +183,7 @@ namespace UnityEngine
                 }
             }
             foreach (Transform child in go.transform.children.ToArray())
-                if (child.gameObject.activeSelfState) ActivationChanged(child.gameObject, nowActive);
+                if (child.gameObject.activeSelfState && child.gameObject.activeInHierarchy == nowActive) ActivationChanged(child.gameObject, nowActive);
         }
 
         internal static void EnabledChanged(Behaviour b)

@@ -96,8 +96,17 @@ namespace UnityEngine
         public T GetComponentInChildren<T>() { return GetComponentInChildren<T>(false); }
         public T GetComponentInChildren<T>(bool includeInactive)
         {
-            var all = GetComponentsInChildren<T>(includeInactive);
-            return all.Length > 0 ? all[0] : default(T);
+            // The engine always searches the object it is called on, whatever its state; below it, a
+            // child switched off is passed over with all it holds, unless inactive ones are asked for.
+            var all = new List<T>(GetComponents<T>());
+            foreach (Transform child in ownTransform.children) CollectSwitchedOn(child.gameObject, includeInactive, all);
+            return all.Count > 0 ? all[0] : default(T);
+        }
+        static void CollectSwitchedOn<T>(GameObject go, bool includeInactive, List<T> list)
+        {
+            if (!includeInactive && !go.activeSelfState) return;
+            list.AddRange(go.GetComponents<T>());
+            foreach (Transform child in go.transform.children) CollectSwitchedOn(child.gameObject, includeInactive, list);
         }
         public T[] GetComponentsInChildren<T>() { return GetComponentsInChildren<T>(false); }
         public T[] GetComponentsInChildren<T>(bool includeInactive)
