@@ -206,7 +206,7 @@ public static partial class SceneSetup
 
         // Started before GameManager, whose level build hands the bus the city's buildings (BusManager.Init).
         var bus = Add<BusManager>("BusManager", busMenu.transform);
-        bus.theBus = Obj("Bus", typeof(SpriteRenderer), typeof(AudioSource));
+        bus.theBus = Tagged("SFX", Obj("Bus", typeof(SpriteRenderer), typeof(AudioSource)));
 
         var gameManager = Add<GameManager>("GameManager");
         gameManager.theUICam = uiCam;
@@ -277,9 +277,18 @@ public static partial class SceneSetup
         pause.mobileMenuObject = Inactive(Child(pause.gameObject, "MobileMenu", typeof(MobileMenu)));
         pause.cityMenu = Inactive(Child(pause.gameObject, "CityMenu", typeof(CityMenu)));
         pause.jobsMenu = Inactive(Child(pause.gameObject, "JobInfoMenu", typeof(JobInfoMenu)));
-        pause.jobsMenu.GetComponent<JobInfoMenu>().workBuffIcons = Pool<WorkBuffIcon>("WorkBuffIcon", pause.jobsMenu.transform, 5, true);
         // One icon per work-buff slot (JobsMenu.currentWorkBuffs holds five).
         pause.jobsMenu.GetComponent<JobInfoMenu>().workBuffIcons = Pool<WorkBuffIcon>("WorkBuffIcon", pause.jobsMenu.transform, 5, true);
+        pause.perkMenu = Child(pause.gameObject, "PerkMenu");
+        var perkTypes = (PerkButton.perkType[])Enum.GetValues(typeof(PerkButton.perkType));
+        pause.perks = new PerkButton[perkTypes.Length];
+        for (int i = 0; i < perkTypes.Length; i++)
+        {
+            pause.perks[i] = Obj("Perk" + perkTypes[i], pause.perkMenu.transform, typeof(PerkButton), typeof(Image)).GetComponent<PerkButton>();
+            pause.perks[i].thePerk = perkTypes[i];
+            pause.perks[i].buttonImage = pause.perks[i].GetComponent<Image>();
+            pause.perks[i].questionMarkText = Child(pause.perks[i].gameObject, "Text", typeof(Text)).GetComponent<Text>();
+        }
         pause.theInventoryButtons = Pool<InventoryButton>("InventoryButton", pause.transform, Enum.GetValues(typeof(ITEM_TYPES)).Length, false);
         foreach (InventoryManager inventory in Object.FindObjectsOfType<InventoryManager>())
             inventory.inventoryButtonPrefab = prefabs["inventoryButton"];
@@ -326,7 +335,7 @@ public static partial class SceneSetup
         Add<TrashFireMenu>("TrashFireMenu", ui);
         Menu<VendorMenu>("VendorMenu", ui);
         Menu<PayphoneMenu>("PayphoneMenu", ui);
-        Obj("Car", typeof(Car)).transform.position = new Vector3(-400, -2.6f, 2);
+        Tagged("SFX", Obj("Car", typeof(Car))).transform.position = new Vector3(-400, -2.6f, 2);
         Add<CrimeBar>("CrimeBar", ui);
         Add<StudyBar>("StudyBar", ui);
         Add<EatButton>("EatButton", ui);
@@ -369,15 +378,22 @@ public static partial class SceneSetup
             {
                 from.nodeConnections = Append(from.nodeConnections, to);
                 from.minutesToTravel = Append(from.minutesToTravel, minutes);
+                from.nearNodes.Add(to);
             }
         }
+        // Each mystery spot sits on one of the bridge's paths, which it blocks while shown
+        // (ParkMapNode.PathBlockedByMystery): top on bridge-camp, mid on bridge-picnic, bottom on bridge-exit.
         Link(exit, picnic, 20);
-        Link(exit, map.botMysteryNode, 25);
-        Link(map.botMysteryNode, camp, 25);
-        Link(picnic, map.midMysteryNode, 25);
-        Link(map.midMysteryNode, bridge, 25);
-        Link(picnic, map.topMysteryNode, 30);
-        Link(map.topMysteryNode, camp, 30);
+        Link(picnic, camp, 25);
+        Link(bridge, camp, 30);
+        Link(bridge, picnic, 30);
+        Link(bridge, exit, 40);
+        Link(map.topMysteryNode, bridge, 15);
+        Link(map.topMysteryNode, camp, 15);
+        Link(map.midMysteryNode, bridge, 15);
+        Link(map.midMysteryNode, picnic, 15);
+        Link(map.botMysteryNode, bridge, 20);
+        Link(map.botMysteryNode, exit, 20);
         map.mapMarker = Child(map.gameObject, "MapMarker", typeof(Image));
     }
 

@@ -250,9 +250,7 @@ public class CampMenu : MonoBehaviour
 			if (UnityEngine.Random.value > 0.4f)
 			{
 				ITEM_TYPES randomFoodReward = InventoryManager.instance.GetRandomFoodReward();
-				// A second roll is added, so the item given can differ from the one named and
-				// pictured in the popup.
-				InventoryManager.instance.AddItemToInventory(InventoryManager.instance.GetRandomFoodReward(), 1);
+				InventoryManager.instance.AddItemToInventory(randomFoodReward, 1);
 				string text = string.Concat(new string[]
 				{
 					"你小心翼翼地在营地里翻找着有用的东西……\n\n这是个",

@@ -66,7 +66,6 @@ public class TalkManager : MonoBehaviour
 
 		switch (theTrampType) {
 		case TRAMP_TYPES.MAGGIE:
-			GameManager.theGameManager.syndicateAllowed = false;
 			// Unlock checks run at most once per flag. When one passes, the unlock cutscene
 			// replaces the normal zoom, and SetupQuestions runs first so the new option already
 			// shows when the panel slides in.

@@ -15,6 +15,8 @@ public static class Game
 {
     public static readonly List<string> Errors = new List<string>();
     static bool listening;
+    /// <summary>Each boot draws from the same sequence, so a test sees the same city and the same rolls every run.</summary>
+    public static int Seed = 20261213;
 
     public static void Boot(int scene, bool keepSave = false)
     {
@@ -36,6 +38,7 @@ public static class Game
         Application.quitRequests = 0;
         Application.platform = RuntimePlatform.LinuxPlayer;
         Application.lastOpenedURL = null;
+        UnityEngine.Random.InitState(Seed);
         SceneSetup.Boot(scene);
     }
 

@@ -1,0 +1,370 @@
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+/// <summary>
+/// J30-J35, the city's service buildings: public toilet, laundrette, bank, recycling centre, estate
+/// agent and subway. Each is entered as the player does (click the door, the tramp walks there, the
+/// menu opens) and used through the menu's own buttons.
+/// </summary>
+public class ServiceJobsTests
+{
+    /// <summary>Boots the city and clicks through the intro until the tramp can move.</summary>
+    static void EnterCity(bool keepSave = false)
+    {
+        Game.Boot(1, keepSave);
+        Game.Run(1);
+        for (int i = 0; i < 60 && StartText.isShowing; i++)
+        {
+            Input.ClickMouse(0);
+            Game.Run(1);
+        }
+        for (int i = 0; i < 60 && !Tramp.theTramp.canMove; i++) Game.Run(1);
+    }
+
+    /// <summary>The tramp walks up the street to the nearest building of a type, and the player clicks its door
+    /// (the engine sends OnMouseDown to the building under the mouse).</summary>
+    static void ClickBuilding(Building.buildingTypes type)
+    {
+        Tramp tramp = Tramp.theTramp;
+        var (building, slot) = Object.FindObjectsOfType<Building>()
+            .SelectMany(b => Enumerable.Range(0, b.theTypes.Length).Where(i => b.theTypes[i] == type).Select(i => (b, i)))
+            .OrderBy(d => Mathf.Abs(d.b.theBuildings[d.i].transform.position.x - tramp.transform.position.x)).First();
+        Vector3 door = building.theBuildings[slot].transform.position;
+        tramp.transform.position = new Vector3(door.x + 3, tramp.transform.position.y, tramp.transform.position.z);
+        Game.Run(1);
+        Vector3 view = tramp.orthoCam.WorldToViewportPoint(door);
+        Input.mousePosition = new Vector3(view.x * Screen.width, view.y * Screen.height, 0);
+        typeof(Building).GetMethod("OnMouseDown", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(building, null);
+        Game.Run(4);
+    }
+
+    static T Menu<T>() where T : Component { return Object.FindObjectsOfType<T>().First(); }
+
+    static void WaitForTheHour()
+    {
+        for (int i = 0; i < 60 && TimeManager.theTimeManager.isWaitingToHour; i++) Game.Run(1);
+    }
+
+    // ---- J30 public toilet ----
+
+    [Fact]
+    public void Toilet_WashingMakesTheTrampClean()
+    {
+        EnterCity();
+        Tramp.theTramp.changeHygiene(-70);
+        Game.Run(3);
+        ClickBuilding(Building.buildingTypes.TOILET);
+        Assert.True(ToiletMenu.isShowing);
+        ToiletMenu.instance.WashButton();
+        Game.Run(3);
+        Assert.Equal(100f, Tramp.theTramp.hygiene);
+        Assert.Empty(Game.Errors);
+    }
+
+    [Fact]
+    public void Toilet_ShelterFromTheRainAndTheColdForAnHour()
+    {
+        EnterCity();
+        TimeManager.startedRaining = TimeManager.isRaining = true;
+        ClickBuilding(Building.buildingTypes.TOILET);
+        ToiletMenu toilet = ToiletMenu.instance;
+        Assert.True(toilet.theWaitButton.activeSelf);
+        Assert.Equal("寻求庇护", toilet.waitButtonText.text);
+        float hour = TimeManager.hours;
+        toilet.WaitButton();
+        Assert.True(Tramp.theTramp.isInToilet);
+        WaitForTheHour();
+        Assert.Equal(hour + 1, TimeManager.hours);
+        Assert.False(Tramp.theTramp.isInToilet);
+        Assert.False(TimeManager.isRaining);
+        Assert.True(toilet.theLeaveButton.activeSelf);
+
+        toilet.leaveButton();
+        Game.Run(2);
+        GameManager.theGameManager.ActivateWinter();
+        Game.Run(2);
+        Assert.Equal(Popup.POPUP_TYPES.COLD_WARNING, Popup.thePopup.theType);
+        Popup.thePopup.ResumeButton();
+        Game.Run(1);
+        ClickBuilding(Building.buildingTypes.TOILET);
+        Assert.Equal("取暖", toilet.waitButtonText.text);
+        toilet.WaitButton();
+        WaitForTheHour();
+        Assert.True(Tramp.theTramp.isWarmed);
+        Assert.Empty(Game.Errors);
+    }
+
+    [Fact]
+    public void Toilet_ClosedFromEightInTheEvening()
+    {
+        EnterCity();
+        TimeManager.hours = GameManager.TOILET_CLOSE_HOUR;
+        ClickBuilding(Building.buildingTypes.TOILET);
+        Assert.False(ToiletMenu.isShowing);
+        Assert.True(Popup.isShowing);
+        Assert.Equal(Popup.POPUP_TYPES.TOILET_CLOSED, Popup.thePopup.theType);
+        Assert.Empty(Game.Errors);
+    }
+
+    // ---- J31 laundrette ----
+
+    [Fact]
+    public void Laundrette_WashesTheClothesForAnHour()
+    {
+        EnterCity();
+        GameManager.theGameManager.daysSinceLastClothingWash = 3;
+        Tramp.theTramp.changeHygiene(-50);
+        Game.Run(3);
+        ClickBuilding(Building.buildingTypes.LAUNDRETTE);
+        Assert.True(LaundretteMenu.isShowing);
+        float hour = TimeManager.hours;
+        LaundretteMenu.instance.WashButton();
+        Assert.Equal(5f - 2.99f, Tramp.cashAmount, 3);
+        Assert.Equal(0, GameManager.theGameManager.daysSinceLastClothingWash);
+        Assert.True(Popup.isShowing);
+        Assert.Equal(Popup.POPUP_TYPES.WASHING_CLOTHES, Popup.thePopup.theType);
+        WaitForTheHour();
+        Game.Run(3);
+        Assert.Equal(hour + 1, TimeManager.hours);
+        Assert.Equal(100f, Tramp.theTramp.hygiene);
+        Assert.True(LaundretteMenu.instance.washButton.activeSelf);
+        Assert.Empty(Game.Errors);
+    }
+
+    [Fact]
+    public void Laundrette_PremiumLastsLonger_RefusedWhenCleanOrClosed()
+    {
+        EnterCity();
+        Tramp.theTramp.giveCash(20);
+        InventoryManager.instance.AddItemToInventory(ITEM_TYPES.SPARE_TOP, 1);
+        Tramp.theTramp.changeHygiene(-50);
+        Game.Run(3);
+        ClickBuilding(Building.buildingTypes.LAUNDRETTE);
+        LaundretteMenu laundrette = LaundretteMenu.instance;
+        laundrette.PremiumWashButton();
+        Assert.Equal(25f - 5.5f, Tramp.cashAmount, 3);
+        Assert.Equal(-3, GameManager.theGameManager.daysSinceLastClothingWash);
+        WaitForTheHour();
+        Game.Run(3);
+        Assert.Equal(100f, Tramp.theTramp.hygiene);
+
+        // Clean already: a wash is refused and nothing is charged.
+        laundrette.WashButton();
+        Assert.Equal(19.5f, Tramp.cashAmount, 3);
+        // Dirty again, but from 18:00 the laundrette is closed.
+        Tramp.theTramp.changeHygiene(-50);
+        Game.Run(3);
+        TimeManager.hours = 18;
+        laundrette.SetCanUse();
+        Assert.Equal(Color.red, laundrette.buyButtonText.color);
+        laundrette.WashButton();
+        Assert.Equal(19.5f, Tramp.cashAmount, 3);
+        Assert.Empty(Game.Errors);
+    }
+
+    // ---- J32 bank ----
+
+    [Fact]
+    public void Bank_OpenAnAccountDepositAndWithdraw()
+    {
+        EnterCity();
+        GameManager.theGameManager.hasResidency = true;
+        Tramp.theTramp.giveCash(20);
+        Game.Run(1);
+        ClickBuilding(Building.buildingTypes.BANK);
+        BankMenu bank = BankMenu.instance;
+        Assert.True(BankMenu.isShowing);
+        bank.OpenAccountButton();
+        Assert.True(GameManager.theGameManager.hasBankAccount);
+        Assert.Equal(20f, Tramp.cashAmount, 3);
+        for (int i = 0; i < 8; i++) bank.IncreaseDepositButton();
+        bank.DepositButton();
+        Assert.Equal(8f, bank.currentFunds, 2);
+        Assert.Equal(12f, Tramp.cashAmount, 2);
+        for (int i = 0; i < 3; i++) bank.IncreaseWithdrawalButton();
+        bank.WithdrawButton();
+        Assert.Equal(5f, bank.currentFunds, 2);
+        Assert.Equal(15f, Tramp.cashAmount, 2);
+        Assert.Equal("£5.00", bank.fundsAvailableText.text);
+        Assert.Empty(Game.Errors);
+
+        // The account and its balance are saved: they are there when the game is started again
+        // (the engine writes the prefs to disk as the game quits).
+        Assert.Equal(5f, PlayerPrefs.GetFloat("currentFunds"), 2);
+        PlayerPrefs.Save();
+        Game.Restart(1);
+        Game.Run(2);
+        Assert.True(GameManager.theGameManager.hasBankAccount);
+        Assert.Equal(5f, BankMenu.instance.currentFunds, 2);
+    }
+
+    [Fact]
+    public void Bank_NeedsResidency_NeverMovesMoreThanIsThere()
+    {
+        EnterCity();
+        Tramp.theTramp.giveCash(5);
+        Game.Run(1);
+        ClickBuilding(Building.buildingTypes.BANK);
+        BankMenu bank = BankMenu.instance;
+        Assert.False(bank.openAccountButton.activeSelf);
+        bank.OpenAccountButton();
+        Assert.False(GameManager.theGameManager.hasBankAccount);
+        Assert.Equal(10f, Tramp.cashAmount, 3);
+
+        GameManager.theGameManager.hasResidency = true;
+        bank.OpenAccountButton();
+        Assert.True(GameManager.theGameManager.hasBankAccount);
+        // £5 in hand: thirty presses of + still queue only £5.
+        for (int i = 0; i < 30; i++) bank.IncreaseDepositButton();
+        Assert.Equal(5f, bank.currentDepositAmount, 2);
+        bank.DepositButton();
+        Assert.Equal(0f, Tramp.cashAmount, 2);
+        // A withdrawal stops at the balance.
+        for (int i = 0; i < 30; i++) bank.IncreaseWithdrawalButton();
+        Assert.Equal(5f, bank.currentWithdrawAmount, 2);
+        Assert.False(bank.withdrawPlusButton.activeSelf);
+        bank.WithdrawButton();
+        Assert.Equal(0f, bank.currentFunds, 2);
+        Assert.Equal(5f, Tramp.cashAmount, 2);
+        Assert.Empty(Game.Errors);
+    }
+
+    // ---- J33 recycling centre ----
+
+    [Fact]
+    public void Recycling_BuysAllTheScrap()
+    {
+        EnterCity();
+        InventoryManager.instance.AddItemToInventory(ITEM_TYPES.TRASH, 50);
+        Game.Run(1);
+        ClickBuilding(Building.buildingTypes.TRASH);
+        Assert.True(TrashMenu.isShowing);
+        TrashMenu menu = Menu<TrashMenu>();
+        Assert.Equal("你已经50件废品回收，一共…… £3.50", menu.theText.text);
+        menu.buy();
+        Assert.Equal(5f + 50 * 0.07f, Tramp.cashAmount, 3);
+        Assert.Equal(0, InventoryManager.instance.GetItemCount(ITEM_TYPES.TRASH));
+        Assert.Equal(1, GameManager.theGameManager.scrapRecycleCount);
+        Assert.Empty(Game.Errors);
+    }
+
+    [Fact]
+    public void Recycling_ABinLinerPaysFortyPercentMore_NoScrapNoSale()
+    {
+        EnterCity();
+        InventoryManager.instance.AddItemToInventory(ITEM_TYPES.TRASH, 50);
+        InventoryManager.instance.AddItemToInventory(ITEM_TYPES.BIN_LINERS, 2);
+        Game.Run(1);
+        ClickBuilding(Building.buildingTypes.TRASH);
+        TrashMenu menu = Menu<TrashMenu>();
+        menu.buy();
+        Assert.Equal(5f + 50 * 0.07f * 1.4f, Tramp.cashAmount, 3);
+        Assert.Equal(1, InventoryManager.instance.GetItemCount(ITEM_TYPES.BIN_LINERS));
+        menu.buy();
+        Assert.Equal(5f + 50 * 0.07f * 1.4f, Tramp.cashAmount, 3);
+        Assert.Equal(1, GameManager.theGameManager.scrapRecycleCount);
+        Assert.Empty(Game.Errors);
+    }
+
+    // ---- J34 rent a home ----
+
+    [Fact]
+    public void House_RentingAHomeLeadsToTheEnding()
+    {
+        EnterCity();
+        Tramp.theTramp.giveCash(200);
+        Tramp.hasJob = true;
+        Game.Run(1);
+        ClickBuilding(Building.buildingTypes.HOUSE);
+        Assert.True(HouseMenu.isShowing);
+        HouseMenu menu = Menu<HouseMenu>();
+        Assert.True(menu.theRestButton.activeSelf);
+        menu.buy();
+        Assert.Equal(5f, Tramp.cashAmount, 3);
+        Assert.Contains(SteamContoller.ACHIEVEMENTS.RENTAHOME.ToString(), Steamworks.SteamUserStats.StoredAchievements);
+        Game.Run(6);
+        Assert.Equal(3, SceneManager.GetActiveScene().buildIndex);
+        Assert.Empty(Game.Errors);
+    }
+
+    [Fact]
+    public void House_NeedsAJobAndTheRent()
+    {
+        EnterCity();
+        Tramp.theTramp.giveCash(200);
+        Game.Run(1);
+        ClickBuilding(Building.buildingTypes.HOUSE);
+        HouseMenu menu = Menu<HouseMenu>();
+        Assert.False(menu.jobToggle.isOn);
+        Assert.True(menu.moneyToggle.isOn);
+        Assert.False(menu.theRestButton.activeSelf);
+        menu.buy();
+        Assert.Equal(205f, Tramp.cashAmount, 3);
+        Tramp.hasJob = true;
+        Tramp.theTramp.giveCash(-10);
+        Game.Run(1);
+        menu.buy();
+        Game.Run(6);
+        Assert.Equal(195f, Tramp.cashAmount, 3);
+        Assert.Equal(1, SceneManager.GetActiveScene().buildIndex);
+        Assert.Empty(Game.Errors);
+    }
+
+    // ---- J35 subway ----
+
+    /// <summary>A player who has reached level 6, where the level table unlocks the subway, starts a new game.</summary>
+    static void EnterCityAtLevelSix()
+    {
+        Game.Boot(0);
+        ProgressionManager.instance.currentLevel = 6;
+        ProgressionManager.instance.SaveData();
+        EnterCity(true);
+    }
+
+    [Fact]
+    public void Subway_RideTheTrainUntilNight()
+    {
+        EnterCityAtLevelSix();
+        ClickBuilding(Building.buildingTypes.SUBWAY);
+        Assert.True(SubwayMenu.isShowing);
+        SubwayMenu.instance.BuyTicketButton();
+        Assert.True(Tramp.theTramp.isInTrain);
+        Assert.Equal(1f, Tramp.cashAmount, 3);
+        Game.Run(2);
+        Assert.False(Tramp.theTramp.theRenderer.enabled);
+        Assert.False(Tramp.theTramp.canMove);
+        Assert.Equal(20f, Time.timeScale);
+        for (int i = 0; i < 120 && TimeManager.hours < 21; i++) Game.Run(1);
+        Game.Run(2);
+        Assert.False(Tramp.theTramp.isInTrain);
+        Assert.True(Tramp.theTramp.theRenderer.enabled);
+        Assert.Equal(1f, Time.timeScale);
+        Assert.Empty(Game.Errors);
+    }
+
+    [Fact]
+    public void Subway_OnlyFromLevelSix_ClosedAtEight_NoRideWithoutTheFare()
+    {
+        EnterCity();
+        Assert.DoesNotContain(Object.FindObjectsOfType<Building>(), b => b.theTypes.Contains(Building.buildingTypes.SUBWAY));
+
+        EnterCityAtLevelSix();
+        Tramp.theTramp.giveCash(-3);
+        Game.Run(1);
+        ClickBuilding(Building.buildingTypes.SUBWAY);
+        SubwayMenu subway = SubwayMenu.instance;
+        Assert.False(subway.thebuyButton.enabled);
+        subway.BuyTicketButton();
+        Assert.False(Tramp.theTramp.isInTrain);
+        Assert.Equal(2f, Tramp.cashAmount, 3);
+        Tramp.theTramp.giveCash(10);
+        TimeManager.hours = 20;
+        subway.SetCanUse();
+        Assert.False(subway.thebuyButton.enabled);
+        Assert.Equal("车站晚上8点关闭。", subway.theText.text);
+        Assert.Empty(Game.Errors);
+    }
+}
