@@ -143,6 +143,9 @@ public static partial class SceneSetup
         Add<StoryManager>("StoryManager").theEvents = GameData.StoryEvents();
         var popup = Add<Popup>("Popup", ui);
         popup.popupObject = Child(popup.gameObject, "PopupObject");
+        // The icon holds the scene's sprite until a popup sets its own (an item's icon is set after the text).
+        popup.theIconImage = Child(popup.gameObject, "Icon", typeof(Image)).GetComponent<Image>();
+        popup.theIconImage.sprite = UnityEngine.Sprite.Create(null, new Rect(0, 0, 32, 32), new Vector2(0.5f, 0.5f));
         popup.startBonusObject = Inactive(Child(popup.gameObject, "StartBonus", typeof(StartBonus)));
         // The three bonus choices, each a button whose onClick presses its own index.
         var startBonus = popup.startBonusObject.GetComponent<StartBonus>();
@@ -246,6 +249,9 @@ public static partial class SceneSetup
         tramp.winterParticles = winterParticles;
         tramp.theMessageBubble = prefabs["whiteBubble"].GetComponent<MessageBubble>();
         tramp.theNote = prefabs["musicNote"];
+        // The busking panel with its close button (BuskingMenu), and the papers panel with its count.
+        tramp.buskingGroup = Obj("BuskingPanel", ui, typeof(CanvasGroup), typeof(BuskingMenu)).GetComponent<CanvasGroup>();
+        tramp.papersGroup = Obj("PapersPanel", ui, typeof(CanvasGroup), typeof(papersCanvas)).GetComponent<CanvasGroup>();
         GameObject dog = Obj("Dog", typeof(Dog));
         dog.transform.position = new Vector3(9999, -1.95f, 4.75f);
 

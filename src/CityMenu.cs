@@ -114,6 +114,7 @@ public class CityMenu : MonoBehaviour {
                 des = "到处都是警察……他们正在打击流浪行为";
                 break;
         }
+        descriptionText.text = des;
     }
 
     /// <summary>
@@ -135,6 +136,7 @@ public class CityMenu : MonoBehaviour {
                 des = "收容所不再提供食物。";
                 break;
         }
+        descriptionText.text = des;
     }
 
     /// <summary>
@@ -156,6 +158,7 @@ public class CityMenu : MonoBehaviour {
                 des = "该市安装了许多反流浪人员的长椅";
                 break;
         }
+        descriptionText.text = des;
     }
 
     /// <summary>
@@ -177,6 +180,7 @@ public class CityMenu : MonoBehaviour {
                 des = "同一地区的废品不会再每晚刷新。";
                 break;
         }
+        descriptionText.text = des;
     }
 
     /// <summary>
@@ -198,6 +202,7 @@ public class CityMenu : MonoBehaviour {
                 des = "经济大萧条，物价极高";
                 break;
         }
+        descriptionText.text = des;
     }
 
     /// <summary>
@@ -219,6 +224,7 @@ public class CityMenu : MonoBehaviour {
                 des = "大量刊登的反流浪人员的文章使得很多人不相信他们真的是无家可归。行人不再施舍。";
                 break;
         }
+        descriptionText.text = des;
     }
 
     /// <summary>
@@ -240,6 +246,7 @@ public class CityMenu : MonoBehaviour {
                 des = "收容所也出现了虫鼠患";
                 break;
         }
+        descriptionText.text = des;
     }
 
     /// <summary>
