@@ -46,7 +46,6 @@ public class PrisonEvent : MonoBehaviour
     {
         theGroup = GetComponent<CanvasGroup>();
         theAudio = GetComponent<AudioSource>();
-        isTurnedIn = false;
     }
 
     void OnEnable()
