@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using UnityEngine;
 using Xunit;
@@ -74,4 +75,28 @@ public static class Game
     public static void Restart(int scene) { Boot(scene, true); }
 
     public static void Run(float seconds) { EngineLoop.Run(seconds); }
+
+    /// <summary>The tramp stands by the nearest building of the type, the player clicks its door and the tramp walks in.</summary>
+    public static Building ClickBuilding(Building.buildingTypes type)
+    {
+        Tramp tramp = Tramp.theTramp;
+        var (building, slot) = UnityEngine.Object.FindObjectsOfType<Building>()
+            .SelectMany(b => Enumerable.Range(0, b.theTypes.Length).Where(i => b.theTypes[i] == type).Select(i => (b, i)))
+            .OrderBy(d => Mathf.Abs(d.b.theBuildings[d.i].transform.position.x - tramp.transform.position.x)).First();
+        ClickBuilding(building, slot);
+        return building;
+    }
+
+    /// <summary>The tramp stands by the building's door in the slot, the player clicks it and the tramp walks in.</summary>
+    public static void ClickBuilding(Building building, int slot)
+    {
+        Tramp tramp = Tramp.theTramp;
+        Vector3 door = building.theBuildings[slot].transform.position;
+        tramp.transform.position = new Vector3(door.x + 3, tramp.transform.position.y, tramp.transform.position.z);
+        Game.Run(1);
+        Vector3 view = tramp.orthoCam.WorldToViewportPoint(door);
+        Input.mousePosition = new Vector3(view.x * Screen.width, view.y * Screen.height, 0);
+        typeof(Building).GetMethod("OnMouseDown", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(building, null);
+        Game.Run(4);
+    }
 }

@@ -119,29 +119,6 @@ public class NightJobsTests
         Game.Run(2);
     }
 
-    /// <summary>The tramp stands by the nearest building of the type, the player clicks its door and the tramp walks in.</summary>
-    static Building ClickBuilding(Building.buildingTypes type)
-    {
-        Tramp tramp = Tramp.theTramp;
-        var (building, slot) = Object.FindObjectsOfType<Building>()
-            .SelectMany(b => Enumerable.Range(0, b.theTypes.Length).Where(i => b.theTypes[i] == type).Select(i => (b, i)))
-            .OrderBy(d => Mathf.Abs(d.b.theBuildings[d.i].transform.position.x - tramp.transform.position.x)).First();
-        ClickBuilding(building, slot);
-        return building;
-    }
-
-    /// <summary>The tramp stands by the building's door in the slot, the player clicks it and the tramp walks in.</summary>
-    static void ClickBuilding(Building building, int slot)
-    {
-        Tramp tramp = Tramp.theTramp;
-        Vector3 door = building.theBuildings[slot].transform.position;
-        tramp.transform.position = new Vector3(door.x + 3, tramp.transform.position.y, tramp.transform.position.z);
-        Game.Run(1);
-        Vector3 view = tramp.orthoCam.WorldToViewportPoint(door);
-        Input.mousePosition = new Vector3(view.x * Screen.width, view.y * Screen.height, 0);
-        typeof(Building).GetMethod("OnMouseDown", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(building, null);
-        Game.Run(4);
-    }
 
     /// <summary>The day goes on to the given hour (the clock is moved on).</summary>
     static void Until(int hour)
@@ -345,7 +322,7 @@ public class NightJobsTests
         WaitForPopup(popup, 5);
         ClosePopups();
 
-        ClickBuilding(building);
+        Game.ClickBuilding(building);
         Assert.False(ShelterMenu.isShowing || LibraryMenu.isShowing || ToiletMenu.isShowing);
         string[] refusals = { "我不能进去……", "不行。他们在看着呢。", "今天我不能再冒险进去了……" };
         Assert.Contains(MessageBubbleManager.instance.blackBubblePool, b => refusals.Contains(b.theText.text));
@@ -436,7 +413,7 @@ public class NightJobsTests
 
         // Shop prices are a tenth higher.
         Until(10);
-        Building shop = ClickBuilding(Building.buildingTypes.SHOP);
+        Building shop = Game.ClickBuilding(Building.buildingTypes.SHOP);
         BuildingMenu menu = BuildingMenu.instance;
         Assert.True(BuildingMenu.isShowing);
         menu.DoSelection(0);
@@ -453,7 +430,7 @@ public class NightJobsTests
         // A shelter opens in the late afternoon; its charity panel slides in beside the menu.
         EnterCity(2);
         Until(17);
-        ClickBuilding(Building.buildingTypes.SHELTER);
+        Game.ClickBuilding(Building.buildingTypes.SHELTER);
         Assert.True(ShelterMenu.isShowing);
         CharityEvent charity = CharityEvent.instance;
         ShelterMenu.instance.leaveButton();
@@ -470,7 +447,7 @@ public class NightJobsTests
 
         // On the day, its panel says today, and resting there gives the charity.
         Until(17);
-        ClickBuilding(shelter, slot);
+        Game.ClickBuilding(shelter, slot);
         Assert.True(ShelterMenu.isShowing);
         Assert.Equal("今日", charity.m_dayCountText.text);
         Assert.Equal(type, charity.theEventType);
@@ -504,12 +481,12 @@ public class NightJobsTests
         // The events are made for the city's shelters when one is first entered; then the last shelter is entered.
         EnterCity(2);
         Until(17);
-        ClickBuilding(Building.buildingTypes.SHELTER);
+        Game.ClickBuilding(Building.buildingTypes.SHELTER);
         CharityEvent charity = CharityEvent.instance;
         ShelterMenu.instance.leaveButton();
         Game.Run(3);
         Building last = charity.theShelters[charity.theShelters.Count - 1];
-        ClickBuilding(last, Array.FindIndex(last.theTypes, t => t == Building.buildingTypes.SHELTER || t == Building.buildingTypes.FAMILY_SHELTER));
+        Game.ClickBuilding(last, Array.FindIndex(last.theTypes, t => t == Building.buildingTypes.SHELTER || t == Building.buildingTypes.FAMILY_SHELTER));
         Assert.True(ShelterMenu.isShowing);
         Assert.Equal(charity.theShelters.Count, charity.allEvents.Count);
         Assert.Equal(charity.allEvents[charity.theShelters.Count - 1], charity.theEventType);

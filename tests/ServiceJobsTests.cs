@@ -24,23 +24,6 @@ public class ServiceJobsTests
         for (int i = 0; i < 60 && !Tramp.theTramp.canMove; i++) Game.Run(1);
     }
 
-    /// <summary>The tramp walks up the street to the nearest building of a type, and the player clicks its door
-    /// (the engine sends OnMouseDown to the building under the mouse).</summary>
-    static void ClickBuilding(Building.buildingTypes type)
-    {
-        Tramp tramp = Tramp.theTramp;
-        var (building, slot) = Object.FindObjectsOfType<Building>()
-            .SelectMany(b => Enumerable.Range(0, b.theTypes.Length).Where(i => b.theTypes[i] == type).Select(i => (b, i)))
-            .OrderBy(d => Mathf.Abs(d.b.theBuildings[d.i].transform.position.x - tramp.transform.position.x)).First();
-        Vector3 door = building.theBuildings[slot].transform.position;
-        tramp.transform.position = new Vector3(door.x + 3, tramp.transform.position.y, tramp.transform.position.z);
-        Game.Run(1);
-        Vector3 view = tramp.orthoCam.WorldToViewportPoint(door);
-        Input.mousePosition = new Vector3(view.x * Screen.width, view.y * Screen.height, 0);
-        typeof(Building).GetMethod("OnMouseDown", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(building, null);
-        Game.Run(4);
-    }
-
     static T Menu<T>() where T : Component { return Object.FindObjectsOfType<T>().First(); }
 
     static void WaitForTheHour()
@@ -56,7 +39,7 @@ public class ServiceJobsTests
         EnterCity();
         Tramp.theTramp.changeHygiene(-70);
         Game.Run(3);
-        ClickBuilding(Building.buildingTypes.TOILET);
+        Game.ClickBuilding(Building.buildingTypes.TOILET);
         Assert.True(ToiletMenu.isShowing);
         ToiletMenu.instance.WashButton();
         Game.Run(3);
@@ -69,7 +52,7 @@ public class ServiceJobsTests
     {
         EnterCity();
         TimeManager.startedRaining = TimeManager.isRaining = true;
-        ClickBuilding(Building.buildingTypes.TOILET);
+        Game.ClickBuilding(Building.buildingTypes.TOILET);
         ToiletMenu toilet = ToiletMenu.instance;
         Assert.True(toilet.theWaitButton.activeSelf);
         Assert.Equal("寻求庇护", toilet.waitButtonText.text);
@@ -89,7 +72,7 @@ public class ServiceJobsTests
         Assert.Equal(Popup.POPUP_TYPES.COLD_WARNING, Popup.thePopup.theType);
         Popup.thePopup.ResumeButton();
         Game.Run(1);
-        ClickBuilding(Building.buildingTypes.TOILET);
+        Game.ClickBuilding(Building.buildingTypes.TOILET);
         Assert.Equal("取暖", toilet.waitButtonText.text);
         toilet.WaitButton();
         WaitForTheHour();
@@ -102,7 +85,7 @@ public class ServiceJobsTests
     {
         EnterCity();
         TimeManager.hours = GameManager.TOILET_CLOSE_HOUR;
-        ClickBuilding(Building.buildingTypes.TOILET);
+        Game.ClickBuilding(Building.buildingTypes.TOILET);
         Assert.False(ToiletMenu.isShowing);
         Assert.True(Popup.isShowing);
         Assert.Equal(Popup.POPUP_TYPES.TOILET_CLOSED, Popup.thePopup.theType);
@@ -118,7 +101,7 @@ public class ServiceJobsTests
         GameManager.theGameManager.daysSinceLastClothingWash = 3;
         Tramp.theTramp.changeHygiene(-50);
         Game.Run(3);
-        ClickBuilding(Building.buildingTypes.LAUNDRETTE);
+        Game.ClickBuilding(Building.buildingTypes.LAUNDRETTE);
         Assert.True(LaundretteMenu.isShowing);
         float hour = TimeManager.hours;
         LaundretteMenu.instance.WashButton();
@@ -142,7 +125,7 @@ public class ServiceJobsTests
         InventoryManager.instance.AddItemToInventory(ITEM_TYPES.SPARE_TOP, 1);
         Tramp.theTramp.changeHygiene(-50);
         Game.Run(3);
-        ClickBuilding(Building.buildingTypes.LAUNDRETTE);
+        Game.ClickBuilding(Building.buildingTypes.LAUNDRETTE);
         LaundretteMenu laundrette = LaundretteMenu.instance;
         laundrette.PremiumWashButton();
         Assert.Equal(25f - 5.5f, Tramp.cashAmount, 3);
@@ -174,7 +157,7 @@ public class ServiceJobsTests
         GameManager.theGameManager.hasResidency = true;
         Tramp.theTramp.giveCash(20);
         Game.Run(1);
-        ClickBuilding(Building.buildingTypes.BANK);
+        Game.ClickBuilding(Building.buildingTypes.BANK);
         BankMenu bank = BankMenu.instance;
         Assert.True(BankMenu.isShowing);
         bank.OpenAccountButton();
@@ -207,7 +190,7 @@ public class ServiceJobsTests
         EnterCity();
         Tramp.theTramp.giveCash(5);
         Game.Run(1);
-        ClickBuilding(Building.buildingTypes.BANK);
+        Game.ClickBuilding(Building.buildingTypes.BANK);
         BankMenu bank = BankMenu.instance;
         Assert.False(bank.openAccountButton.activeSelf);
         bank.OpenAccountButton();
@@ -240,7 +223,7 @@ public class ServiceJobsTests
         EnterCity();
         InventoryManager.instance.AddItemToInventory(ITEM_TYPES.TRASH, 50);
         Game.Run(1);
-        ClickBuilding(Building.buildingTypes.TRASH);
+        Game.ClickBuilding(Building.buildingTypes.TRASH);
         Assert.True(TrashMenu.isShowing);
         TrashMenu menu = Menu<TrashMenu>();
         Assert.Equal("你已经50件废品回收，一共…… £3.50", menu.theText.text);
@@ -258,7 +241,7 @@ public class ServiceJobsTests
         InventoryManager.instance.AddItemToInventory(ITEM_TYPES.TRASH, 50);
         InventoryManager.instance.AddItemToInventory(ITEM_TYPES.BIN_LINERS, 2);
         Game.Run(1);
-        ClickBuilding(Building.buildingTypes.TRASH);
+        Game.ClickBuilding(Building.buildingTypes.TRASH);
         TrashMenu menu = Menu<TrashMenu>();
         menu.buy();
         Assert.Equal(5f + 50 * 0.07f * 1.4f, Tramp.cashAmount, 3);
@@ -278,7 +261,7 @@ public class ServiceJobsTests
         Tramp.theTramp.giveCash(200);
         Tramp.hasJob = true;
         Game.Run(1);
-        ClickBuilding(Building.buildingTypes.HOUSE);
+        Game.ClickBuilding(Building.buildingTypes.HOUSE);
         Assert.True(HouseMenu.isShowing);
         HouseMenu menu = Menu<HouseMenu>();
         Assert.True(menu.theRestButton.activeSelf);
@@ -296,7 +279,7 @@ public class ServiceJobsTests
         EnterCity();
         Tramp.theTramp.giveCash(200);
         Game.Run(1);
-        ClickBuilding(Building.buildingTypes.HOUSE);
+        Game.ClickBuilding(Building.buildingTypes.HOUSE);
         HouseMenu menu = Menu<HouseMenu>();
         Assert.False(menu.jobToggle.isOn);
         Assert.True(menu.moneyToggle.isOn);
@@ -328,7 +311,7 @@ public class ServiceJobsTests
     public void Subway_RideTheTrainUntilNight()
     {
         EnterCityAtLevelSix();
-        ClickBuilding(Building.buildingTypes.SUBWAY);
+        Game.ClickBuilding(Building.buildingTypes.SUBWAY);
         Assert.True(SubwayMenu.isShowing);
         SubwayMenu.instance.BuyTicketButton();
         Assert.True(Tramp.theTramp.isInTrain);
@@ -354,7 +337,7 @@ public class ServiceJobsTests
         EnterCityAtLevelSix();
         Tramp.theTramp.giveCash(-3);
         Game.Run(1);
-        ClickBuilding(Building.buildingTypes.SUBWAY);
+        Game.ClickBuilding(Building.buildingTypes.SUBWAY);
         SubwayMenu subway = SubwayMenu.instance;
         Assert.False(subway.thebuyButton.enabled);
         subway.BuyTicketButton();
