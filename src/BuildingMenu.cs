@@ -224,7 +224,7 @@ public class BuildingMenu : MonoBehaviour
         allItem3.Clear();
 
         // One entry per loop pass; the shop index p seeds GenerateShopLists.
-        for (int p = 0; p < theShops.Count - 1; p++)
+        for (int p = 0; p < theShops.Count; p++)
         {
             itemTypes[] items = GenerateShopLists(p);
             allItem1.Add(items[0]);

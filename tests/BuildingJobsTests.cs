@@ -271,6 +271,16 @@ public class BuildingJobsTests
 
         Assert.Equal(menu.sanitariesPrice, IM.GetPriceForItem(ITEM_TYPES.SANITARIES));
         Assert.NotEqual(menu.sanitizerPrice, IM.GetPriceForItem(ITEM_TYPES.SANITARIES));
+
+        // The shop that stands last in the list opens with its three items like the others.
+        menu.leaveButton();
+        Game.Run(2);
+        int last = menu.theShops.Count - 1;
+        Enter(Building.buildingTypes.SHOP, menu.theShops.GetRange(0, last).ToArray());
+        Assert.True(BuildingMenu.isShowing);
+        Assert.Same(menu.theShops[last], BuildingMenu.theCurrentBuilding);
+        foreach (var (slot, stock) in new[] { ("item1Type", menu.allItem1), ("item2Type", menu.allItem2), ("item3Type", menu.allItem3) })
+            Assert.Equal(stock[last], typeof(BuildingMenu).GetField(slot, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(menu));
         Assert.Empty(Game.Errors);
     }
 
