@@ -172,10 +172,11 @@ public class WorkJobsTests
             Assert.Equal(eaten, GM.trashUseCount);
             Assert.InRange(T.hunger - hunger, 22, 33);
         }
-        // Sooner or later the food was bad: the tramp falls sick and is told so.
+        // Sooner or later the food was bad: the tramp falls sick and is told so, unless a perk earned
+        // by the same meal waits first (the popup queue drops a second request made under the bin's popup).
         Assert.True(T.isSick);
         Assert.True(Popup.isShowing);
-        Assert.Equal(Popup.POPUP_TYPES.SICK, P.theType);
+        Assert.Contains(P.theType, new[] { Popup.POPUP_TYPES.SICK, Popup.POPUP_TYPES.PERK_CHOICE });
         Assert.Empty(Game.Errors);
     }
 
@@ -326,11 +327,13 @@ public class WorkJobsTests
             EatIfHungry();
             float happiness = T.happiness;
             EnterJobCentre();
+            // The answer shows for two seconds; a refusal then makes way for a new offer.
+            string answer = menu.theDescriptionText.text;
             Game.Run(5);
             Assert.False(JobsMenu.applicationInProgress);
             if (!Tramp.hasJob)
             {
-                Assert.Equal("你的申请……被拒了。希望下次能通过吧", menu.theDescriptionText.text);
+                Assert.Equal("你的申请……被拒了。希望下次能通过吧", answer);
                 Assert.Equal("申请", menu.applyButton.GetComponentInChildren<Text>(true).text);
             }
             else
@@ -382,8 +385,10 @@ public class WorkJobsTests
         if (!leftEarly) Assert.Equal(20.70f, Tramp.cashAmount - cash, 2);
         Assert.Equal(days + 1, GM.daysWorked);
         Assert.True(Tramp.hasWorkedToday);
-        Assert.Equal("现在太晚了不能上班。\n\n明天再来。", menu.theDescriptionText.text);
-        Assert.False(menu.applyButton.activeSelf);
+        // A punctual worker sent home early may work again today; otherwise it is too late.
+        bool again = leftEarly && menu.currentWorkBuffs.Contains(WORK_BUFFS.PUNCTUAL);
+        Assert.Equal(again ? "洗盘子和擦桌子\n\n3.45每小时\n\n到达10AM" : "现在太晚了不能上班。\n\n明天再来。", menu.theDescriptionText.text);
+        Assert.Equal(again, menu.applyButton.activeSelf);
         // Then what the shift brought (a new work buff in the next free slot, say); the pay rise stays.
         for (int k = 0; k < 4 && RunUntil(() => Popup.isShowing, 2); k++) ClosePopups();
         Assert.Equal((int)WORK_BUFFS.PAY_RISE, PlayerPrefs.GetInt("WORKBUFF1"));
@@ -419,7 +424,10 @@ public class WorkJobsTests
         Assert.Equal(JOB_EVENT_TYPES.CAFE_LEAVE_EARLY, JobsMenu.theJobsMenu.currentJobEvent);
         Assert.EndsWith("赚得 £9.00", P.theBodyText.text);
         P.ResumeButton();
-        Assert.True(RunUntil(() => Popup.isShowing && P.theType == Popup.POPUP_TYPES.JOB_EVENT, 5));
+        // What else the shift brought (a work buff, say) may show first.
+        for (int k = 0; k < 4 && !RunUntil(() => Popup.isShowing && P.theType == Popup.POPUP_TYPES.JOB_EVENT, 3); k++)
+            P.ResumeButton();
+        Assert.Equal(Popup.POPUP_TYPES.JOB_EVENT, P.theType);
         Assert.Equal("今天生意清淡，没有顾客光临。你的经理告诉你今天剩下的时间休班。", P.theBodyText.text);
         Assert.Empty(Game.Errors);
     }
