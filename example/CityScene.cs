@@ -237,6 +237,10 @@ public static partial class SceneSetup
         gameManager.lamp = prefabs["lamp"];
         gameManager.decorations = new[] { prefabs["road"], prefabs["junk"], prefabs["animatedDecor"] };
 
+        // Started before the tramp, as the scene's script order has it: the tramp and the intro read
+        // the fast start setting that PauseMenu.Start loads.
+        var pause = Add<PauseMenu>("PauseMenu", ui);
+
         // Started after GameManager, whose Start they read.
         GameObject trampObject = Obj("Tramp", typeof(Tramp), typeof(AudioSource));
         trampObject.transform.position = new Vector3(0, -1.2f, 5);
@@ -275,7 +279,6 @@ public static partial class SceneSetup
         nights.loseDogEvent = GameData.LoseDogEvent();
         nights.drugsEvent = GameData.DrugsEvent();
 
-        var pause = Add<PauseMenu>("PauseMenu", ui);
         timeManager.thePauseMenu = pause;
         // The pause menu's resolution change asks for confirmation through the scene's timer.
         var resolutionTimer = Add<ResolutionTimer>("ResolutionTimer", ui);

@@ -25,9 +25,9 @@ public class MenuJobsTests
     }
 
     /// <summary>A new game: the start button opens the story screen, and there starts the city.</summary>
-    static void StartNewRun()
+    static void StartNewRun(bool keepSave = false)
     {
-        Game.Boot(0);
+        Game.Boot(0, keepSave);
         Manager menu = OpenMenu();
         menu.BeginGame();
         Game.Run(2);
@@ -364,6 +364,11 @@ public class MenuJobsTests
         Assert.Equal("右键移动", settings.mouseModeButtonText.text);
         Assert.Equal(0.4f, GameManager.SFXVolume);
         Assert.Equal(0.7f, AudioListener.volume);
+
+        // Fast start: a new game shows no intro pages and the tramp can move at once.
+        StartNewRun(true);
+        Assert.False(StartText.isShowing);
+        Assert.True(Tramp.theTramp.canMove);
         Assert.Empty(Game.Errors);
     }
 
