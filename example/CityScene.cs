@@ -288,6 +288,14 @@ public static partial class SceneSetup
         pause.jobsMenu = Inactive(Child(pause.gameObject, "JobInfoMenu", typeof(JobInfoMenu)));
         // One icon per work-buff slot (JobsMenu.currentWorkBuffs holds five).
         pause.jobsMenu.GetComponent<JobInfoMenu>().workBuffIcons = Pool<WorkBuffIcon>("WorkBuffIcon", pause.jobsMenu.transform, 5, true);
+        // One icon per malady under the malady page; opening the page shows those held.
+        pause.maladyMenu = Inactive(Child(pause.gameObject, "MaladyMenu"));
+        foreach (MaladyTypes malady in Enum.GetValues(typeof(MaladyTypes)))
+        {
+            var icon = Obj("Malady" + malady, pause.maladyMenu.transform, typeof(MaladyIcon), typeof(Image)).GetComponent<MaladyIcon>();
+            icon.type = malady;
+            icon.theImage = icon.GetComponent<Image>();
+        }
         pause.perkMenu = Child(pause.gameObject, "PerkMenu");
         var perkTypes = (PerkButton.perkType[])Enum.GetValues(typeof(PerkButton.perkType));
         pause.perks = new PerkButton[perkTypes.Length];

@@ -62,9 +62,16 @@ public class PauseJobsTests
         Assert.Equal("Lv 0", Pause.cityMenu.GetComponent<CityMenu>().policeFundingLevelText.text);
         Pause.SwitchToJobsMenu();
         Assert.True(Pause.jobsMenu.activeInHierarchy && !Pause.cityMenu.activeSelf && !Pause.jobsMenuButton.activeSelf);
+        MaladyManager.instance.AddMalady(MaladyTypes.ANXIETY);
         Pause.SwitchToMaladyMenu();
         Assert.True(Pause.maladyMenu.activeInHierarchy && !Pause.jobsMenu.activeSelf && !Pause.maladyMenuButton.activeSelf);
         Assert.Equal("选择疾病可查看详情", MaladyManager.instance.descriptionText.text);
+        // The page shows an icon for each malady held and no other; hovering one describes it.
+        MaladyIcon[] shown = Pause.maladyMenu.GetComponentsInChildren<MaladyIcon>().Where(i => i.theImage.enabled).OrderBy(i => i.type).ToArray();
+        Assert.Equal(new[] { MaladyTypes.ALC_ADDICT, MaladyTypes.ANXIETY }, shown.Select(i => i.type));
+        shown[1].SetText();
+        Assert.Equal(MaladyManager.instance.GetText(MaladyTypes.ANXIETY), MaladyManager.instance.descriptionText.text);
+        Assert.NotEmpty(MaladyManager.instance.descriptionText.text);
         Pause.SwitchToPerkMenu();
         Assert.True(Pause.perkMenu.activeInHierarchy && !Pause.maladyMenu.activeSelf && !Pause.perkMenuButton.activeSelf);
         Pause.OpenSpecialInventory();
