@@ -172,8 +172,10 @@ public class CharacterSelectorMenu : MonoBehaviour {
 		mentalStarImage.gameObject.SetActive(ProgressionManager.instance.MENTAL_MAX_REALITY_LEVEL > 0);
 		abandonedStarImage.gameObject.SetActive(ProgressionManager.instance.ABANDONED_MAX_REALITY_LEVEL > 0);
 
-		// The gender is reset to MALE every time this menu starts, whatever was saved before.
-		ProgressionManager.instance.currentGender = GENDERS.MALE;
+		// The gender is reset to MALE, as the story screen's gender buttons start, unless a saved run
+		// is there to continue with its own.
+		if (PlayerPrefs.GetInt("saveExists", 0) == 0)
+			ProgressionManager.instance.currentGender = GENDERS.MALE;
 		theManager.UpdateRealityUI();
 
 		DoDidYouKnowText();

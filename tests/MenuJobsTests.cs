@@ -253,13 +253,26 @@ public class MenuJobsTests
         Assert.Equal(2, PM.currentRealityLevel);
         Assert.Empty(Game.Errors);
 
-        // The run, quit and continued after a restart, keeps its class and reality level.
+        // The run, quit and continued after a restart, keeps its class, gender and reality level.
         QuitFromThePauseMenu();
         Game.Restart(0);
         OpenMenu().BeginGame();
         Game.Run(3);
         Assert.Equal(GameManager.CHARACTER_CLASS.VETERAN, PM.currentCharacterClass);
+        Assert.Equal(GENDERS.TRANS, PM.currentGender);
+        Assert.Equal((int)GENDERS.TRANS, PlayerPrefs.GetInt("PROG_GENDER"));
         Assert.Equal(2, PM.currentRealityLevel);
+
+        // A new game after abandoning that run starts at male again.
+        QuitFromThePauseMenu();
+        Game.Restart(0);
+        menu = OpenMenu();
+        menu.BeginGameNew();
+        menu.BeginGameNew();
+        Game.Run(2);
+        Assert.Equal(1f, menu.theStoryGroup.alpha);
+        Assert.Equal(GENDERS.MALE, PM.currentGender);
+        Assert.False(PM.isFemaleVisual);
     }
 
     [Fact]
