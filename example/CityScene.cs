@@ -179,7 +179,12 @@ public static partial class SceneSetup
         floating.iconTextPool = Pool<FloatingText>("IconFloatingText", floating.transform, 8, true);
         Add<SaturationController>("SaturationController").thePP = cam.GetComponent<PostProcessingBehaviour>();
         Add<SunbeamManager>("SunbeamManager").sunbeam = prefabs["sunbeam"];
-        Add<SubwayManager>("SubwayManager");
+        // The train's carriage, below the street and out of its view; its art is a blank placeholder.
+        var subway = Add<SubwayManager>("SubwayManager");
+        subway.theCarriage = Obj("SubwayCarriage", typeof(SpriteRenderer)).transform;
+        subway.theCarriage.position = new Vector3(0, -40, 5);
+        subway.passengerCount = 3;
+        subway.passengerSpacing = 2.5f;
 
         // The building menus; Building.Start hands them out and hides their panels.
         selector.thePanel = Menu<BuildingMenu>("ShopMenu", ui, out selector.theShop);

@@ -307,24 +307,78 @@ public class ServiceJobsTests
         EnterCity(true);
     }
 
+    /// <summary>A click on the passenger (the engine sends it OnMouseDown), once what is up has been answered; true if they take the ask.</summary>
+    static bool Ask(Person passenger)
+    {
+        for (int i = 0; i < 60 && (Person.someoneIsTalking || !Tramp.theTramp.canMove || Popup.isShowing); i++)
+        {
+            if (Popup.isShowing && Popup.thePopup.theType == Popup.POPUP_TYPES.PERK_CHOICE) PerkChooser.instance.Choice1();
+            else if (Popup.isShowing) Popup.thePopup.ResumeButton();
+            Game.Run(0.5f);
+        }
+        Input.ClickMouse(0);
+        typeof(Person).GetMethod("OnMouseDown", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(passenger, null);
+        return passenger.thisIsTalking;
+    }
+
+    /// <summary>The tramp walks over and begs; the passenger answers, and cash changes by what begging earned, as on the street.</summary>
+    static void Answer(Person passenger)
+    {
+        GameManager gm = GameManager.theGameManager;
+        int begs = gm.begCount;
+        float cash = Tramp.cashAmount, earned = gm.beggingCashEarnedToday;
+        for (int i = 0; i < 360 && (passenger.thisIsTalking || Person.someoneIsTalking || passenger.currentState == Person.PersonStates.STATE_TALKING || !Tramp.theTramp.canMove); i++)
+            Game.Run(1f / 30);
+        Assert.Equal(begs + 1, gm.begCount);
+        Assert.Equal(gm.beggingCashEarnedToday - earned, Tramp.cashAmount - cash, 3);
+    }
+
     [Fact]
-    public void Subway_RideTheTrainUntilNight()
+    public void Subway_BegThePassengersUntilNight()
     {
         EnterCityAtLevelSix();
+        Tramp tramp = Tramp.theTramp;
         Game.ClickBuilding(Building.buildingTypes.SUBWAY);
         Assert.True(SubwayMenu.isShowing);
+        Vector3 street = tramp.transform.position;
         SubwayMenu.instance.BuyTicketButton();
-        Assert.True(Tramp.theTramp.isInTrain);
+        Assert.True(tramp.isInTrain);
         Assert.Equal(1f, Tramp.cashAmount, 3);
         Game.Run(2);
-        Assert.False(Tramp.theTramp.theRenderer.enabled);
-        Assert.False(Tramp.theTramp.canMove);
-        Assert.Equal(20f, Time.timeScale);
-        for (int i = 0; i < 120 && TimeManager.hours < 21; i++) Game.Run(1);
-        Game.Run(2);
-        Assert.False(Tramp.theTramp.isInTrain);
-        Assert.True(Tramp.theTramp.theRenderer.enabled);
+        // In the carriage, off the street and not at its height: shown, free to move, the clock at its own pace.
+        float carriage = tramp.transform.position.y;
+        Assert.NotEqual(street.y, carriage);
+        Assert.True(tramp.theRenderer.enabled);
+        Assert.True(tramp.canMove);
         Assert.Equal(1f, Time.timeScale);
+        // The passengers are the street's own people.
+        Person[] passengers = Object.FindObjectsOfType<Person>().Where(p => p.transform.position.y == carriage).OrderBy(p => p.transform.position.x).ToArray();
+        Assert.True(passengers.Length >= 2);
+        PedestrianManager people = PedestrianManager.thePedestrianManager;
+        Assert.All(passengers, p => Assert.Contains(p.gameObject, people.personPool.Concat(people.personWinterPool)));
+
+        // The first passenger answers at most three asks (a refusal, an insult or a big gift ends it sooner); the fourth is refused.
+        int asks = 0;
+        for (; asks < 4 && Ask(passengers[0]); asks++) Answer(passengers[0]);
+        Assert.InRange(asks, 1, 3);
+        for (; asks < 4; asks++) Assert.False(Ask(passengers[0]));
+        Assert.True(Ask(passengers[1]));
+        Answer(passengers[1]);
+        Assert.Equal(carriage, tramp.transform.position.y);
+
+        // The day runs out in the train; at nine the tramp is back where it boarded, at street height, and the night comes.
+        for (int i = 0; i < 300 && TimeManager.hours < 21; i++)
+        {
+            if (Popup.isShowing) Popup.thePopup.ResumeButton();
+            Game.Run(1);
+        }
+        Game.Run(1);
+        Assert.False(tramp.isInTrain);
+        Assert.Equal(new Vector3(street.x, -1.04f, street.z), tramp.transform.position);
+        Assert.True(tramp.theRenderer.enabled);
+        Assert.DoesNotContain(Object.FindObjectsOfType<Person>(), p => p.transform.position.y == carriage);
+        for (int i = 0; i < 40 && !NightEvent.isShowing; i++) Game.Run(1);
+        Assert.True(NightEvent.isShowing);
         Assert.Empty(Game.Errors);
     }
 
