@@ -5,9 +5,10 @@ using UnityEngine.EventSystems;
 
 /// <summary>
 /// A street bin, placed from a prefab by GameManager.createLevelData, which keeps every bin in
-/// allTrashCans. A click waits for the tramp to reach it, then offers a search (the TRASH popup),
-/// lights it when the tramp has picked a lighter or matches, or lets the tramp warm up at it while
-/// it burns. TimeManager puts every fire out at dawn through Reset.
+/// allTrashCans. A click waits for the tramp to reach it, then offers a search (the TRASH popup, or
+/// the policeman's chase with police near), lights it when the tramp has picked a lighter or
+/// matches, or lets the tramp warm up at it while it burns. TimeManager puts every fire out at
+/// dawn through Reset.
 /// </summary>
 public class Trash : MonoBehaviour
 {
@@ -65,6 +66,13 @@ public class Trash : MonoBehaviour
                 Tramp.theTramp.isSettingFireFast = false;
                 TrashFireMenu.instance.currentTrash = this;
                 TrashFireMenu.instance.StartBreakIn();
+            }
+            // With police near, the tramp is held and chased for searching the bin.
+            else if (Tramp.theTramp.isPoliceNear)
+            {
+                Tramp.theTramp.canMove = false;
+                PedestrianManager.thePedestrianManager.theCurrentPoliceman.isChasingForTrash = true;
+                PedestrianManager.thePedestrianManager.theCurrentPoliceman.DoChase();
             }
             else
             {

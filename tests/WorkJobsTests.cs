@@ -132,6 +132,8 @@ public class WorkJobsTests
     {
         ClosePopups();
         StandBy(bin);
+        // Out of sight of the police, who would chase the tramp off the bin.
+        Assert.True(RunUntil(() => !T.isPoliceNear && !Person.policeChasing, 120));
         MouseDown(bin);
         Game.Run(0.5f);
     }
@@ -141,6 +143,21 @@ public class WorkJobsTests
     {
         EnterCity(() => PlayerPrefs.SetFloat("hunger", 50));
         Trash bin = NearestBin();
+
+        // In sight of a police officer, the search brings the officer over, who warns the tramp off
+        // the bin (unless in a kind mood).
+        StandBy(bin);
+        Assert.True(RunUntil(() => T.isPoliceNear, 300));
+        MouseDown(bin);
+        Game.Run(0.5f);
+        Assert.False(Popup.isShowing);
+        Assert.True(Person.policeChasing);
+        var warnings = new[] { "喂，你不可以这样，快走。", "喂，你不能就这么乱翻别人的垃圾！", "我警告你，快住手。" };
+        var said = new System.Collections.Generic.HashSet<string>();
+        Assert.True(RunUntil(() => { said.UnionWith(MessageBubbleManager.instance.currentBubbles.Select(b => b.theText.text)); return !Person.policeChasing && T.canMove; }, 60));
+        Assert.Equal(T.policeWarningCount == 1, said.Overlaps(warnings));
+        Assert.Equal(0, GM.totalTrashUseCount);
+
         int eaten = 0;
         for (int search = 1; search <= 120 && !T.isSick; search++)
         {
@@ -170,7 +187,8 @@ public class WorkJobsTests
             eaten++;
             Game.Run(3);
             Assert.Equal(eaten, GM.trashUseCount);
-            Assert.InRange(T.hunger - hunger, 22, 33);
+            // 23 to 33 (24 to 49 with the forager perk a perk choice may give), less the seconds' wear.
+            Assert.InRange(T.hunger - hunger, 20, 49);
         }
         // Sooner or later the food was bad: the tramp falls sick and is told so, unless a perk earned
         // by the same meal waits first (the popup queue drops a second request made under the bin's popup).
