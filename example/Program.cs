@@ -5,8 +5,9 @@ using UnityEngine.SceneManagement;
 
 /// <summary>
 /// The start: does the host's part (registers each scene's objects), loads a scene and runs the player
-/// loop. `dotnet run --project example -- [scene] [seconds]`: the scene to start in (0 menu, 1 city,
-/// 2 death, 3 ending; 0 by default) and how many seconds of game time to play (20 by default).
+/// loop. `dotnet run --project example -- [scene] [seconds]`: the scene to start in (0 menu or 1 city;
+/// 0 by default) and how many seconds of game time to play (20 by default). The death screen (2) and
+/// the ending (3) are reached by play (happiness at 0; renting a home), from the run the city hands on.
 /// </summary>
 public static class Program
 {
