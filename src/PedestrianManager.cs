@@ -134,7 +134,7 @@ public class PedestrianManager : MonoBehaviour {
         StartCoroutine("wait");
     }
 
-    void SpawnPedestrian()
+    public GameObject SpawnPedestrian()
     {
         if (GameManager.theGameManager.isWinter == true)
         {
@@ -162,6 +162,7 @@ public class PedestrianManager : MonoBehaviour {
                     index = 0;
                 }
             }
+            return personWinterPool[index];
 
         }
         else
@@ -188,6 +189,7 @@ public class PedestrianManager : MonoBehaviour {
                     index = 0;
                 }
             }
+            return personPool[index];
 
         }
     }

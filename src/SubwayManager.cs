@@ -56,23 +56,13 @@ public class SubwayManager : MonoBehaviour
         // No walkers come down from the street until the ride ends; those about now are left
         // behind and walk out of bounds.
         PedestrianManager.thePedestrianManager.StopCoroutine("wait");
-        // The passengers are the street's people not out walking (the winter pool in winter), each
-        // counted in and enabled as the spawner does it, standing along the carriage from the tramp.
-        List<GameObject> pool = PedestrianManager.thePedestrianManager.personPool;
-        if (GameManager.theGameManager.isWinter)
+        // The passengers are the street's people not out walking, counted in and enabled by the
+        // spawner (the pool holds enough for the walkers and passengers together), standing along
+        // the carriage from the tramp.
+        for (int i = 0; i < passengerCount; i++)
         {
-            pool = PedestrianManager.thePedestrianManager.personWinterPool;
-        }
-        int index = Random.Range(0, pool.Count);
-        for (int i = 0; i < pool.Count && passengers.Count < passengerCount; i++, index++)
-        {
-            GameObject passenger = pool[index % pool.Count];
-            if (passenger.activeInHierarchy)
-            {
-                continue;
-            }
             PedestrianManager.currentPeople++;
-            passenger.SetActive(true);
+            GameObject passenger = PedestrianManager.thePedestrianManager.SpawnPedestrian();
             // A walker with no pace stands still.
             passenger.GetComponent<Person>().walkSpeed = 0;
             passengers.Add(passenger);

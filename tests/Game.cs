@@ -76,6 +76,12 @@ public static class Game
 
     public static void Run(float seconds) { EngineLoop.Run(seconds); }
 
+    /// <summary>A passer-by's answer is still under way (or the tramp is held by it).</summary>
+    public static bool Talking(Person p)
+    {
+        return p.thisIsTalking || Person.someoneIsTalking || p.currentState == Person.PersonStates.STATE_TALKING || !Tramp.theTramp.canMove;
+    }
+
     /// <summary>The tramp stands by the nearest building of the type, the player clicks its door and the tramp walks in.</summary>
     public static Building ClickBuilding(Building.buildingTypes type)
     {

@@ -327,7 +327,7 @@ public class ServiceJobsTests
         GameManager gm = GameManager.theGameManager;
         int begs = gm.begCount;
         float cash = Tramp.cashAmount, earned = gm.beggingCashEarnedToday;
-        for (int i = 0; i < 360 && (passenger.thisIsTalking || Person.someoneIsTalking || passenger.currentState == Person.PersonStates.STATE_TALKING || !Tramp.theTramp.canMove); i++)
+        for (int i = 0; i < 360 && Game.Talking(passenger); i++)
             Game.Run(1f / 30);
         Assert.Equal(begs + 1, gm.begCount);
         Assert.Equal(gm.beggingCashEarnedToday - earned, Tramp.cashAmount - cash, 3);

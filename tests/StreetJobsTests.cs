@@ -92,11 +92,6 @@ public class StreetJobsTests
         return found;
     }
 
-    static bool Talking(Person p)
-    {
-        return p.thisIsTalking || Person.someoneIsTalking || p.currentState == Person.PersonStates.STATE_TALKING || !T.canMove;
-    }
-
     /// <summary>Opens the pause menu's bag and clicks the item's button.</summary>
     static void UseItem(ITEM_TYPES item)
     {
@@ -127,7 +122,7 @@ public class StreetJobsTests
             {
                 int before = GM.begCount, pointsBefore = PerkManager.instance.beggingPoints;
                 float had = Tramp.cashAmount, earned = GM.beggingCashEarnedToday;
-                RunWhile(() => Talking(p) && !Object.FindObjectOfType<ChoiceBubbles>(), 12);
+                RunWhile(() => Game.Talking(p) && !Object.FindObjectOfType<ChoiceBubbles>(), 12);
                 answered += GM.begCount - before;
                 // Begging points rise with each answer (back to 0 when they earn a begging perk).
                 points |= PerkManager.instance.beggingPoints != pointsBefore;
@@ -186,7 +181,7 @@ public class StreetJobsTests
             Person p = NextPasserBy(null);
             if (p == null || !ClickOn(p)) continue;
             float had = Tramp.cashAmount;
-            RunWhile(() => Talking(p), 12);
+            RunWhile(() => Game.Talking(p), 12);
             offers++;
             // Whether they buy or not, they take no second offer.
             Assert.False(ClickOn(p) && p.thisIsTalking);
@@ -216,7 +211,7 @@ public class StreetJobsTests
         {
             Person p = NextPasserBy(true);
             if (p == null || !ClickOn(p)) continue;
-            RunWhile(() => Talking(p) && !Person.policeChasing, 12);
+            RunWhile(() => Game.Talking(p) && !Person.policeChasing, 12);
             RunWhile(() => Person.policeChasing && !PrisonEvent.isShowing, 30);
         }
     }
