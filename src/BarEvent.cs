@@ -167,6 +167,10 @@ public class BarEvent : MonoBehaviour
 				{
 					bodyText.text = "你正要去酒吧买酒喝，被后面传来的一个声音给叫住了：\n\n“喂，把你的钱收起来，这杯我请了！”\n\n你转过身来一看，原来是那天晚上你帮助过的流浪汉，他脸上挂着微笑。\n\n“走，找个桌子坐下来……”\n\n你们聊了几个小时的街头生活，被人款待的感觉让你感觉非常快乐。";
 				}
+				else
+				{
+					goto case 0;
+				}
 				Tramp.theTramp.changeReputation(4.0f);
 				Tramp.theTramp.changeHappiness(Random.Range(15, 25), false, 0f);
 				Tramp.theTramp.giveCash(Random.Range(3, 5));
