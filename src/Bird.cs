@@ -105,6 +105,8 @@ public class Bird : MonoBehaviour
 		// a leftover tween would fight the new move.
 		iTween.Stop(base.gameObject);
 		LeanTween.cancel(base.gameObject);
+		StopCoroutine("airWait");
+		StopCoroutine("peckWait");
 		switch (theState)
 		{
 		case birdStates.STATE_IN_AIR:
