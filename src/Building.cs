@@ -722,7 +722,7 @@ public class Building : MonoBehaviour {
                 return;
 
             // This guard blocks a second walk and menu while one is pending. Each fade coroutine
-            // clears it once its menu is shown, so a path that opens no menu leaves it set.
+            // clears it once its menu is shown, and a path that opens no menu clears it itself.
             if (isWaitingToGoIn)
                 return;
             isWaitingToGoIn = true;
@@ -733,8 +733,8 @@ public class Building : MonoBehaviour {
             Ray ray = Tramp.theTramp.orthoCam.ScreenPointToRay(Input.mousePosition);
             buildingTypes preHover = buildingTypes.NOTHING;
 
-            // When the ray hits nothing, hit stays at its default value, and the code below reads
-            // hit.collider without a check.
+            // When the ray hits nothing, hit stays at its default value, and the code below clears
+            // the guard and stops, as it does for a collider that is not a box.
             if (Physics.Raycast(ray, out hit)) {
 
 
@@ -752,6 +752,10 @@ public class Building : MonoBehaviour {
             MusicManager.theMusicManager.BigClick();
             enterIcon.hide();
             BoxCollider b = (hit.collider as BoxCollider);
+            if (b == null) {
+                isWaitingToGoIn = false;
+                return;
+            }
             // The walk target is only the x position of the clicked collider's centre. The tramp
             // keeps its own y and z.
             float xOffset = hit.collider.gameObject.transform.position.x + b.center.x;
@@ -769,10 +773,13 @@ public class Building : MonoBehaviour {
             yield return null;
         }
 
-			// If control was taken away during the walk, no menu opens and isWaitingToGoIn stays
-			// true.
+			// If control was taken away during the walk, no menu opens and isWaitingToGoIn is
+			// cleared.
 			if (!Tramp.theTramp.canMove)
+			{
+				isWaitingToGoIn = false;
 				yield break;
+			}
 
             currentSelectedBuilding = this;
 
@@ -785,6 +792,7 @@ public class Building : MonoBehaviour {
 				if (GameManager.theGameManager.hasStolenToday)
 				{
 					Popup.thePopup.ShowPopup(Popup.POPUP_TYPES.NO_SHOP, string.Empty, null, PERK_TYPES.BEGGING, 0);
+					isWaitingToGoIn = false;
 					break;
 				}
 					else
@@ -801,6 +809,7 @@ public class Building : MonoBehaviour {
 				if (Tramp.theTramp.currentDelusion == DELUSION_TYPES.WONT_USE_SHELTERS)
 				{
 					Tramp.theTramp.DelusionRefuse();
+					isWaitingToGoIn = false;
 					// Refusing on a delusion leaves the coroutine before the cleanup at the end,
 					// so the enter icon and warning text are not hidden on this path.
 					yield break;
@@ -839,6 +848,7 @@ public class Building : MonoBehaviour {
 				if (Tramp.theTramp.currentDelusion == DELUSION_TYPES.WONT_USE_LIBRARIES)
 				{
 					Tramp.theTramp.DelusionRefuse();
+					isWaitingToGoIn = false;
 					yield break;
 				}
 				StopCoroutine ("libraryFade");
@@ -866,6 +876,7 @@ public class Building : MonoBehaviour {
 				if (Tramp.theTramp.currentDelusion == DELUSION_TYPES.WONT_USE_TOILETS)
 				{
 					Tramp.theTramp.DelusionRefuse();
+					isWaitingToGoIn = false;
 					yield break;
 				}
 				// The toilet closes at TOILET_CLOSE_HOUR and stays closed until the hour rolls
@@ -873,6 +884,7 @@ public class Building : MonoBehaviour {
 				if (TimeManager.hours >= GameManager.TOILET_CLOSE_HOUR)
 				{
 					Popup.thePopup.ShowPopup(Popup.POPUP_TYPES.TOILET_CLOSED, string.Empty, null, PERK_TYPES.BEGGING, 0f);
+					isWaitingToGoIn = false;
 				}
 				else
 				{

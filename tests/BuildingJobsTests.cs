@@ -178,6 +178,11 @@ public class BuildingJobsTests
         Building shelter = Enter(Building.buildingTypes.SHELTER);
         Assert.False(ShelterMenu.isShowing);
         T.currentDelusion = DELUSION_TYPES.NONE;
+        // Once the delusion has passed, the same door lets the tramp in.
+        Assert.Same(shelter, Enter(Building.buildingTypes.SHELTER));
+        Assert.True(ShelterMenu.isShowing);
+        ShelterMenu.instance.leaveButton();
+        Game.Run(3);
 
         GM.hasStolenToday = true;
         Building shop = Enter(Building.buildingTypes.SHOP, shelter);
