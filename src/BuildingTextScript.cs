@@ -76,6 +76,10 @@ if(theType != BuildingTexts.Types.BILL &&theType != BuildingTexts.Types.MAGGIE &
 			newString = "谢谢，我真的很需要这些……";
 			break;
 		}
+		if (!theText)
+		{
+			theText = GetComponent<Text>();
+		}
 		theText.text = newString;
         SaySomething(newString);
 	}
