@@ -335,7 +335,7 @@ public class ChoiceBubbles : MonoBehaviour
                 responseYesText = "别客气，伙计。";
                 responseNoText = "你这个穷样是装的吧?不行。";
                 // r picks both the offer and what finalChoiceWait gives: r < 4 here shows fruit,
-                // yet rewards use r < 3 for fruit, so r of 3 shows fruit and pays out crisps.
+                // and rewards use the same r < 4 band for fruit.
                 if (r < 4)
                 {
                     personText = "我这儿有些水果，你要吗?";
@@ -393,8 +393,8 @@ public class ChoiceBubbles : MonoBehaviour
                 }
                 responseYesText = "别客气，伙计。";
                 responseNoText = "你这个穷样是装的吧?不行。";
-                // As in the FOOD case, the text bands here (r < 4, r < 8) differ from the reward
-                // bands (r < 3, r < 8) in finalChoiceWait.
+                // As in the FOOD case, the text bands here (r < 4, r < 8) match the reward
+                // bands (r < 4, r < 8) in finalChoiceWait.
                 if (r < 4)
                 {
                     personText = "我这儿有些湿巾，你要吗?";
@@ -453,7 +453,7 @@ public class ChoiceBubbles : MonoBehaviour
         yield return new WaitForSeconds(1.6f);
         // The outcome depends on the choice type, on r (the same roll that picked the dialogue in
         // createChoice), and on which bubble was picked. The rewards have to line up with those
-        // lines: for food and special choices, r < 3 and r < 8 are the second and third offers,
+        // lines: for food and special choices, r < 4 and r < 8 are the second and third offers,
         // and the rest is the first offer.
         switch (theChoiceType)
         {
@@ -490,7 +490,7 @@ public class ChoiceBubbles : MonoBehaviour
                 }
                 break;
             case choiceTypes.CHOICE_FOOD:
-                if (r < 3)
+                if (r < 4)
                 {
                     if (chooseYes)
                     {
@@ -538,7 +538,7 @@ public class ChoiceBubbles : MonoBehaviour
                 }
                 break;
             case choiceTypes.CHOICE_SPECIAL:
-                if (r < 3)
+                if (r < 4)
                 {
                     if (chooseYes)
                     {
