@@ -292,6 +292,7 @@ public class DayLabourManager : MonoBehaviour
     public void AskForMoreButton()
     {
         if (isWorking) { return; }
+        bool bargainPending = waitingForBargainResponse;
         waitingForBargainResponse = false;
     	// 70% chance the employer agrees; the raise costs 20% more risk.
     	if (Random.value > 0.3f)
@@ -300,7 +301,7 @@ public class DayLabourManager : MonoBehaviour
     		currentJob.badEventChance *= 1.2f;
     		saySomething ("我可以的……", truck);
     		SetupUI ();
-    		if ((Random.Range (0, 10) < 6) && (currentCompetitors.Count > 0) && (!waitingForBargainResponse))
+    		if ((Random.Range (0, 10) < 6) && (currentCompetitors.Count > 0) && (!bargainPending))
     		{
     			waitingForBargainResponse = true;
     			StartCoroutine ("DoBargain");
@@ -311,6 +312,14 @@ public class DayLabourManager : MonoBehaviour
     		// A refused raise ends the offer; the truck leaves after the bubble has had time to
     		// show.
     		saySomething ("不行。算了吧。", truck);
+    		GameManager.theGameManager.TogglePauseOn ();
+    		StopAllCoroutines ();
+    		if (currentCompetitors.Count > 0)
+    		{
+    			currentCompetitors [0].SetState (HOMELESS_STATES.NOT_IN_STREET, false);
+    			currentBillboard.RemoveWaitingTramp (currentCompetitors [0]);
+    			currentCompetitors.Clear ();
+    		}
     		Tramp.theTramp.canMove = true;
     		StartCoroutine (DelayedSendTruckAway (2.4f));
 			StartCoroutine ("movePanelsBack");	
@@ -329,13 +338,14 @@ public class DayLabourManager : MonoBehaviour
     public void DoItForLessButton()
     {
         if (isWorking) { return; }
+        bool bargainPending = waitingForBargainResponse;
         waitingForBargainResponse = false;
 		// Can take the wage to zero or below; there is no floor.
 		currentJob.wages--;
 		currentJob.badEventChance *= 0.8f;
 		saySomething ("你确定吗?好……", truck);
 		SetupUI ();
-		if ((Random.Range (0, 10) < 4) && (currentCompetitors.Count > 0) && (!waitingForBargainResponse))
+		if ((Random.Range (0, 10) < 4) && (currentCompetitors.Count > 0) && (!bargainPending))
 		{
 			waitingForBargainResponse = true;
 			StartCoroutine ("DoBargain");
