@@ -351,18 +351,18 @@ public class DeathManager : MonoBehaviour
 		int totalXPRequired = 0;
 
 		// Levels are 1-based while playerDataList is 0-based, so the walk starts at the entry for
-		// the current level. It counts how many whole level requirements the award covers in
-		// sequence and stops at the first one it cannot cover.
+		// the current level. It counts how many whole level requirements the award plus the stored
+		// XP covers in sequence and stops at the first one it cannot cover.
 		for (int i = progMan.currentLevel - 1; i < progMan.playerDataList.Count; i++)
 		{
 			totalXPRequired += progMan.playerDataList[i].requiredXp;
 
-			if(totalAwardedXP >= totalXPRequired)
+			if(totalAwardedXP + progMan.currentXP >= totalXPRequired)
 			{
 				numLevelsToUpgrade++;
 			}
 
-			if(totalAwardedXP < totalXPRequired)
+			if(totalAwardedXP + progMan.currentXP < totalXPRequired)
 			{
 				break;
 			}
@@ -420,8 +420,8 @@ public class DeathManager : MonoBehaviour
 			
 		barFill.fillAmount = 0;
 
-		// The fill target is worked out from the XP before AddXP runs below, so the final bar
-		// eases toward the pre-award fraction.
+		// The fill target is worked out again after AddXP runs below, so the final bar eases
+		// toward the post-award fraction.
 		float fillTarget = (float)(progMan.currentXP * (100f / progMan.GetRequiredXPForCurrentLevel())) / 100f;
 
 		if(progMan.currentLevel == ProgressionManager.MAX_LEVEL)
@@ -433,6 +433,7 @@ public class DeathManager : MonoBehaviour
 		if(progMan.currentLevel < ProgressionManager.MAX_LEVEL)
 		{
 			progMan.AddXP(totalAwardedXP);
+			fillTarget = (float)(progMan.currentXP * (100f / progMan.GetRequiredXPForCurrentLevel())) / 100f;
 		}
 
 		totalAwardedXP = 0;
