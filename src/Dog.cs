@@ -104,9 +104,9 @@ public class Dog : MonoBehaviour
             {
                 otherBoost = .25f;
             }
-            // In winter the subtraction is 0.6 plus otherBoost, so 0.85 in total when STRONG_LEGS
+            // In winter the subtraction is 0.6 minus otherBoost, so 0.35 in total when STRONG_LEGS
             // is held.
-            moveBoost -= .6f + otherBoost;
+            moveBoost -= .6f - otherBoost;
         }
         if(TimeManager.isRaining)
         {
