@@ -452,7 +452,7 @@ public class EndingDirector : MonoBehaviour
 		}
 		// The flash light is taken from whichever character was chosen, so every character prefab
 		// needs a Light in its children.
-		lightningLight = playerCharacter.GetComponentInChildren<Light>();
+		lightningLight = playerCharacter.GetComponentInChildren<Light>(true);
 		// Re-enables the chosen character, which may be the one hidden above.
 		playerCharacter.SetActive(true);
 	}
