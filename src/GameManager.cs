@@ -538,6 +538,14 @@ public class GameManager : MonoBehaviour
         // Stops everything this manager was running, including any pending perk or warning
         // coroutines.
         StopAllCoroutines();
+        if (waitingToAwardPerk)
+        {   // a perk was still pending, so pick its award back up
+            StartCoroutine("PerkAwardWait");
+        }
+        if (awardedPerkList != null && awardedPerkList.Count > 0)
+        {
+            StartCoroutine("PerkCheckWait");
+        }
         // give our tramp an extra point for the move.....
         if (movedAreaCount > 1)
         {
@@ -982,6 +990,7 @@ public class GameManager : MonoBehaviour
         trashBuildings.Clear();
         bankBuildings.Clear();
         laundretteBuildings.Clear();
+        parkBuildings.Clear();
         policeBuildings.Clear();
         allTrash.Clear();
 		allTrashCans.Clear();
@@ -1202,7 +1211,7 @@ public class GameManager : MonoBehaviour
             else if (chance < 89)
             {   // as above...
                 thePosition = new Vector3(-i * 23, -2.95f, 1.5f);
-                Instantiate(bench, thePosition, Quaternion.identity);
+                benches.Add(Instantiate(bench, thePosition, Quaternion.identity).GetComponent<Bench>());
             }
             
             // tree foreground goes last so the bus stop can sit behind...

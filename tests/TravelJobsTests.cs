@@ -431,6 +431,8 @@ public class TravelJobsTests
         Assert.Equal(Popup.POPUP_TYPES.BUS_NEW_AREA, Popup.thePopup.theType);
         float hour = TimeManager.hours;
         Popup.thePopup.YesButton();
+        // A perk earned on the bus waits for the ride to end, and so for the new city.
+        GameManager.theGameManager.AwardPerk(GameManager.thePerks.SURVIVOR);
         Game.Run(15);
 
         Assert.Equal(1, SceneManager.GetActiveScene().buildIndex);
@@ -438,6 +440,9 @@ public class TravelJobsTests
         Assert.Equal(0, Tramp.theTramp.transform.position.x, 2);
         Assert.Equal(0, GameManager.theGameManager.movedAreaCount);
         Assert.InRange(TimeManager.hours, hour, hour + 1);
+        Game.Run(3);
+        Assert.True(GameManager.theGameManager.HasPerk(GameManager.thePerks.SURVIVOR));
+        Assert.Equal(Popup.POPUP_TYPES.PERK, Popup.thePopup.theType);
         Assert.Empty(Game.Errors);
     }
 
