@@ -61,11 +61,12 @@ public class GovEvent : MonoBehaviour {
 		for (int i = 0; i < currentEventLevels.Count; i++) 
 		{
 
-			//Only if we're not already max level...
-			if(currentEventLevels[i].theType == eventType && currentEventLevels[i].level < MAX_LEVEL)
+			if(currentEventLevels[i].theType == eventType)
 			{
+				//Only if we're not already max level...
 				//Up the level by one...ab
-				currentEventLevels[i].level ++;
+				if(currentEventLevels[i].level < MAX_LEVEL)
+					currentEventLevels[i].level ++;
 
 				foundAndUpdated = true;
 				break;
@@ -158,8 +159,8 @@ public class GovEvent : MonoBehaviour {
 		{
 			int findMatchCount = 0;
 
-			// Rerolls until the type is neither one of the recent picks nor already at MAX_LEVEL.
-			while(previousEventTypes.Contains(selectedType) || GetEventLevel(selectedType) >= MAX_LEVEL)
+			// While any type qualifies, rerolls until the type is neither one of the recent picks nor already at MAX_LEVEL.
+			while(AnyTypeSelectable() && (previousEventTypes.Contains(selectedType) || GetEventLevel(selectedType) >= MAX_LEVEL))
 			{
 				findMatchCount++;
 
@@ -231,6 +232,19 @@ public class GovEvent : MonoBehaviour {
 		previousEventTypes.Add(selectedType);
 
 		return selectedType;
+	}
+
+	bool AnyTypeSelectable ()
+	{
+		foreach (TYPE t in Enum.GetValues(typeof(TYPE)))
+		{
+			if(!previousEventTypes.Contains(t) && GetEventLevel(t) < MAX_LEVEL)
+			{
+				return true;
+			}
+		}
+
+		return false;
 	}
 
 	/// <summary>

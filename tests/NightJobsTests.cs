@@ -395,6 +395,22 @@ public class NightJobsTests
     }
 
     [Fact]
+    public void WithEveryCityEventAtItsTopLevelTheNightStillEndsAndTheLevelsStay()
+    {
+        EnterCity(8, () =>
+        {
+            foreach (var e in CityEvents) PlayerPrefs.SetInt(e.key, 3);
+        });
+        Continue(Nightfall());
+        foreach (var e in CityEvents)
+        {
+            Assert.Equal(3, GovEvent.instance.GetEventLevel(e.type));
+            Assert.Equal(3, PlayerPrefs.GetInt(e.key));
+        }
+        Assert.Empty(Game.Errors);
+    }
+
+    [Fact]
     public void ACityEventAtItsTopLevelIsNotPickedAgainAndANewInflationRaisesPrices()
     {
         // A run saved with every event but inflation at the top level (3).
