@@ -144,12 +144,12 @@ public class HopeManager : MonoBehaviour {
         {
             numberOfItemsGained += thePM.playerDataList[i].requiredXp;
 
-            if (totalAwardedXP >= numberOfItemsGained)
+            if (totalAwardedXP + thePM.currentXP >= numberOfItemsGained)
             {
                 levelsGained++;
             }
 
-            if (totalAwardedXP < numberOfItemsGained)
+            if (totalAwardedXP + thePM.currentXP < numberOfItemsGained)
             {
                 break;
             }
@@ -189,7 +189,7 @@ public class HopeManager : MonoBehaviour {
 
         barFill.fillAmount = 0;
 
-        // Computed before AddXP, so it reflects the XP held before this award.
+        // Recomputed after AddXP below, so the bar reflects the XP held after this award.
         float theEndingBarFill = (thePM.currentXP * (100f / thePM.GetRequiredXPForCurrentLevel())) / 100f;
 
         levelText.text = "Lv " + thePM.currentLevel.ToString();
@@ -209,6 +209,7 @@ public class HopeManager : MonoBehaviour {
         ////FILL THE BAR
         if (thePM.currentLevel != ProgressionManager.MAX_LEVEL)
         {
+            theEndingBarFill = (thePM.currentXP * (100f / thePM.GetRequiredXPForCurrentLevel())) / 100f;
             for (float i = 0; i < 1; i += Time.deltaTime / 5f)
             {
                 theXP = Mathf.Lerp(theXP, thePM.currentXP, i);
