@@ -186,7 +186,10 @@ public class InventoryButton : MonoBehaviour, IPointerEnterHandler, IPointerExit
         float multiplier = 1f;
         // Cleared before the switch so that a failure message set by a case below is the one left
         // on screen.
-        descriptionText.text = string.Empty;
+        if (descriptionText)
+        {
+            descriptionText.text = string.Empty;
+        }
 
         // The multiplier is computed here, but no case below reads it.
         if (GameManager.theGameManager.HasPerk(GameManager.thePerks.RATIONER))
