@@ -2128,7 +2128,9 @@ public class InventoryManager : MonoBehaviour
         for (int i = 0; i < quantity && i < permItems.Count; ++i)
         {
             theInventory.Remove(permItems[i]);
+            SetItemSaveToZero(permItems[i].theType);
         }
+        SaveData();
 
         if (permItems.Count > 0)
         {

@@ -282,6 +282,12 @@ public class StreetJobsTests
         Assert.Equal(Count(ITEM_TYPES.HAT) == 0 ? "你的" + IM.GetItemName(ITEM_TYPES.HAT) + "已消失……" : null, popup);
         Assert.True(T.canMove);
         Assert.Empty(Game.Errors);
+
+        // What the cell took stays gone when the run is continued.
+        int hats = Count(ITEM_TYPES.HAT);
+        Game.Restart(1);
+        Game.Run(3);
+        Assert.Equal(hats, Count(ITEM_TYPES.HAT));
     }
 
     /// <summary>The nearest building of the type: a click on its door, and the walk until its menu is open.</summary>
