@@ -133,6 +133,11 @@ public class JobInfoMenu : MonoBehaviour {
             {
                 workBuffIcons[i].buff = JobsMenu.theJobsMenu.currentWorkBuffs[i];
             }
+
+            for (int i = JobsMenu.theJobsMenu.currentWorkBuffs.Count; i < workBuffIcons.Length; i++)
+            {
+                workBuffIcons[i].buff = WORK_BUFFS.NUM;
+            }
         }
 
         for (int i = 0; i < workBuffIcons.Length; i++)
