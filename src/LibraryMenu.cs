@@ -320,7 +320,7 @@ public class LibraryMenu : MonoBehaviour
 
         }
 
-        if (GameManager.theGameManager.HasPerk(GameManager.thePerks.STUDENT))
+        if (GameManager.theGameManager.HasPerk(GameManager.thePerks.STUDENT) && GameManager.theGameManager.shortStudyUsed == false)
         {
             timeText.text = "1H";
         }
