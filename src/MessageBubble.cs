@@ -335,7 +335,7 @@ public class MessageBubble : MonoBehaviour
         {
             if (GameManager.theGameManager.IsInBuilding())
             {
-                if (!ParkedCarMenu.isShowing && !TrashFireMenu.isShowing && !DayLabourManager.isShowing && !Tramp.theTramp.isInTrain)
+                if (!PayphoneMenu.isShowing && !SyndicateManager.isShowing && !ParkedCarMenu.isShowing && !TrashFireMenu.isShowing && !DayLabourManager.isShowing && !Tramp.theTramp.isInTrain)
                 {
                     gameObject.SetActive(false);
                 }
@@ -350,7 +350,7 @@ public class MessageBubble : MonoBehaviour
 
             if (GameManager.theGameManager.IsInBuilding())
             {
-                if (!ParkedCarMenu.isShowing && !TrashFireMenu.isShowing && !DayLabourManager.isShowing && !Tramp.theTramp.isInTrain)
+                if (!PayphoneMenu.isShowing && !SyndicateManager.isShowing && !ParkedCarMenu.isShowing && !TrashFireMenu.isShowing && !DayLabourManager.isShowing && !Tramp.theTramp.isInTrain)
                 {
                     gameObject.SetActive(false);
                 }
@@ -369,7 +369,7 @@ public class MessageBubble : MonoBehaviour
         {
             if (GameManager.theGameManager.IsInBuilding())
             {
-                if (!ParkedCarMenu.isShowing && !TrashFireMenu.isShowing && !DayLabourManager.isShowing && !Tramp.theTramp.isInTrain)
+                if (!PayphoneMenu.isShowing && !SyndicateManager.isShowing && !ParkedCarMenu.isShowing && !TrashFireMenu.isShowing && !DayLabourManager.isShowing && !Tramp.theTramp.isInTrain)
                 {
                     gameObject.SetActive(false);
                 }
