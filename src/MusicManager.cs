@@ -57,6 +57,8 @@ public class MusicManager : MonoBehaviour
     List<AudioClip> previousClips = new List<AudioClip>();
     AudioSource currentLoopingSource;
     int currentPitchID = 0;
+    private Coroutine musicDipRoutine;
+    private float musicDipVolume;
     void Awake()
     {
         // Only the first instance is kept. A later copy stops the existing music at once and
@@ -106,7 +108,10 @@ public class MusicManager : MonoBehaviour
         // After the first 3 s, changing the volume cancels every running coroutine, including
         // music fades, dips and ambience switches.
         if (Time.timeSinceLevelLoad > 3f)
+        {
             StopAllCoroutines();
+            musicDipRoutine = null;
+        }
         theAudio.volume = volume;
     }
     public void MinorFanfareSFX()
@@ -447,16 +452,22 @@ public class MusicManager : MonoBehaviour
     {
         if (theAudio.isPlaying)
         {
-            StopCoroutine(MusicDip(perkClip.length));
-            StartCoroutine(MusicDip(perkClip.length));
+            if (musicDipRoutine != null)
+                StopCoroutine(musicDipRoutine);
+            else
+                musicDipVolume = theAudio.volume;
+            musicDipRoutine = StartCoroutine(MusicDip(perkClip.length));
         }
     }
     public void DoBadFanfareMusic()
     {
         if (theAudio.isPlaying)
         {
-            StopCoroutine(MusicDip(badFanfareClip.length));
-            StartCoroutine(MusicDip(badFanfareClip.length));
+            if (musicDipRoutine != null)
+                StopCoroutine(musicDipRoutine);
+            else
+                musicDipVolume = theAudio.volume;
+            musicDipRoutine = StartCoroutine(MusicDip(badFanfareClip.length));
         }
     }
     public void DoPerkSound()
@@ -492,7 +503,7 @@ public class MusicManager : MonoBehaviour
     }
     IEnumerator MusicDip(float waitTime)
     {
-        float oldVolume = theAudio.volume;
+        float oldVolume = musicDipVolume;
         float mult = 0f;
 
         // Each frame lerps from the current volume with a growing factor, so the music is silent
@@ -513,10 +524,12 @@ public class MusicManager : MonoBehaviour
             yield return null;
             multi += Time.deltaTime / 24f;
         }
+        musicDipRoutine = null;
     }
     public void StopMusic(bool fadeOut)
     {
         StopAllCoroutines();
+        musicDipRoutine = null;
         if (fadeOut)
             StartCoroutine("FadeVolume");
         else
