@@ -78,6 +78,8 @@ public class NightEvent : MonoBehaviour
 
 	private static int daysUntilCanShowDogEvent;
 
+	private static string tradeBaseText;
+
 	private eventType currentEvent;
 
 	public CanvasGroup theGroup;
@@ -280,7 +282,11 @@ public class NightEvent : MonoBehaviour
 		if (currentNightEventObject.identifier == "交易")
 		{
 			eventTradeItem = InventoryManager.instance.GetRandomPermItemFromInventory();
-			nightEventObject.theTexts[0] = nightEventObject.theTexts[0] + InventoryManager.instance.GetItemName(eventTradeItem) + "?'";
+			if (tradeBaseText == null)
+			{
+				tradeBaseText = nightEventObject.theTexts[0];
+			}
+			nightEventObject.theTexts[0] = tradeBaseText + InventoryManager.instance.GetItemName(eventTradeItem) + "?'";
 		}
 		// The swear filter rewrites the event object's texts in place.
 		if (!GameManager.canSwear)
@@ -1116,9 +1122,6 @@ public class NightEvent : MonoBehaviour
 		Tramp.theTramp.hasCommittedCrimeToday = false;
 		GameManager.theGameManager.usedLibraryToday = false;
 		Tramp.hasWorkedToday = false;
-		// takenPills is cleared before the winter sickness check below, so that check always sees
-		// pills as not taken.
-		Tramp.theTramp.takenPills = false;
 		TimeManager.theTimeManager.drugsPopupShown = false;
 		TimeManager.theTimeManager.DoDawn();
 		Tramp.theTramp.theRenderer.enabled = true;
@@ -1170,6 +1173,7 @@ public class NightEvent : MonoBehaviour
 				Popup.thePopup.ShowPopup(Popup.POPUP_TYPES.SICK, "在寒冷的夜晚露宿街头使你生了病。", null, PERK_TYPES.BEGGING, 0f);
 			}
 		}
+		Tramp.theTramp.takenPills = false;
 		if ((bool)MaladyManager.instance && MaladyManager.instance.HasMalady(MaladyTypes.ALC_ADDICT) && !Tramp.theTramp.hasDrunkToday)
 		{
 			// An addiction ends on a night without use once the streak exceeds the recovery time.
