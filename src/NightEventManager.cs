@@ -88,7 +88,7 @@ public class NightEventManager : MonoBehaviour
             this.previousNightEvents.RemoveAt(0);
         }
         NightEventObject theNightEvent = null;
-        if (usableEvents.Count > 0)
+        if (usableEvents.Exists(e => !e.isMuggingEvent))
         {
             theNightEvent = usableEvents[UnityEngine.Random.Range(0, usableEvents.Count)];
             while (theNightEvent.isMuggingEvent)
