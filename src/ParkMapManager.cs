@@ -149,7 +149,7 @@ public class ParkMapManager : MonoBehaviour
         {
             if (currentNode.nodeConnections[i] == targetNode)
             {
-                num = currentNode.minutesToTravel[i];
+                num = currentNode.TimeToNode(targetNode);
             }
         }
         StartCoroutine("DoTravel", num);
