@@ -765,12 +765,12 @@ public class PauseMenu : MonoBehaviour
 
         for (int i = 0; i < SFXAudio.Length; i++)
         {
-            // A source is set to the slider value only when the slider is below that source's
-            // volume captured at Start. For example, with an original of 0.8 and a slider of 0.5,
-            // the source goes to 0.5; a slider of 0.9 leaves it untouched.
-            if (GameManager.SFXVolume < origSFXVolumes[i])
+            // A source is set to the slider value, capped at that source's volume captured at
+            // Start. For example, with an original of 0.8 and a slider of 0.5, the source goes to
+            // 0.5; a slider of 0.9 returns it to 0.8.
+            if (SFXAudio[i] != null)
             {
-                SFXAudio[i].volume = GameManager.SFXVolume;
+                SFXAudio[i].volume = Mathf.Min(GameManager.SFXVolume, origSFXVolumes[i]);
             }
         }
 

@@ -437,6 +437,12 @@ public class MenuJobsTests
         Assert.Equal(0.6f, GameManager.speechBubbleMaxScale);
         Assert.False(GameManager.statDetailsOn);
         Assert.Equal(0.3f, GameManager.SFXVolume);
+        // The sound sources follow the slider down and back up to their own volume.
+        AudioSource bus = BusManager.instance.theBus.GetComponent<AudioSource>();
+        Assert.Equal(0.3f, bus.volume);
+        pause.SFXSlider.value = 1f;
+        Assert.Equal(1f, bus.volume);
+        pause.SFXSlider.value = 0.3f;
         Assert.Equal(0.25f, MusicManager.theMusicManager.theAudio.volume);
         Assert.False(PauseMenu.AutoEatOn);
         Assert.True(PauseMenu.FastStartOn);
