@@ -260,6 +260,7 @@ public class Person : MonoBehaviour
         }
         
         int stupRand2 = Random.Range(0,10);
+        willWatchBusking = false;
         if (stupRand2 < 5 && !isPolice && !isDog) {
             willWatchBusking = true;
         }
@@ -1261,8 +1262,7 @@ public class Person : MonoBehaviour
         isbad = true;
     }
     /// <summary>
-    /// Leaves isbad unchanged, so a refusal is treated as abusive only if an earlier insult left it
-    /// set.
+    /// Clears isbad, so a refusal is never treated as abusive.
     /// </summary>
     void generateBadResponse() {
         theInteractable.used = true;
@@ -1372,6 +1372,7 @@ public class Person : MonoBehaviour
             }
         }
         }
+        isbad = false;
     }
 
     void generateGoodResponse() {
