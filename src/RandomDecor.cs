@@ -76,7 +76,7 @@ public class RandomDecor : MonoBehaviour
 
         if(transform.localPosition.y > -1.5f)
         {
-            theMax = Random.Range(0, possibleSprites.Length);
+            theMax = isTrash ? r : Random.Range(0, possibleSprites.Length);
         }
         else
         {
