@@ -284,11 +284,11 @@ public class SettingsManager : MonoBehaviour
         }
         if (grainToggle.isOn)
         {
-            theGrain.enabled = true;
+            if (theGrain) { theGrain.enabled = true; }
         }
         else
         {
-            theGrain.enabled = false;
+            if (theGrain) { theGrain.enabled = false; }
         }
         SaveData();
     }
