@@ -461,6 +461,10 @@ public class StatIcon : MonoBehaviour {
                   StatIconManager.instance.badHygieneDone = false;
             }
             
+            if(thisType == STAT_TYPE.DEO){
+                  StatIconManager.instance.deoDone = false;
+            }
+            
             if(thisType == STAT_TYPE.COFFEE){
                   StatIconManager.instance.coffeeDone = false;
             }
