@@ -299,7 +299,8 @@ public class StoryManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Missing keys for the promise flags default to true while the met flags default to false.
+    /// A missing key for promisedMaggieNoAlc defaults to true while the other promise flags and the
+    /// met flags default to false.
     /// </summary>
     public void LoadData()
     {
@@ -312,6 +313,9 @@ public class StoryManager : MonoBehaviour
         joeStanding = PlayerPrefs.GetInt("joeStanding", 0);
 
         currentSubClass = (STORY_SUBCLASSES)PlayerPrefs.GetInt("subClass", 0);
+        billStoryProgress = (STORY_PROGRESS_STATES)PlayerPrefs.GetInt("billStoryProgress", 0);
+        maggieStoryProgress = (STORY_PROGRESS_STATES)PlayerPrefs.GetInt("maggieStoryProgress", 0);
+        joeStoryProgress = (STORY_PROGRESS_STATES)PlayerPrefs.GetInt("joeStoryProgress", 0);
         if (PlayerPrefs.GetInt("joeAddicted", 1) == 1)
         {
             joeAddicted = true;
@@ -330,7 +334,7 @@ public class StoryManager : MonoBehaviour
             promisedMaggieNoAlc = false;
         }
 
-        if (PlayerPrefs.GetInt("fulfilledPromiseMaggie", 1) == 1)
+        if (PlayerPrefs.GetInt("fulfilledPromiseMaggie", 0) == 1)
         {
             fulfilledPromiseMaggie = true;
         }
@@ -339,7 +343,7 @@ public class StoryManager : MonoBehaviour
             fulfilledPromiseMaggie = false;
         }
         
-        if (PlayerPrefs.GetInt("brokenPromiseMaggie", 1) == 1)
+        if (PlayerPrefs.GetInt("brokenPromiseMaggie", 0) == 1)
         {
             brokenPromiseMaggie = true;
         }
@@ -396,6 +400,9 @@ public class StoryManager : MonoBehaviour
         maggieStanding = 0;
         joeStanding = 0;
         billStanding = 0;
+        billStoryProgress = STORY_PROGRESS_STATES.NONE;
+        maggieStoryProgress = STORY_PROGRESS_STATES.NONE;
+        joeStoryProgress = STORY_PROGRESS_STATES.NONE;
         metBill = false;
         metMaggie = false;
         metJoe = false;
