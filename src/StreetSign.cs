@@ -7,15 +7,15 @@ public class StreetSign : MonoBehaviour
 	public string[] namesList;
 
 	/// <summary>
-	/// Shared by every sign, sized from the first sign that starts.
+	/// Shared by every sign, sized to fit the longest list of any sign that has started.
 	/// </summary>
 	static bool[] nameUsed;
 
 	void Start()
     {
-		if (nameUsed == null)
+		if (nameUsed == null || nameUsed.Length < namesList.Length)
 		{
-			nameUsed = new bool[namesList.Length];
+			Array.Resize(ref nameUsed, namesList.Length);
 		}
 
 		SetText();
