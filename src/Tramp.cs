@@ -510,9 +510,10 @@ public class Tramp : MonoBehaviour
 
         if (GameManager.theGameManager && GameManager.theGameManager.studyLevel > 0)
         {
-            // Study is rebuilt by adding the saved level to 0. It runs through changeStudy, so
-            // perk and malady scaling also apply here.
-            changeStudy(GameManager.theGameManager.studyLevel);
+            // Study is restored directly from the saved level, so perk and malady scaling and the
+            // study counters are not applied again on load.
+            study = (float)GameManager.theGameManager.studyLevel;
+            studyBarImage.fillAmount = study / 100;
         }
 
         changeDogHunger(GameManager.theGameManager.dogHunger - dogHunger);

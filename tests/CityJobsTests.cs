@@ -370,6 +370,8 @@ public class CityJobsTests
         T.giveCash(2.5f);
         T.changeCrime(20);
         T.changeStudy(30);
+        // Study gained with this perk is scaled once, when it is gained, not again at each load.
+        GM.AwardPerkNoww(GameManager.thePerks.TWO_ENDED_CANDLE);
         InventoryManager.instance.AddItemToInventory(ITEM_TYPES.BLANKET, 1);
         GM.AwardPerk(GameManager.thePerks.THIEF);
         GM.SetWinter();
