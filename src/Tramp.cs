@@ -2136,7 +2136,7 @@ public class Tramp : MonoBehaviour
                         secondBuff = 0.28f;
                     }
 
-                    perkBuff = perkBuff - 0.60f - secondBuff;
+                    perkBuff = perkBuff - 0.60f + secondBuff;
                 }
 
                 if (TimeManager.isRaining)
