@@ -244,7 +244,7 @@ public class InventoryButton : MonoBehaviour, IPointerEnterHandler, IPointerExit
                     InventoryManager.instance.RemoveItemFromInventory(ITEM_TYPES.TRASH, InventoryManager.SIGN_SCRAP_REQUIREMENT);
                     InventoryManager.instance.AddItemToInventory(ITEM_TYPES.BEGGING_SIGN, 1);
                 }
-                else
+                else if (descriptionText)
                 {
                     descriptionText.text = "没有足够的废品来制作标牌";
                 }
@@ -272,7 +272,7 @@ public class InventoryButton : MonoBehaviour, IPointerEnterHandler, IPointerExit
                         LibraryMenu.instance.CreateLibraryBookEffect();
                         Popup.thePopup.ShowPopup(Popup.POPUP_TYPES.LIBRARY_BOOK_EFFECT, string.Empty, null, PERK_TYPES.BEGGING, 0f);
                     }
-                    else
+                    else if (descriptionText)
                     {
                         descriptionText.text = "已经阅读过这本书了";
                     }
