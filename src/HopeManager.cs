@@ -97,26 +97,26 @@ public class HopeManager : MonoBehaviour {
     /// </summary>
     void DoLevelup()
     {
-        int moneyProxy = GameManager.theGameManager.totalHappinessLost;
-        int dayPRoxy = GameManager.theGameManager.dayCount;
-        int hygieneProxy = (int)GameManager.totalCashEarned;
+        int happinessAward = GameManager.theGameManager.totalHappinessLost;
+        int dayAward = GameManager.theGameManager.dayCount;
+        int cashAward = (int)GameManager.totalCashEarned;
 
-        if (moneyProxy <= 0)
+        if (happinessAward <= 0)
         {
-            moneyProxy = 1;
+            happinessAward = 1;
         }
 
-        if (dayPRoxy <= 0)
+        if (dayAward <= 0)
         {
-            dayPRoxy = 1;
+            dayAward = 1;
         }
 
-        if (hygieneProxy <= 0)
+        if (cashAward <= 0)
         {
-            hygieneProxy = 1;
+            cashAward = 1;
         }
         // Integer multiplication can overflow for large results before the division and cap apply.
-        int theXP = (moneyProxy) * (dayPRoxy) * (hygieneProxy) / 110;
+        int theXP = (happinessAward) * (dayAward) * (cashAward) / 110;
 
         //THIS IS TO KEEP THE CYCLE RESULTING IN SOMETHING CLOSE TO 3, CAN BE TWEAKED
         if (theXP > 750)
