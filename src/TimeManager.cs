@@ -89,7 +89,7 @@ public class TimeManager : MonoBehaviour
     /// </summary>
     private void Start()
     {
-        if ((bool)theTimeManager)
+        if (theTimeManager)
         {
             Object.Destroy(base.gameObject);
             return;
@@ -261,9 +261,9 @@ public class TimeManager : MonoBehaviour
     private IEnumerator rainWait()
     {
         WaitForSeconds waiter = new WaitForSeconds(1f);
-        for (int i = 0; (float)i < rainTimer + 1f; i++)
+        for (int i = 0; i < rainTimer + 1f; i++)
         {
-            if ((bool)Tramp.theTramp)
+            if (Tramp.theTramp)
             {
                 while (!Tramp.theTramp.canMove || PauseMenu.isShowing || Tramp.theTramp.isInTrain)
                 {
@@ -299,7 +299,7 @@ public class TimeManager : MonoBehaviour
         rainParticles1.emissionRate = 70f;
         rainParticles2.emissionRate = 12f;
         iTween.AudioTo(base.gameObject, 0.3f * GameManager.SFXVolume, 1f, 4f);
-        if ((bool)Tramp.theTramp)
+        if (Tramp.theTramp)
         {
             while (PauseMenu.isShowing || Tramp.theTramp.isInTrain)
             {
@@ -308,7 +308,7 @@ public class TimeManager : MonoBehaviour
         }
         waiter = new WaitForSeconds(8f);
         yield return waiter;
-        if ((bool)Tramp.theTramp)
+        if (Tramp.theTramp)
         {
             while (PauseMenu.isShowing || Tramp.theTramp.isInTrain)
             {
@@ -324,7 +324,7 @@ public class TimeManager : MonoBehaviour
         rainParticles2.emissionRate = 80f;
         iTween.AudioTo(base.gameObject, 0.65f * GameManager.SFXVolume, 1f, 4f);
         waiter = new WaitForSeconds(48f);
-        if ((bool)Tramp.theTramp)
+        if (Tramp.theTramp)
         {
             while (PauseMenu.isShowing || Tramp.theTramp.isInTrain)
             {
@@ -394,15 +394,15 @@ public class TimeManager : MonoBehaviour
     private IEnumerator timerWait()
     {
         yield return new WaitForSeconds(0.201f);
-        bool flag = false;
+        bool blockingPopup = false;
         if (Popup.isShowing && Popup.thePopup.theType != Popup.POPUP_TYPES.WASHING_CLOTHES && Popup.thePopup.theType != Popup.POPUP_TYPES.WASHING_CLOTHES_PREMIUM && Popup.thePopup.theType != Popup.POPUP_TYPES.JOB && Popup.thePopup.theType != Popup.POPUP_TYPES.STUDY)
         {
-            flag = true;
+            blockingPopup = true;
         }
         // The clock stands still while almost any menu, talk or popup is open. It still runs
         // during a washing, job or day-labour popup once time is sped up (timeScale not 1), and
         // while the tramp sits in a bar, toilet, library or shelter, or walks the park map.
-        if ((!flag && !BuildingMenu.isShowing && !BusManager.isShowing && !ParkMenu.isShowing && !PoliceMenu.isShowing && !SubwayMenu.isShowing && !BarMenu.isShowing && !ToiletMenu.isShowing && !TrashMenu.isShowing && !LibraryMenu.isShowing && !TalkManager.isShowing && !VendorMenu.isShowing && !PayphoneMenu.isShowing && !SyndicateManager.isShowing && !ClinicMenu.isShowing && !ShelterMenu.isShowing && !BankMenu.isShowing && !Popup.thePopup.interrupted && (!LaundretteMenu.isShowing || (Popup.isShowing && (Popup.thePopup.theType == Popup.POPUP_TYPES.WASHING_CLOTHES || Popup.thePopup.theType == Popup.POPUP_TYPES.WASHING_CLOTHES_PREMIUM) && Time.timeScale != 1f)) && !DayLabourManager.isShowing && !BusManager.instance.busMoving && StartText.startFinished && (!JobsMenu.isShowing || (Popup.isShowing && Popup.thePopup.theType == Popup.POPUP_TYPES.JOB && Time.timeScale != 1f)) && !NightEvent.isShowing && !PauseMenu.isShowing && !HouseMenu.isShowing) || (DayLabourManager.isShowing && Time.timeScale != 1f) || Tramp.theTramp.isInBar || Tramp.theTramp.isInToilet || Tramp.theTramp.isInLibrary || Tramp.theTramp.isInShelter || (Tramp.theTramp.isInPark && ParkMapManager.instance.isMoving))
+        if ((!blockingPopup && !BuildingMenu.isShowing && !BusManager.isShowing && !ParkMenu.isShowing && !PoliceMenu.isShowing && !SubwayMenu.isShowing && !BarMenu.isShowing && !ToiletMenu.isShowing && !TrashMenu.isShowing && !LibraryMenu.isShowing && !TalkManager.isShowing && !VendorMenu.isShowing && !PayphoneMenu.isShowing && !SyndicateManager.isShowing && !ClinicMenu.isShowing && !ShelterMenu.isShowing && !BankMenu.isShowing && !Popup.thePopup.interrupted && (!LaundretteMenu.isShowing || (Popup.isShowing && (Popup.thePopup.theType == Popup.POPUP_TYPES.WASHING_CLOTHES || Popup.thePopup.theType == Popup.POPUP_TYPES.WASHING_CLOTHES_PREMIUM) && Time.timeScale != 1f)) && !DayLabourManager.isShowing && !BusManager.instance.busMoving && StartText.startFinished && (!JobsMenu.isShowing || (Popup.isShowing && Popup.thePopup.theType == Popup.POPUP_TYPES.JOB && Time.timeScale != 1f)) && !NightEvent.isShowing && !PauseMenu.isShowing && !HouseMenu.isShowing) || (DayLabourManager.isShowing && Time.timeScale != 1f) || Tramp.theTramp.isInBar || Tramp.theTramp.isInToilet || Tramp.theTramp.isInLibrary || Tramp.theTramp.isInShelter || (Tramp.theTramp.isInPark && ParkMapManager.instance.isMoving))
         {
             minutes += 1f;
         }
@@ -445,18 +445,18 @@ public class TimeManager : MonoBehaviour
         {
             // 12-hour display: 12 stays 12, and 13 to 20 show as 1 to 8. Minutes under 10 get a
             // leading zero, e.g. 7 h 5 m becomes "7:05AM".
-            int num = (int)(hours - 12f);
+            int hour12 = (int)(hours - 12f);
             if (hours == 12f)
             {
-                num = 12;
+                hour12 = 12;
             }
             if (minutes < 10f)
             {
-                timeText.text = string.Empty + num + ":0" + minutes + "PM";
+                timeText.text = string.Empty + hour12 + ":0" + minutes + "PM";
             }
             else
             {
-                timeText.text = string.Empty + num + ":" + minutes + "PM";
+                timeText.text = string.Empty + hour12 + ":" + minutes + "PM";
             }
         }
         // Each step turns the sun by a small yaw over 8 seconds on the hour and half hour. Before
@@ -469,14 +469,14 @@ public class TimeManager : MonoBehaviour
                 LeanTween.rotateY(theSunLight, theSunLight.transform.localEulerAngles.y + 4f, 8f);
             }
         }
-        else if (hours == (float)dawnHour && minutes == 58f)
+        else if (hours == dawnHour && minutes == 58f)
         {
             if (Time.timeScale == 1f)
             {
                 GameManager.theGameManager.saveGame();
             }
         }
-        else if (hours == (float)(dawnHour + 1) && minutes == 0f)
+        else if (hours == dawnHour + 1 && minutes == 0f)
         {
             LeanTween.rotateY(theSunLight, 290f, 8f);
             if (!GameManager.theGameManager.IsInBuilding())
@@ -507,36 +507,36 @@ public class TimeManager : MonoBehaviour
         }
         // The EMPLOYEE perk moves every job's lateness hour one later, e.g. a cafe shift is late
         // from 11 instead of 10.
-        int num2 = 0;
+        int employeeExtraHour = 0;
         if (GameManager.theGameManager.HasPerk(GameManager.thePerks.EMPLOYEE))
         {
-            num2 = 1;
+            employeeExtraHour = 1;
         }
         if (Tramp.hasJob && !Tramp.hasWorkedToday && !JobsMenu.isFired)
         {
             // 99 is an hour that is never reached, so a job type missing from the switch never
             // triggers the lateness warning. workLateWarningDone limits the warning to once until
             // something else resets it.
-            int num3 = 99;
+            int lateHour = 99;
             switch (JobsMenu.currentJob)
             {
                 case JobsMenu.jobTypes.CONSTRUCTION:
-                    num3 = 9;
+                    lateHour = 9;
                     break;
                 case JobsMenu.jobTypes.SHOP_ASSISTANT:
-                    num3 = 10;
+                    lateHour = 10;
                     break;
                 case JobsMenu.jobTypes.CAFE:
-                    num3 = 10;
+                    lateHour = 10;
                     break;
                 case JobsMenu.jobTypes.FAST_FOOD:
-                    num3 = 11;
+                    lateHour = 11;
                     break;
                 case JobsMenu.jobTypes.STREET_CLEANER:
-                    num3 = 9;
+                    lateHour = 9;
                     break;
             }
-            if (hours >= (float)(num3 + num2) && JobsMenu.currentJob != 0 && !GameManager.theGameManager.workLateWarningDone)
+            if (hours >= lateHour + employeeExtraHour && JobsMenu.currentJob != JobsMenu.jobTypes.BIG_ISSUE && !GameManager.theGameManager.workLateWarningDone)
             {
                 GameManager.theGameManager.workLateWarningDone = true;
                 JobsMenu.theJobsMenu.CheckJobWarningsLateness();
@@ -594,34 +594,34 @@ public class TimeManager : MonoBehaviour
         {
             ChangeTime(TIME_STATES.EVENING);
             TimerTextColourPulse.instance.DoPulse();
-            string empty = string.Empty;
+            string warning = string.Empty;
             switch (Random.Range(0, 6))
             {
                 case 1:
-                    empty = "你疲惫不堪……";
+                    warning = "你疲惫不堪……";
                     break;
                 case 2:
-                    empty = "你要找个收容所……";
+                    warning = "你要找个收容所……";
                     break;
                 case 3:
-                    empty = "天色渐渐晚了……";
+                    warning = "天色渐渐晚了……";
                     break;
                 case 4:
-                    empty = "你得找个地方过夜。";
+                    warning = "你得找个地方过夜。";
                     break;
                 case 5:
-                    empty = "一天时间会在9:00PM结束";
+                    warning = "一天时间会在9:00PM结束";
                     break;
                 default:
-                    empty = "天黑了……";
+                    warning = "天黑了……";
                     break;
             }
             // On the first two days the message is always the one about when the day ends.
             if (GameManager.theGameManager.dayCount < 2)
             {
-                empty = "一天时间会在9:00PM结束……";
+                warning = "一天时间会在9:00PM结束……";
             }
-            StartCoroutine(warningTextWait(empty));
+            StartCoroutine(warningTextWait(warning));
         }
         else if (hours == 19f && minutes == 0f)
         {
@@ -644,7 +644,7 @@ public class TimeManager : MonoBehaviour
             if (!PrisonEvent.isShowing)
             {
                 ChoiceBubbles choiceBubbles = Object.FindObjectOfType<ChoiceBubbles>();
-                if ((bool)choiceBubbles)
+                if (choiceBubbles)
                 {
                     choiceBubbles.End();
                 }
@@ -715,13 +715,13 @@ public class TimeManager : MonoBehaviour
         {
             GameManager.theGameManager.SetBuildingsTurnAwayHomeless();
         }
-        if ((bool)BuildingMenu.instance)
+        if (BuildingMenu.instance)
         {
             BuildingMenu.instance.RefreshShops();
         }
         hours = dawnHour;
         minutes = 58f;
-        if ((bool)HomelessManager.instance)
+        if (HomelessManager.instance)
         {
             HomelessManager.instance.GetCharacter(TRAMP_TYPES.BILL).stateForcedToday = false;
             HomelessManager.instance.GetCharacter(TRAMP_TYPES.MAGGIE).stateForcedToday = false;
@@ -734,7 +734,7 @@ public class TimeManager : MonoBehaviour
             GameManager.theGameManager.periodNeedsHandling = true;
             Popup.thePopup.ShowPopup(Popup.POPUP_TYPES.PERIOD);
         }
-        if ((bool)CampMenu.instance)
+        if (CampMenu.instance)
         {
             CampMenu.instance.isDone = false;
         }
@@ -801,14 +801,14 @@ public class TimeManager : MonoBehaviour
         if (Tramp.theTramp.isSick)
         {
             Tramp.theTramp.sickDays++;
-            int num = 2;
+            int sickDaysLimit = 2;
             if (GameManager.theGameManager.HasPerk(GameManager.thePerks.IRON_STOMACH))
             {
-                num = 1;
+                sickDaysLimit = 1;
             }
             // Sickness clears once sickDays passes 2, or 1 with IRON_STOMACH. With the default
             // that is the third dawn spent sick.
-            if (Tramp.theTramp.sickDays > num)
+            if (Tramp.theTramp.sickDays > sickDaysLimit)
             {
                 Popup.thePopup.ShowPopup(Popup.POPUP_TYPES.CURED);
                 Tramp.theTramp.isSick = false;
@@ -899,27 +899,27 @@ public class TimeManager : MonoBehaviour
     {
         Time.timeScale = 5f;
         float theMinute = minutes;
-        if ((float)minsToWait + theMinute < 60f)
+        if (minsToWait + theMinute < 60f)
         {
-            while (minutes != theMinute + (float)minsToWait)
+            while (minutes != theMinute + minsToWait)
             {
                 yield return null;
             }
         }
         else
         {
-            bool flag = true;
+            bool waiting = true;
             float theHour = hours + 1f;
-            float num = theMinute + (float)minsToWait - 60f;
-            if (num > 58f)
+            float targetMinute = theMinute + minsToWait - 60f;
+            if (targetMinute > 58f)
             {
-                num = 58f;
+                targetMinute = 58f;
             }
-            while (flag)
+            while (waiting)
             {
-                if (hours >= theHour && minutes >= num)
+                if (hours >= theHour && minutes >= targetMinute)
                 {
-                    flag = false;
+                    waiting = false;
                 }
                 yield return null;
             }
@@ -936,7 +936,7 @@ public class TimeManager : MonoBehaviour
         Time.timeScale = 30f;
         isWaitingToHour = true;
         float theMinute = minutes;
-        while (hours != (float)hour)
+        while (hours != hour)
         {
             yield return null;
         }
@@ -1006,177 +1006,177 @@ public class TimeManager : MonoBehaviour
                 {
                     theLights[i].SetActive(value: true);
                 }
-                for (int j = 0; j < theLampSwitches.Length; j++)
+                for (int i = 0; i < theLampSwitches.Length; i++)
                 {
-                    theLampSwitches[j].ForceSwitch(isOn: true);
+                    theLampSwitches[i].ForceSwitch(isOn: true);
                 }
             }
             else
             {
-                for (int k = 0; k < theLights.Length; k++)
+                for (int i = 0; i < theLights.Length; i++)
                 {
-                    theLights[k].SetActive(value: false);
+                    theLights[i].SetActive(value: false);
                 }
-                for (int l = 0; l < theLampSwitches.Length; l++)
+                for (int i = 0; i < theLampSwitches.Length; i++)
                 {
-                    theLampSwitches[l].ForceSwitch(isOn: false);
+                    theLampSwitches[i].ForceSwitch(isOn: false);
                 }
             }
             yield break;
         }
         if (switchOn)
         {
-            for (int m = 0; m < theLampSwitches.Length; m++)
+            for (int i = 0; i < theLampSwitches.Length; i++)
             {
-                if (theLampSwitches[m].theRenderer.isVisible)
+                if (theLampSwitches[i].theRenderer.isVisible)
                 {
                     MusicManager.theMusicManager.DoSFX(MusicManager.theMusicManager.lampOnClip, 0.75f);
                     break;
                 }
             }
         }
-        for (int n = 0; n < theLights.Length; n++)
+        for (int i = 0; i < theLights.Length; i++)
         {
-            theLights[n].SetActive(value: true);
+            theLights[i].SetActive(value: true);
         }
-        for (int num = 0; num < theLampSwitches.Length; num++)
+        for (int i = 0; i < theLampSwitches.Length; i++)
         {
-            theLampSwitches[num].changeSprite();
+            theLampSwitches[i].changeSprite();
         }
         yield return new WaitForSeconds(0.05f);
-        for (int num2 = 0; num2 < theLights.Length; num2++)
+        for (int i = 0; i < theLights.Length; i++)
         {
-            theLights[num2].SetActive(value: false);
+            theLights[i].SetActive(value: false);
         }
-        for (int num3 = 0; num3 < theLampSwitches.Length; num3++)
+        for (int i = 0; i < theLampSwitches.Length; i++)
         {
-            theLampSwitches[num3].changeSprite();
-        }
-        yield return new WaitForSeconds(0.03f);
-        if (Time.timeScale != 1f)
-        {
-            if (switchOn)
-            {
-                for (int num4 = 0; num4 < theLights.Length; num4++)
-                {
-                    theLights[num4].SetActive(value: true);
-                }
-                for (int num5 = 0; num5 < theLampSwitches.Length; num5++)
-                {
-                    theLampSwitches[num5].ForceSwitch(isOn: true);
-                }
-            }
-            else
-            {
-                for (int num6 = 0; num6 < theLights.Length; num6++)
-                {
-                    theLights[num6].SetActive(value: false);
-                }
-                for (int num7 = 0; num7 < theLampSwitches.Length; num7++)
-                {
-                    theLampSwitches[num7].ForceSwitch(isOn: false);
-                }
-            }
-            yield break;
-        }
-        for (int num8 = 0; num8 < theLights.Length; num8++)
-        {
-            theLights[num8].SetActive(value: true);
-        }
-        for (int num9 = 0; num9 < theLampSwitches.Length; num9++)
-        {
-            theLampSwitches[num9].changeSprite();
+            theLampSwitches[i].changeSprite();
         }
         yield return new WaitForSeconds(0.03f);
         if (Time.timeScale != 1f)
         {
             if (switchOn)
             {
-                for (int num10 = 0; num10 < theLights.Length; num10++)
+                for (int i = 0; i < theLights.Length; i++)
                 {
-                    theLights[num10].SetActive(value: true);
+                    theLights[i].SetActive(value: true);
                 }
-                for (int num11 = 0; num11 < theLampSwitches.Length; num11++)
+                for (int i = 0; i < theLampSwitches.Length; i++)
                 {
-                    theLampSwitches[num11].ForceSwitch(isOn: true);
+                    theLampSwitches[i].ForceSwitch(isOn: true);
                 }
             }
             else
             {
-                for (int num12 = 0; num12 < theLights.Length; num12++)
+                for (int i = 0; i < theLights.Length; i++)
                 {
-                    theLights[num12].SetActive(value: false);
+                    theLights[i].SetActive(value: false);
                 }
-                for (int num13 = 0; num13 < theLampSwitches.Length; num13++)
+                for (int i = 0; i < theLampSwitches.Length; i++)
                 {
-                    theLampSwitches[num13].ForceSwitch(isOn: false);
+                    theLampSwitches[i].ForceSwitch(isOn: false);
                 }
             }
             yield break;
         }
-        for (int num14 = 0; num14 < theLights.Length; num14++)
+        for (int i = 0; i < theLights.Length; i++)
         {
-            theLights[num14].SetActive(value: false);
+            theLights[i].SetActive(value: true);
         }
-        for (int num15 = 0; num15 < theLampSwitches.Length; num15++)
+        for (int i = 0; i < theLampSwitches.Length; i++)
         {
-            theLampSwitches[num15].changeSprite();
+            theLampSwitches[i].changeSprite();
+        }
+        yield return new WaitForSeconds(0.03f);
+        if (Time.timeScale != 1f)
+        {
+            if (switchOn)
+            {
+                for (int i = 0; i < theLights.Length; i++)
+                {
+                    theLights[i].SetActive(value: true);
+                }
+                for (int i = 0; i < theLampSwitches.Length; i++)
+                {
+                    theLampSwitches[i].ForceSwitch(isOn: true);
+                }
+            }
+            else
+            {
+                for (int i = 0; i < theLights.Length; i++)
+                {
+                    theLights[i].SetActive(value: false);
+                }
+                for (int i = 0; i < theLampSwitches.Length; i++)
+                {
+                    theLampSwitches[i].ForceSwitch(isOn: false);
+                }
+            }
+            yield break;
+        }
+        for (int i = 0; i < theLights.Length; i++)
+        {
+            theLights[i].SetActive(value: false);
+        }
+        for (int i = 0; i < theLampSwitches.Length; i++)
+        {
+            theLampSwitches[i].changeSprite();
         }
         yield return new WaitForSeconds(0.1f);
         if (Time.timeScale != 1f)
         {
             if (switchOn)
             {
-                for (int num16 = 0; num16 < theLights.Length; num16++)
+                for (int i = 0; i < theLights.Length; i++)
                 {
-                    theLights[num16].SetActive(value: true);
+                    theLights[i].SetActive(value: true);
                 }
-                for (int num17 = 0; num17 < theLampSwitches.Length; num17++)
+                for (int i = 0; i < theLampSwitches.Length; i++)
                 {
-                    theLampSwitches[num17].ForceSwitch(isOn: true);
+                    theLampSwitches[i].ForceSwitch(isOn: true);
                 }
             }
             else
             {
-                for (int num18 = 0; num18 < theLights.Length; num18++)
+                for (int i = 0; i < theLights.Length; i++)
                 {
-                    theLights[num18].SetActive(value: false);
+                    theLights[i].SetActive(value: false);
                 }
-                for (int num19 = 0; num19 < theLampSwitches.Length; num19++)
+                for (int i = 0; i < theLampSwitches.Length; i++)
                 {
-                    theLampSwitches[num19].ForceSwitch(isOn: false);
+                    theLampSwitches[i].ForceSwitch(isOn: false);
                 }
             }
             yield break;
         }
-        for (int num20 = 0; num20 < theLights.Length; num20++)
+        for (int i = 0; i < theLights.Length; i++)
         {
-            theLights[num20].SetActive(value: true);
+            theLights[i].SetActive(value: true);
         }
-        for (int num21 = 0; num21 < theLampSwitches.Length; num21++)
+        for (int i = 0; i < theLampSwitches.Length; i++)
         {
-            theLampSwitches[num21].changeSprite();
+            theLampSwitches[i].changeSprite();
         }
         yield return new WaitForSeconds(0.13f);
         if (switchOn)
         {
-            for (int num22 = 0; num22 < theLights.Length; num22++)
+            for (int i = 0; i < theLights.Length; i++)
             {
-                theLights[num22].SetActive(value: true);
+                theLights[i].SetActive(value: true);
             }
-            for (int num23 = 0; num23 < theLampSwitches.Length; num23++)
+            for (int i = 0; i < theLampSwitches.Length; i++)
             {
-                theLampSwitches[num23].ForceSwitch(isOn: true);
+                theLampSwitches[i].ForceSwitch(isOn: true);
             }
             yield break;
         }
-        for (int num24 = 0; num24 < theLights.Length; num24++)
+        for (int i = 0; i < theLights.Length; i++)
         {
-            theLights[num24].SetActive(value: false);
+            theLights[i].SetActive(value: false);
         }
-        for (int num25 = 0; num25 < theLampSwitches.Length; num25++)
+        for (int i = 0; i < theLampSwitches.Length; i++)
         {
-            theLampSwitches[num25].ForceSwitch(isOn: false);
+            theLampSwitches[i].ForceSwitch(isOn: false);
         }
     }
 
@@ -1194,16 +1194,14 @@ public class TimeManager : MonoBehaviour
         }
         for (float t = 0f; t < 1f; t += Time.deltaTime / 4f)
         {
-            Color color = Color.Lerp(warningText.color, Color.white, t);
-            warningText.color = color;
+            warningText.color = Color.Lerp(warningText.color, Color.white, t);
             yield return null;
         }
         WaitForSeconds waiter = new WaitForSeconds(2f);
         yield return waiter;
-        for (float t2 = 0f; t2 < 1f; t2 += Time.deltaTime / 4f)
+        for (float t = 0f; t < 1f; t += Time.deltaTime / 4f)
         {
-            Color color2 = Color.Lerp(warningText.color, Color.clear, t2);
-            warningText.color = color2;
+            warningText.color = Color.Lerp(warningText.color, Color.clear, t);
             yield return null;
         }
     }
