@@ -40,9 +40,9 @@ public class Bird : MonoBehaviour
 		StartCoroutine("airWait");
 		anim.SetInteger("state", 0);
 		// Scale is 3 or 4; the larger birds are drawn white and the smaller grey.
-		int num = Random.Range(3, 5);
-		base.transform.localScale = new Vector3(num, num, 1f);
-		if (num >= 4)
+		int scale = Random.Range(3, 5);
+		base.transform.localScale = new Vector3(scale, scale, 1f);
+		if (scale >= 4)
 		{
 			theRenderer.color = Color.white;
 		}
@@ -154,11 +154,11 @@ public class Bird : MonoBehaviour
 		case birdStates.STATE_FLYING_UP:
 		{
 			// Values 1 to 9: 1 to 4 (four of nine) fly off right, 5 to 9 fly left.
-			int num = Random.Range(1, 10);
+			int directionRoll = Random.Range(1, 10);
 			Scene activeScene = SceneManager.GetActiveScene();
 			if (activeScene.buildIndex == 3)
 			{
-				if (num < 5)
+				if (directionRoll < 5)
 				{
 					targetPosition = new Vector3(Random.Range(EndingDirector.instance.playerCharacter.transform.position.x + 8f, EndingDirector.instance.playerCharacter.transform.position.x + 14f), 9f, 3f);
 				}
@@ -168,7 +168,7 @@ public class Bird : MonoBehaviour
 					targetPosition = new Vector3(Random.Range(EndingDirector.instance.playerCharacter.transform.position.x + -8f, EndingDirector.instance.playerCharacter.transform.position.x - 14f), 9f, 3f);
 				}
 			}
-			else if (num < 5)
+			else if (directionRoll < 5)
 			{
 				targetPosition = new Vector3(Random.Range(Tramp.theTramp.transform.position.x + 8f, Tramp.theTramp.transform.position.x + 14f), 9f, 3f);
 			}
@@ -178,7 +178,7 @@ public class Bird : MonoBehaviour
 			}
 			// The wing sound plays only when a game manager exists and the player is outside a
 			// building.
-			if ((bool)GameManager.theGameManager && !GameManager.theGameManager.IsInBuilding())
+			if (GameManager.theGameManager && !GameManager.theGameManager.IsInBuilding())
 			{
 				theAudio.pitch = Random.Range(0.9f, 1.2f);
 				theAudio.PlayOneShot(theAudio.clip, theAudio.volume * GameManager.SFXVolume);
@@ -202,7 +202,7 @@ public class Bird : MonoBehaviour
 
 	private void OnTriggerEnter(Collider c)
 	{
-		if ((bool)c.GetComponent<Tramp>() && currentState == birdStates.STATE_PECKING)
+		if (c.GetComponent<Tramp>() && currentState == birdStates.STATE_PECKING)
 		{
 			switchState(birdStates.STATE_FLYING_UP);
 		}
