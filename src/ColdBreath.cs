@@ -9,7 +9,7 @@ public class ColdBreath : MonoBehaviour
 	/// </summary>
 	private void OnEnable()
 	{
-		if ((bool)GameManager.theGameManager)
+		if (GameManager.theGameManager)
 		{
 			if (GameManager.theGameManager.isWinter)
 			{
