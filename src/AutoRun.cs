@@ -11,18 +11,18 @@ public class AutoRun : MonoBehaviour
 	private void OnEnable()
 	{
 		// Only two spawn heights, -3.6 or -1, each about half the time.
-		float num = -3.6f;
+		float spawnY = -3.6f;
 		if (Random.value < 0.5f)
 		{
-			num = -1f;
+			spawnY = -1f;
 		}
 		if (Random.Range(0, 10) < 5)
 		{
-			base.transform.position = new Vector3(Tramp.theTramp.transform.position.x - 10f, num, 27.65f);
+			base.transform.position = new Vector3(Tramp.theTramp.transform.position.x - 10f, spawnY, 27.65f);
 		}
 		else
 		{
-			base.transform.position = new Vector3(Tramp.theTramp.transform.position.x + 10f, num, 27.65f);
+			base.transform.position = new Vector3(Tramp.theTramp.transform.position.x + 10f, spawnY, 27.65f);
 		}
 		// Spawn is 10 units from Tramp on either side, so this picks the direction toward Tramp.
 		if (Tramp.theTramp.transform.position.x < base.transform.position.x)
