@@ -37,16 +37,15 @@ public class Car : MonoBehaviour
 	private IEnumerator wait()
 	{
 		yield return new WaitForSeconds(5f);
-		Vector3 position = base.transform.position;
-		if (position.x > Tramp.theTramp.transform.position.x + 80f || Vector3.Distance(Tramp.theTramp.transform.position, Tramp.parkXPosition) < 30f)
+		if (base.transform.position.x > Tramp.theTramp.transform.position.x + 80f || Vector3.Distance(Tramp.theTramp.transform.position, Tramp.parkXPosition) < 30f)
 		{
 			theRenderer.sprite = theCarTypes[Random.Range(0, theCarTypes.Length)];
-			float num = Random.Range(300, 1500);
+			float distanceBehind = Random.Range(300, 1500);
 			if (TimeManager.theTimeManager.currentTimeState == TimeManager.TIME_STATES.AM_RUSHHOUR || TimeManager.theTimeManager.currentTimeState == TimeManager.TIME_STATES.PM_RUSHHOUR)
 			{
-				num = Random.Range(200, 600);
+				distanceBehind = Random.Range(200, 600);
 			}
-			base.transform.position = new Vector3(Tramp.theTramp.transform.position.x - num, base.transform.position.y, base.transform.position.z);
+			base.transform.position = new Vector3(Tramp.theTramp.transform.position.x - distanceBehind, base.transform.position.y, base.transform.position.z);
 			theAudio.pitch = Random.Range(0.9f, 1.1f);
 		}
 		StartCoroutine("wait");
