@@ -39,7 +39,7 @@ public class ToiletMenu : MonoBehaviour
 	public void WaitButton()
 	{
 		// This book effect ends rain and warms the character at once, with no wait.
-		if ((bool)LibraryMenu.instance && LibraryMenu.instance.currentBookEffect == BOOK_EFFECTS.SURVIVAL_SKILLS)
+		if (LibraryMenu.instance && LibraryMenu.instance.currentBookEffect == BOOK_EFFECTS.SURVIVAL_SKILLS)
 		{
 			TimeManager.theTimeManager.StopRain();
 			Tramp.theTramp.SetWarmed();
@@ -162,18 +162,18 @@ public class ToiletMenu : MonoBehaviour
 	private IEnumerator shopFade()
 	{
 		yield return new WaitForSeconds(0.25f);
-		CanvasGroup component = base.transform.parent.GetComponent<CanvasGroup>();
+		CanvasGroup canvasGroup = base.transform.parent.GetComponent<CanvasGroup>();
 		for (float f = 0f; f < 1f; f += Time.deltaTime * 2f)
 		{
-			component.alpha = Mathf.Lerp(component.alpha, 0f, f);
+			canvasGroup.alpha = Mathf.Lerp(canvasGroup.alpha, 0f, f);
 			yield return null;
 		}
-		component.alpha = 0f;
+		canvasGroup.alpha = 0f;
 		yield return new WaitForSeconds(0.15f);
 		Tramp.theTramp.updateScale();
 		isShowing = false;
-		component.interactable = false;
-		component.blocksRaycasts = false;
+		canvasGroup.interactable = false;
+		canvasGroup.blocksRaycasts = false;
 		// Deactivating the parent triggers OnDisable, which turns pause back on.
 		base.transform.parent.gameObject.SetActive(value: false);
 	}
