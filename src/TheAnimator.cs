@@ -39,7 +39,7 @@ public class TheAnimator : MonoBehaviour
 			theRenderer = GetComponent<Renderer>();
 			// Only objects with a Tramp component get the winter cold idle and the per-class walk
 			// timing.
-			if ((bool)GetComponent<Tramp>())
+			if (GetComponent<Tramp>())
 			{
 				isTramp = true;
 			}
@@ -181,19 +181,19 @@ public class TheAnimator : MonoBehaviour
 				{
 					yield return new WaitForSeconds(animationSpeed * 4f);
 				}
-				else if (currentState == animStates.STATE_WALK && isTramp && (bool)ProgressionManager.instance && ProgressionManager.instance.currentCharacterClass == GameManager.CHARACTER_CLASS.POVERTY)
+				else if (currentState == animStates.STATE_WALK && isTramp && ProgressionManager.instance && ProgressionManager.instance.currentCharacterClass == GameManager.CHARACTER_CLASS.POVERTY)
 				{
 					yield return new WaitForSeconds(animationSpeed * 1.25f);
 				}
-				else if (currentState == animStates.STATE_WALK && isTramp && (bool)ProgressionManager.instance && ProgressionManager.instance.currentCharacterClass == GameManager.CHARACTER_CLASS.ABANDONED)
+				else if (currentState == animStates.STATE_WALK && isTramp && ProgressionManager.instance && ProgressionManager.instance.currentCharacterClass == GameManager.CHARACTER_CLASS.ABANDONED)
 				{
 					yield return new WaitForSeconds(animationSpeed * 1.15f);
 				}
-				else if (currentState == animStates.STATE_WALK && isTramp && (bool)ProgressionManager.instance && ProgressionManager.instance.currentCharacterClass == GameManager.CHARACTER_CLASS.VETERAN)
+				else if (currentState == animStates.STATE_WALK && isTramp && ProgressionManager.instance && ProgressionManager.instance.currentCharacterClass == GameManager.CHARACTER_CLASS.VETERAN)
 				{
 					yield return new WaitForSeconds(animationSpeed * 1.67f);
 				}
-				else if (currentState == animStates.STATE_WALK && isTramp && (bool)ProgressionManager.instance && ProgressionManager.instance.currentCharacterClass == GameManager.CHARACTER_CLASS.ADDICT)
+				else if (currentState == animStates.STATE_WALK && isTramp && ProgressionManager.instance && ProgressionManager.instance.currentCharacterClass == GameManager.CHARACTER_CLASS.ADDICT)
 				{
 					yield return new WaitForSeconds(animationSpeed * 1.73f);
 				}
