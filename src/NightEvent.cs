@@ -131,7 +131,7 @@ public class NightEvent : MonoBehaviour
 	{
 		timeSinceLastPush = 0f;
         
-		if ((bool)TimerTextColourPulse.instance)
+		if (TimerTextColourPulse.instance)
 		{
 			TimerTextColourPulse.instance.StopPulse();
 		}
@@ -155,11 +155,11 @@ public class NightEvent : MonoBehaviour
 		theGroup.blocksRaycasts = true;
 		Time.timeScale = 1f;
 		Popup.isShowing = false;
-		if ((bool)MusicManager.theMusicManager)
+		if (MusicManager.theMusicManager)
 		{
 			MusicManager.theMusicManager.StopMusic(fadeOut: true);
 		}
-		if ((bool)GameManager.theGameManager)
+		if (GameManager.theGameManager)
 		{
 			GameManager.theGameManager.HideWarningText();
 		}
@@ -195,20 +195,20 @@ public class NightEvent : MonoBehaviour
 		bodyText.color = Color.clear;
 		titleText.color = Color.clear;
 		rewardIcon.color = Color.clear;
-		if ((bool)posButton && (bool)posButton.gameObject)
+		if (posButton && posButton.gameObject)
 		{
 			posButton.gameObject.SetActive(value: false);
 		}
-		if ((bool)posButton && (bool)posButton.gameObject)
+		if (posButton && posButton.gameObject)
 		{
 			negButton.gameObject.SetActive(value: false);
 		}
-		if ((bool)posButton && (bool)posButton.gameObject)
+		if (posButton && posButton.gameObject)
 		{
 			conButton.gameObject.SetActive(value: false);
 		}
 		theGroup.alpha = 1f;
-		if ((bool)PoliceLookController.instance)
+		if (PoliceLookController.instance)
 		{
 			PoliceLookController.instance.DeactivateBoth();
 		}
@@ -322,7 +322,7 @@ public class NightEvent : MonoBehaviour
 		{
 			rewardIcon.enabled = false;
 		}
-		if (!dontUseObjectInfo && (bool)currentNightEventObject)
+		if (!dontUseObjectInfo && currentNightEventObject)
 		{
 			if (!string.IsNullOrEmpty(currentNightEventObject.yesButtonText))
 			{
@@ -437,7 +437,7 @@ public class NightEvent : MonoBehaviour
 			System.Collections.Generic.List<NightRewardTypes> rewardTypes = new System.Collections.Generic.List<NightRewardTypes>();
 			System.Collections.Generic.List<int> rewardAmounts = new System.Collections.Generic.List<int>();
 			System.Collections.Generic.List<ITEM_TYPES> rewardItems = new System.Collections.Generic.List<ITEM_TYPES>();
-			if ((bool)rewardIcons[0])
+			if (rewardIcons[0])
 			{
 				rewardIcons[0].sprite = null;
 			}
@@ -667,7 +667,7 @@ public class NightEvent : MonoBehaviour
 					rewardIcons[i].enabled = true;
 					rewardIcons[i].gameObject.SetActive(value: true);
 					iconCount++;
-					if (choice != 0)
+					if (choice != NIGHTREWARDID.DEFAULT)
 					{
 						rewardIcons[i].color = Color.clear;
 					}
@@ -691,14 +691,14 @@ public class NightEvent : MonoBehaviour
 				{
 					continue;
 				}
-				NightRewardTypes nightRewardTypes = rewardTypes[i];
-				if (nightRewardTypes != NightRewardTypes.RandomPermItem && nightRewardTypes != NightRewardTypes.RandomUseItem)
+				NightRewardTypes rewardType = rewardTypes[i];
+				if (rewardType != NightRewardTypes.RandomPermItem && rewardType != NightRewardTypes.RandomUseItem)
 				{
 					continue;
 				}
 				for (int j = 0; j < randomRewardItems.Count; j++)
 				{
-					if ((bool)rewardIcons[iconCount])
+					if (rewardIcons[iconCount])
 					{
 						rewardIcons[iconCount].sprite = InventoryManager.instance.GetSpriteForItem(randomRewardItems[j]);
 					}
@@ -768,18 +768,18 @@ public class NightEvent : MonoBehaviour
 		}
 		// YesTextSelection2 + 1 makes the upper index inclusive. The selected index also decides
 		// between the A and B reward sets below.
-		int num = UnityEngine.Random.Range(NightEventObject.yesTextSelection, NightEventObject.YesTextSelection2 + 1);
-		StartCoroutine(fadeText(extraStories[num]));
+		int yesTextIndex = UnityEngine.Random.Range(NightEventObject.yesTextSelection, NightEventObject.YesTextSelection2 + 1);
+		StartCoroutine(fadeText(extraStories[yesTextIndex]));
 		// The trade item is removed only when one was picked, meaning any value other than the
 		// enum's zero. It is then set to TRASH so that further presses remove nothing more.
-		if (currentNightEventObject.identifier == "交易" && eventTradeItem != 0)
+		if (currentNightEventObject.identifier == "交易" && eventTradeItem != ITEM_TYPES.TRASH)
 		{
 			InventoryManager.instance.RemoveItemFromInventory(eventTradeItem);
 			eventTradeItem = ITEM_TYPES.TRASH;
 		}
-		if ((bool)currentNightEventObject && !dontUseObjectInfo)
+		if (currentNightEventObject && !dontUseObjectInfo)
 		{
-			if (num == NightEventObject.yesTextSelection)
+			if (yesTextIndex == NightEventObject.yesTextSelection)
 			{
                 SortAndResizeIcons(NIGHTREWARDID.YES1A);
 			}
@@ -814,7 +814,7 @@ public class NightEvent : MonoBehaviour
 			StartCoroutine(fadeText(extraStories[UnityEngine.Random.Range(NightEventObject.NoTextSelection, NightEventObject.NoTextSelection2 + 1)]));
 			break;
 		}
-		if ((bool)currentNightEventObject && !dontUseObjectInfo)
+		if (currentNightEventObject && !dontUseObjectInfo)
 		{
             SortAndResizeIcons(NIGHTREWARDID.NO);
 		}
@@ -846,11 +846,11 @@ public class NightEvent : MonoBehaviour
 			break;
 		}
 		currentNightEffect = SpecialNightEffect.NOTHING;
-		if ((bool)PerkManager.instance)
+		if (PerkManager.instance)
 		{
 			PerkManager.instance.IncreaseStreet(UnityEngine.Random.Range(22, 26));
 		}
-		if ((bool)PerkManager.instance)
+		if (PerkManager.instance)
 		{
 			PerkManager.instance.IncreaseSurvival(4);
 		}
@@ -872,7 +872,7 @@ public class NightEvent : MonoBehaviour
 		{
 			GameManager.theGameManager.nomadActive = true;
 		}
-		else if ((bool)Building.currentSelectedBuilding && GameManager.theGameManager.lastShelterStayedAtID != Building.currentSelectedBuilding.thisShelterID && Tramp.theTramp.isInShelter)
+		else if (Building.currentSelectedBuilding && GameManager.theGameManager.lastShelterStayedAtID != Building.currentSelectedBuilding.thisShelterID && Tramp.theTramp.isInShelter)
 		{
 			GameManager.theGameManager.nomadActive = true;
 		}
@@ -887,7 +887,7 @@ public class NightEvent : MonoBehaviour
 		// The reward is chosen by which story text is showing when the player leaves. The
 		// index-to-reward mapping here has no case 0. The DEFAULT reward for the opening text is
 		// handled separately just below.
-		if ((bool)currentNightEventObject && currentNightEventObject.theTexts.Length > 0 && currentNightEventObject.theTexts.Length > 1 && !dontUseObjectInfo)
+		if (currentNightEventObject && currentNightEventObject.theTexts.Length > 0 && currentNightEventObject.theTexts.Length > 1 && !dontUseObjectInfo)
 		{
 			for (int i = 0; i < currentNightEventObject.theTexts.Length; i++)
 			{
@@ -920,11 +920,11 @@ public class NightEvent : MonoBehaviour
 		{
             theNightEventManager.HandleReward(currentNightEventObject, NIGHTREWARDID.DEFAULT);
 		}
-		if ((bool)GameManager.theGameManager)
+		if (GameManager.theGameManager)
 		{
 			GameManager.theGameManager.ReactivateScrap();
 		}
-		if ((bool)GameManager.theGameManager && !GameManager.theGameManager.hasFeltColdToday && GameManager.theGameManager.HasPerk(GameManager.thePerks.WARMER))
+		if (GameManager.theGameManager && !GameManager.theGameManager.hasFeltColdToday && GameManager.theGameManager.HasPerk(GameManager.thePerks.WARMER))
 		{
 			Tramp.theTramp.changeHappiness(2, visible: false);
 		}
@@ -999,7 +999,7 @@ public class NightEvent : MonoBehaviour
 		{
 			GameManager.theGameManager.daysWithHighHappiness = 0;
 		}
-		if ((bool)MaladyManager.instance)
+		if (MaladyManager.instance)
 		{
 			MaladyManager.instance.CheckMaladies();
 		}
@@ -1021,7 +1021,7 @@ public class NightEvent : MonoBehaviour
 				pestChance -= 5f;
 				pestChance *= 0.5f;
 			}
-			if ((float)UnityEngine.Random.Range(0, 100) < pestChance)
+			if (UnityEngine.Random.Range(0, 100) < pestChance)
 			{
 				if (InventoryManager.instance.HasFood())
 				{
@@ -1040,31 +1040,31 @@ public class NightEvent : MonoBehaviour
 				GameManager.theGameManager.hasFeltColdToday = true;
 			}
 		}
-		else if ((bool)MaladyManager.instance && MaladyManager.instance.HasMalady(MaladyTypes.PARANOIA))
+		else if (MaladyManager.instance && MaladyManager.instance.HasMalady(MaladyTypes.PARANOIA))
 		{
 			Tramp.theTramp.changeHappiness(-2, visible: false);
 		}
-		if ((bool)CharityEvent.instance)
+		if (CharityEvent.instance)
 		{
 			CharityEvent.instance.CheckEndedEvents();
 		}
-		if ((bool)ClinicMenu.instance)
+		if (ClinicMenu.instance)
 		{
 			ClinicMenu.instance.GenerateItems();
 		}
-		if ((bool)GameManager.theGameManager)
+		if (GameManager.theGameManager)
 		{
 			GameManager.theGameManager.GenerateVendors();
 		}
-		if ((bool)BridgeMenu.instance)
+		if (BridgeMenu.instance)
 		{
 			BridgeMenu.instance.CreateNewTrade();
 		}
-		if ((bool)CampMenu.instance)
+		if (CampMenu.instance)
 		{
 			CampMenu.instance.CreateTrade();
 		}
-		if ((bool)LibraryMenu.instance)
+		if (LibraryMenu.instance)
 		{
 			LibraryMenu.instance.DoRentalChecks();
 		}
@@ -1113,7 +1113,7 @@ public class NightEvent : MonoBehaviour
 				}
 			}
 		}
-		if ((bool)HomelessManager.instance)
+		if (HomelessManager.instance)
 		{
 			HomelessManager.instance.SpawnTramps();
 		}
@@ -1174,7 +1174,7 @@ public class NightEvent : MonoBehaviour
 			}
 		}
 		Tramp.theTramp.takenPills = false;
-		if ((bool)MaladyManager.instance && MaladyManager.instance.HasMalady(MaladyTypes.ALC_ADDICT) && !Tramp.theTramp.hasDrunkToday)
+		if (MaladyManager.instance && MaladyManager.instance.HasMalady(MaladyTypes.ALC_ADDICT) && !Tramp.theTramp.hasDrunkToday)
 		{
 			// An addiction ends on a night without use once the streak exceeds the recovery time.
 			// Until then, each such night shows withdrawal and extends the streak.
@@ -1228,7 +1228,7 @@ public class NightEvent : MonoBehaviour
 		{
 			GameManager.theGameManager.stayedInShelterLastNight = false;
 		}
-		if (!Tramp.hasJob && (bool)JobsMenu.theJobsMenu && !JobsMenu.applicationInProgress)
+		if (!Tramp.hasJob && JobsMenu.theJobsMenu && !JobsMenu.applicationInProgress)
 		{
 			JobsMenu.theJobsMenu.setupJob();
 		}
