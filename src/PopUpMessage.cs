@@ -66,15 +66,15 @@ public class PopUpMessage : MonoBehaviour
 		// x is kept so yesButton can tell whether this bin held food: 0-59 (60%) is empty and
 		// shows only an Ok button, 60-99 offers food.
 		x = Random.Range(0, 100);
-		int num = Random.Range(0, 10);
+		int messageRoll = Random.Range(0, 10);
 		titleText.text = "垃圾桶";
 		if (x < 60)
 		{
-			if (num < 3)
+			if (messageRoll < 3)
 			{
 				bodyText.text = "除了垃圾还是垃圾。";
 			}
-			else if (num < 6)
+			else if (messageRoll < 6)
 			{
 				bodyText.text = "这次里面没有吃的。\n明天再来瞧瞧吧。";
 			}
@@ -89,11 +89,11 @@ public class PopUpMessage : MonoBehaviour
 		}
 		else
 		{
-			if (num < 3)
+			if (messageRoll < 3)
 			{
 				bodyText.text = "嗯，找到半块三明治，\n真的要吃这个么……?";
 			}
-			else if (num < 6)
+			else if (messageRoll < 6)
 			{
 				bodyText.text = "一些比萨饼面皮。感觉有点坏了啊……\n不知道还能不能吃。";
 			}
@@ -142,12 +142,12 @@ public class PopUpMessage : MonoBehaviour
 				}
 				// Illness happens when the roll is under 40, so 40% normally; perk 14 adds 15 to
 				// the roll, leaving 25%.
-				int num = Random.Range(0, 100);
+				int illnessRoll = Random.Range(0, 100);
 				if (GameManager.theGameManager.perkCollection[14])
 				{
-					num += 15;
+					illnessRoll += 15;
 				}
-				if (num < 40)
+				if (illnessRoll < 40)
 				{
 					trampMadeIll = true;
 				}
@@ -206,23 +206,23 @@ public class PopUpMessage : MonoBehaviour
 		}
 		if (currentEvent == eventType.TRASH && trampMadeIll)
 		{
-			string text = "我感觉不太好……";
+			string sickLine = "我感觉不太好……";
 			switch (Random.Range(0, 4))
 			{
 			case 0:
-				text = "呃，我不应该吃那个的……";
+				sickLine = "呃，我不应该吃那个的……";
 				break;
 			case 1:
-				text = "呕……好难受。";
+				sickLine = "呕……好难受。";
 				break;
 			case 2:
-				text = "我感觉我要吐了。";
+				sickLine = "我感觉我要吐了。";
 				break;
 			case 3:
-				text = "……我肚子好痛。";
+				sickLine = "……我肚子好痛。";
 				break;
 			}
-			Tramp.theTramp.saySomething(text);
+			Tramp.theTramp.saySomething(sickLine);
 			// The sick popup appears only on the transition into sickness, not when already sick.
 			if (trampMadeIll && !Tramp.theTramp.isSick)
 			{
