@@ -132,7 +132,7 @@ public class PopUpMessage : MonoBehaviour
 			GameManager.theGameManager.trashUseCount++;
 			if (x >= 60)
 			{
-				if (GameManager.theGameManager.perkCollection[15])
+				if (GameManager.theGameManager.perkCollection[(int)GameManager.thePerks.FORAGER])
 				{
 					Tramp.theTramp.changeHunger(25);
 				}
@@ -143,7 +143,7 @@ public class PopUpMessage : MonoBehaviour
 				// Illness happens when the roll is under 40, so 40% normally; perk 14 adds 15 to
 				// the roll, leaving 25%.
 				int illnessRoll = Random.Range(0, 100);
-				if (GameManager.theGameManager.perkCollection[14])
+				if (GameManager.theGameManager.perkCollection[(int)GameManager.thePerks.STRONG_STOMACH])
 				{
 					illnessRoll += 15;
 				}
