@@ -422,7 +422,7 @@ public class PerkManager : MonoBehaviour
 
 	public void AwardPointsForNewLevel(PERK_TYPES theType)
 	{
-		int num = 0;
+		int pointsToThreshold = 0;
 		switch (theType)
 		{
 		case PERK_TYPES.BEGGING:
@@ -430,32 +430,32 @@ public class PerkManager : MonoBehaviour
 			// single point is added.
 			if (beggingPerkTotal < perkPointLevelAmounts.Length)
 			{
-				num = perkPointLevelAmounts[beggingPerkTotal] - beggingPoints;
+				pointsToThreshold = perkPointLevelAmounts[beggingPerkTotal] - beggingPoints;
 			}
 			// The Increase method does the threshold test and opens the perk choice, so the
 			// ABANDONED reduction and the movingArea deferral apply here as well.
-			IncreaseBegging(num + 1);
+			IncreaseBegging(pointsToThreshold + 1);
 			break;
 		case PERK_TYPES.STREET:
 			if (streetPerkTotal < perkPointLevelAmounts.Length)
 			{
-				num = perkPointLevelAmounts[streetPerkTotal] - streetPoints;
+				pointsToThreshold = perkPointLevelAmounts[streetPerkTotal] - streetPoints;
 			}
-			IncreaseStreet(num + 1);
+			IncreaseStreet(pointsToThreshold + 1);
 			break;
 		case PERK_TYPES.SURVIVAL:
 			if (survivalPerkTotal < perkPointLevelAmounts.Length)
 			{
-				num = perkPointLevelAmounts[survivalPerkTotal] - survivalPoints;
+				pointsToThreshold = perkPointLevelAmounts[survivalPerkTotal] - survivalPoints;
 			}
-			IncreaseSurvival(num + 1);
+			IncreaseSurvival(pointsToThreshold + 1);
 			break;
 		case PERK_TYPES.SCAVENGING:
 			if (scavengingPerkTotal < perkPointLevelAmounts.Length)
 			{
-				num = perkPointLevelAmounts[scavengingPerkTotal] - scavengingPoints;
+				pointsToThreshold = perkPointLevelAmounts[scavengingPerkTotal] - scavengingPoints;
 			}
-			IncreaseScavenging(num + 1);
+			IncreaseScavenging(pointsToThreshold + 1);
 			// Only begging, street, survival and scavenging are handled. Any other category falls
 			// through and awards nothing.
 			break;
@@ -646,23 +646,23 @@ public class PerkManager : MonoBehaviour
 		// A category stops earning points once it holds 10 perks. This guard also keeps the index
 		// below 10, so perkPointLevelAmounts needs at least 10 entries for every category that can
 		// reach this point.
-		if (beggingPerkTotal >= 10)
+		if (beggingPerkTotal >= GENERAL_PERK_MAX)
 		{
 			return;
 		}
 		IncreasePoints(PERK_TYPES.BEGGING, amount);
 		// The threshold is taken from the entry for the number of perks already owned in begging,
 		// so each new perk moves to the next entry in the table.
-		int num = perkPointLevelAmounts[beggingPerkTotal];
+		int threshold = perkPointLevelAmounts[beggingPerkTotal];
 		// ABANDONED characters need 8 points fewer per level. For example, a table entry of 30
 		// becomes 22.
 		if (ProgressionManager.instance.currentCharacterClass == GameManager.CHARACTER_CLASS.ABANDONED)
 		{
-			num -= 8;
+			threshold -= ABANDONED_PERK_MINUS;
 		}
 		// While movingArea is set, the points are kept but no choice is offered. The next increase
 		// tests the threshold again and offers the choice then.
-		if (beggingPoints >= num && !GameManager.theGameManager.movingArea)
+		if (beggingPoints >= threshold && !GameManager.theGameManager.movingArea)
 		{
 			AwardBeggingPerkChoice();
 		}
@@ -671,19 +671,19 @@ public class PerkManager : MonoBehaviour
 	public void IncreaseCrime(int amount)
 	{
 		// The same 10-perk cap and table lookup apply as for begging, here using crimePerkTotal.
-		if (crimePerkTotal >= 10)
+		if (crimePerkTotal >= GENERAL_PERK_MAX)
 		{
 			return;
 		}
 		IncreasePoints(PERK_TYPES.CRIME, amount);
-		int num = perkPointLevelAmounts[crimePerkTotal];
+		int threshold = perkPointLevelAmounts[crimePerkTotal];
 		if (ProgressionManager.instance.currentCharacterClass == GameManager.CHARACTER_CLASS.ABANDONED)
 		{
-			num -= 8;
+			threshold -= ABANDONED_PERK_MINUS;
 		}
 		// While movingArea is set, the crime points keep building up and the choice is offered on
 		// the next increase after the move.
-		if (crimePoints >= num && !GameManager.theGameManager.movingArea)
+		if (crimePoints >= threshold && !GameManager.theGameManager.movingArea)
 		{
 			AwardCrimePerkChoice();
 		}
@@ -692,18 +692,18 @@ public class PerkManager : MonoBehaviour
 	public void IncreaseBusking(int amount)
 	{
 		// The same 10-perk cap and table lookup apply as for begging, here using buskingPerkTotal.
-		if (buskingPerkTotal >= 10)
+		if (buskingPerkTotal >= GENERAL_PERK_MAX)
 		{
 			return;
 		}
 		IncreasePoints(PERK_TYPES.BUSKING, amount);
-		int num = perkPointLevelAmounts[buskingPerkTotal];
+		int threshold = perkPointLevelAmounts[buskingPerkTotal];
 		if (ProgressionManager.instance.currentCharacterClass == GameManager.CHARACTER_CLASS.ABANDONED)
 		{
-			num -= 8;
+			threshold -= ABANDONED_PERK_MINUS;
 		}
 		// Busking follows the same deferral during area moves as the other categories.
-		if (buskingPoints >= num && !GameManager.theGameManager.movingArea)
+		if (buskingPoints >= threshold && !GameManager.theGameManager.movingArea)
 		{
 			AwardBuskingPerkChoice();
 		}
@@ -713,17 +713,17 @@ public class PerkManager : MonoBehaviour
 	{
 		// The same 10-perk cap and table lookup apply as for begging, here using
 		// scavengingPerkTotal.
-		if (scavengingPerkTotal >= 10)
+		if (scavengingPerkTotal >= GENERAL_PERK_MAX)
 		{
 			return;
 		}
 		IncreasePoints(PERK_TYPES.SCAVENGING, amount);
-		int num = perkPointLevelAmounts[scavengingPerkTotal];
+		int threshold = perkPointLevelAmounts[scavengingPerkTotal];
 		if (ProgressionManager.instance.currentCharacterClass == GameManager.CHARACTER_CLASS.ABANDONED)
 		{
-			num -= 8;
+			threshold -= ABANDONED_PERK_MINUS;
 		}
-		if (scavengingPoints >= num && !GameManager.theGameManager.movingArea)
+		if (scavengingPoints >= threshold && !GameManager.theGameManager.movingArea)
 		{
 			AwardScavengingPerkChoice();
 		}
@@ -734,17 +734,17 @@ public class PerkManager : MonoBehaviour
 	/// </summary>
 	public void IncreaseStreet(int amount)
 	{
-		if (streetPerkTotal >= 10)
+		if (streetPerkTotal >= GENERAL_PERK_MAX)
 		{
 			return;
 		}
 		IncreasePoints(PERK_TYPES.STREET, amount);
-		int num = perkPointLevelAmounts[streetPerkTotal];
+		int threshold = perkPointLevelAmounts[streetPerkTotal];
 		if (ProgressionManager.instance.currentCharacterClass == GameManager.CHARACTER_CLASS.ABANDONED)
 		{
-			num -= 8;
+			threshold -= ABANDONED_PERK_MINUS;
 		}
-		if (streetPoints >= num && !GameManager.theGameManager.movingArea)
+		if (streetPoints >= threshold && !GameManager.theGameManager.movingArea)
 		{
 			AwardStreetPerkChoice();
 		}
@@ -753,7 +753,7 @@ public class PerkManager : MonoBehaviour
 	public void CheckPerkCollector()
 	{
 		// Achievements are skipped entirely when no SteamContoller instance exists.
-		if (!(bool)(UnityEngine.Object)SteamContoller.instance)
+		if (!SteamContoller.instance)
 		{
 			return;
 		}
@@ -787,17 +787,17 @@ public class PerkManager : MonoBehaviour
 	{
 		// The same 10-perk cap and table lookup apply as for begging, here using
 		// survivalPerkTotal.
-		if (survivalPerkTotal >= 10)
+		if (survivalPerkTotal >= GENERAL_PERK_MAX)
 		{
 			return;
 		}
 		IncreasePoints(PERK_TYPES.SURVIVAL, amount);
-		int num = perkPointLevelAmounts[survivalPerkTotal];
+		int threshold = perkPointLevelAmounts[survivalPerkTotal];
 		if (ProgressionManager.instance.currentCharacterClass == GameManager.CHARACTER_CLASS.ABANDONED)
 		{
-			num -= 8;
+			threshold -= ABANDONED_PERK_MINUS;
 		}
-		if (survivalPoints >= num && !GameManager.theGameManager.movingArea)
+		if (survivalPoints >= threshold && !GameManager.theGameManager.movingArea)
 		{
 			AwardSurvivalPerkChoice();
 		}
@@ -807,17 +807,17 @@ public class PerkManager : MonoBehaviour
 	{
 		// The same 10-perk cap and table lookup apply as for begging, here using
 		// workStudyPerkTotal.
-		if (workStudyPerkTotal >= 10)
+		if (workStudyPerkTotal >= GENERAL_PERK_MAX)
 		{
 			return;
 		}
 		IncreasePoints(PERK_TYPES.WORKSTUDY, amount);
-		int num = perkPointLevelAmounts[workStudyPerkTotal];
+		int threshold = perkPointLevelAmounts[workStudyPerkTotal];
 		if (ProgressionManager.instance.currentCharacterClass == GameManager.CHARACTER_CLASS.ABANDONED)
 		{
-			num -= 8;
+			threshold -= ABANDONED_PERK_MINUS;
 		}
-		if (workStudyPoints >= num && !GameManager.theGameManager.movingArea)
+		if (workStudyPoints >= threshold && !GameManager.theGameManager.movingArea)
 		{
 			AwardWorkStudyPerkChoice();
 		}
