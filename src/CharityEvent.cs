@@ -124,44 +124,44 @@ public class CharityEvent : MonoBehaviour
 			}
 
 			allEvents.Add(type);
-			int num = 0;
+			int bonusDays = 0;
 			switch (type)
 			{
 				case CharityEvent.TYPES.CLOTHING_DRIVE:
 				case CharityEvent.TYPES.SUPPORT_GROUP:
-					num = 1;
+					bonusDays = 1;
 					break;
 			}
 
 			// Random.Range with ints excludes the upper bound, so this adds 1 or 2 days. For
 			// example, on day 10 at reality level 5, a roll of 2 plus a one-day bonus gives day
 			// 10+2+3+1 = 16.
-			allEventDays.Add(Random.Range(1, 3) + GameManager.theGameManager.dayCount + extraWaitDays + num);
+			allEventDays.Add(Random.Range(1, 3) + GameManager.theGameManager.dayCount + extraWaitDays + bonusDays);
 		}
 	}
 
 	public void CreateNewEventForShelter(int id)
 	{
 		allEvents[id] = GenerateEvent(id);
-		int num = 0;
+		int bonusDays = 0;
 		switch (allEvents[id])
 		{
 			case CharityEvent.TYPES.CLOTHING_DRIVE:
 			case CharityEvent.TYPES.SUPPORT_GROUP:
-				num = 1;
+				bonusDays = 1;
 				break;
 		}
 
-		allEventDays[id] = Random.Range(1, 3) + GameManager.theGameManager.dayCount + extraWaitDays + num;
+		allEventDays[id] = Random.Range(1, 3) + GameManager.theGameManager.dayCount + extraWaitDays + bonusDays;
 	}
 
 	private CharityEvent.TYPES GenerateEvent(int id)
 	{
-		int num;
+		int roll;
 		// This rerolls until the new roll is at least 12 away from the previous result. That keeps
 		// consecutive shelters from landing in the same band. previousX starts at -1, so only
 		// rolls 0 to 10 are rejected on the first call.
-		for (num = Random.Range(0, 100); Mathf.Abs(num - this.previousX) < 12; num = Random.Range(0, 100))
+		for (roll = Random.Range(0, 100); Mathf.Abs(roll - this.previousX) < 12; roll = Random.Range(0, 100))
 		{
 		}
 
@@ -181,47 +181,47 @@ public class CharityEvent : MonoBehaviour
 			id *= Random.Range(2, 4);
 		}
 
-		num += id / 2;
-		this.previousX = num;
+		roll += id / 2;
+		this.previousX = roll;
 		CharityEvent.TYPES result = CharityEvent.TYPES.NONE;
 		// The bands are checked in order, so the order decides the outcome. A roll of 30 to 39
 		// without any addiction falls through to job assistance or clothing. Totals of 97 or more
 		// stay NONE.
-		if (num < 15)
+		if (roll < 15)
 		{
 			result = CharityEvent.TYPES.EDUCATIONAL_CLASS;
 		}
-		else if (num < 30)
+		else if (roll < 30)
 		{
 			result = CharityEvent.TYPES.FOOD_DRIVE;
 		}
-		else if (num < 40 && (MaladyManager.instance.HasMalady(MaladyTypes.ALC_ADDICT) ||
+		else if (roll < 40 && (MaladyManager.instance.HasMalady(MaladyTypes.ALC_ADDICT) ||
 		                       MaladyManager.instance.HasMalady(MaladyTypes.DRUGS_ADDICT) ||
 		                       MaladyManager.instance.HasMalady(MaladyTypes.CIG_ADDICT)))
 		{
 			result = CharityEvent.TYPES.ADDICTION_COUNCILLING;
 		}
-		else if (num < 43 && !GameManager.theGameManager.usingJobSuccessBoost)
+		else if (roll < 43 && !GameManager.theGameManager.usingJobSuccessBoost)
 		{
 			result = CharityEvent.TYPES.JOB_ASSISTANCE;
 		}
-		else if (num < 52)
+		else if (roll < 52)
 		{
 			result = CharityEvent.TYPES.CLOTHING_DRIVE;
 		}
-		else if (num < 59)
+		else if (roll < 59)
 		{
 			result = CharityEvent.TYPES.SUPPORT_GROUP;
 		}
-		else if (num < 79)
+		else if (roll < 79)
 		{
 			result = CharityEvent.TYPES.SOUP_KITCHEN;
 		}
-		else if (num < 85)
+		else if (roll < 85)
 		{
 			result = CharityEvent.TYPES.MEDICAL_CHECK;
 		}
-		else if (num < 97)
+		else if (roll < 97)
 		{
 			result = CharityEvent.TYPES.FOOD_STAMPS;
 		}
@@ -309,25 +309,25 @@ public class CharityEvent : MonoBehaviour
 				break;
 		}
 
-		string text = string.Empty;
+		string daysLeftLabel = string.Empty;
 		// These are days left before the event. Zero or negative shows the "today" label.
-		int num = this.theEventDay - GameManager.theGameManager.dayCount;
-		if (num > 1)
+		int daysLeft = this.theEventDay - GameManager.theGameManager.dayCount;
+		if (daysLeft > 1)
 		{
-			text = "剩余：";
-			this.m_dayCountText.text = num + "天";
+			daysLeftLabel = "剩余：";
+			this.m_dayCountText.text = daysLeft + "天";
 		}
-		else if (num > 0)
+		else if (daysLeft > 0)
 		{
-			text = "剩余：";
-			this.m_dayCountText.text = num + "天";
+			daysLeftLabel = "剩余：";
+			this.m_dayCountText.text = daysLeft + "天";
 		}
 		else
 		{
 			this.m_dayCountText.text = "今日";
 		}
 
-		this.m_descriptionText.text += text;
+		this.m_descriptionText.text += daysLeftLabel;
 	}
 
 	public void CheckEventAndHandleRewards()
