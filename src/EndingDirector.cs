@@ -291,31 +291,31 @@ public class EndingDirector : MonoBehaviour
 		theAudio = GetComponent<AudioSource>();
 		// Every progression step is guarded, so the scene also runs on its own without a
 		// ProgressionManager. In that case testModeOn keeps its inspector value.
-		if ((bool)ProgressionManager.instance)
+		if (ProgressionManager.instance)
 		{
-			int num = 0;
+			int maxRealityLevel = 0;
 			switch (ProgressionManager.instance.currentCharacterClass)
 			{
 			case GameManager.CHARACTER_CLASS.POVERTY:
-				num = ProgressionManager.instance.POVERTY_MAX_REALITY_LEVEL;
+				maxRealityLevel = ProgressionManager.instance.POVERTY_MAX_REALITY_LEVEL;
 				break;
 			case GameManager.CHARACTER_CLASS.MENTAL_ILLNESS:
-				num = ProgressionManager.instance.MENTAL_MAX_REALITY_LEVEL;
+				maxRealityLevel = ProgressionManager.instance.MENTAL_MAX_REALITY_LEVEL;
 				break;
 			case GameManager.CHARACTER_CLASS.VETERAN:
-				num = ProgressionManager.instance.VETERAN_MAX_REALITY_LEVEL;
+				maxRealityLevel = ProgressionManager.instance.VETERAN_MAX_REALITY_LEVEL;
 				break;
 			case GameManager.CHARACTER_CLASS.ADDICT:
-				num = ProgressionManager.instance.ADDICT_MAX_REALITY_LEVEL;
+				maxRealityLevel = ProgressionManager.instance.ADDICT_MAX_REALITY_LEVEL;
 				break;
 			case GameManager.CHARACTER_CLASS.ABANDONED:
-				num = ProgressionManager.instance.ABANDONED_MAX_REALITY_LEVEL;
+				maxRealityLevel = ProgressionManager.instance.ABANDONED_MAX_REALITY_LEVEL;
 				break;
 			}
 			// Unlocks the next reality level only when the player is at this character's highest
 			// reached level and below 10. The notice is appended before the increase, so it shows
 			// even though the level has already moved on.
-			if (ProgressionManager.instance.currentRealityLevel < 10 && ProgressionManager.instance.currentRealityLevel == num)
+			if (ProgressionManager.instance.currentRealityLevel < 10 && ProgressionManager.instance.currentRealityLevel == maxRealityLevel)
 			{
 				centreText.text += "\n\n\n解锁了一个新现实等级……";
 				ProgressionManager.instance.RealityLevelIncrease();
@@ -331,7 +331,7 @@ public class EndingDirector : MonoBehaviour
 				testModeOn = false;
 			}
 		}
-		if ((bool)MusicManager.theMusicManager)
+		if (MusicManager.theMusicManager)
 		{
 			MusicManager.theMusicManager.StopMusic(true);
 		}
@@ -357,7 +357,7 @@ public class EndingDirector : MonoBehaviour
 		settings.bloom.threshold = 0.09f;
 		settings.bloom.radius = 1f;
 		thePP.profile.bloom.settings = settings;
-		if ((bool)ProgressionManager.instance)
+		if (ProgressionManager.instance)
 		{
 			ProgressionManager.instance.mentalUnlocked = true;
 		}
@@ -365,7 +365,7 @@ public class EndingDirector : MonoBehaviour
 
 	private void SetupTramp()
 	{
-		if ((bool)ProgressionManager.instance)
+		if (ProgressionManager.instance)
 		{
 			if (ProgressionManager.instance.isFemaleVisual)
 			{
@@ -495,7 +495,7 @@ public class EndingDirector : MonoBehaviour
 
 	private IEnumerator Opening()
 	{
-		if ((bool)ProgressionManager.instance)
+		if (ProgressionManager.instance)
 		{
 			ProgressionManager.instance.mentalUnlocked = true;
 		}
@@ -545,8 +545,8 @@ public class EndingDirector : MonoBehaviour
 		float lerpValue2 = 0f;
 		while (lerpValue2 < 1f)
 		{
-			float num = Mathf.Lerp(walkingPositionX1, walkingPositionX2, lerpValue2);
-			playerCharacter.transform.position = new Vector3(num, playerCharacter.transform.position.y, playerCharacter.transform.position.z);
+			float x = Mathf.Lerp(walkingPositionX1, walkingPositionX2, lerpValue2);
+			playerCharacter.transform.position = new Vector3(x, playerCharacter.transform.position.y, playerCharacter.transform.position.z);
 			// Starts the true-ending music once, at 75% of the walk. The flag stops it restarting
 			// every frame.
 			if (lerpValue2 > 0.75f && !shouldCheckEndSpeak)
@@ -574,8 +574,8 @@ public class EndingDirector : MonoBehaviour
 		float lerpValue2 = 0f;
 		while (lerpValue2 < 1f)
 		{
-			float num = Mathf.Lerp(walkingPositionX2, walkingPositionX3, lerpValue2);
-			playerCharacter.transform.position = new Vector3(num, playerCharacter.transform.position.y, playerCharacter.transform.position.z);
+			float x = Mathf.Lerp(walkingPositionX2, walkingPositionX3, lerpValue2);
+			playerCharacter.transform.position = new Vector3(x, playerCharacter.transform.position.y, playerCharacter.transform.position.z);
 			// Fires once, 16% into the walk (about 0.7 s of a 4.6 s walk), when the beggar turns
 			// back and the camera stops following.
 			if (lerpValue2 > 0.16f && !shouldCheckFlip)
@@ -603,8 +603,8 @@ public class EndingDirector : MonoBehaviour
 		float lerpValue2 = 0f;
 		while (lerpValue2 < 1f)
 		{
-			float num = Mathf.Lerp(walkingPositionX2, walkingPositionX3, lerpValue2);
-			playerCharacter.transform.position = new Vector3(num, playerCharacter.transform.position.y, playerCharacter.transform.position.z);
+			float x = Mathf.Lerp(walkingPositionX2, walkingPositionX3, lerpValue2);
+			playerCharacter.transform.position = new Vector3(x, playerCharacter.transform.position.y, playerCharacter.transform.position.z);
 			if (lerpValue2 > 0.16f && !shouldCheckFlip)
 			{
 				// Runs once, 16% into the walk. FlashCharacter starts before SwitchToOtherTramp in
@@ -637,7 +637,7 @@ public class EndingDirector : MonoBehaviour
 		// draws over it.
 		mainAnimation.transform.localPosition = new Vector3(mainAnimation.transform.localPosition.x - 0.04f, mainAnimation.transform.localPosition.y - 0.18f, otherTrampAnim.transform.position.z - 9f);
 		properTrampObject.transform.position = new Vector3(properTrampObject.transform.position.x, properTrampObject.transform.position.y, properTrampObject.transform.position.z - 10f);
-		if ((bool)MusicManager.theMusicManager)
+		if (MusicManager.theMusicManager)
 		{
 			MusicManager.theMusicManager.FadeAmbienceOutEntire();
 		}
@@ -718,8 +718,8 @@ public class EndingDirector : MonoBehaviour
 				secondTrampRenderer.flipX = false;
 				shouldCheckFlip = true;
 			}
-			float num = Mathf.Lerp(startPosition, walkingPositionX4, lerpValue);
-			playerCharacter.transform.position = new Vector3(num, playerCharacter.transform.position.y, playerCharacter.transform.position.z);
+			float x = Mathf.Lerp(startPosition, walkingPositionX4, lerpValue);
+			playerCharacter.transform.position = new Vector3(x, playerCharacter.transform.position.y, playerCharacter.transform.position.z);
 			lerpValue += Time.deltaTime / 11f;
 			yield return null;
 		}
@@ -1048,7 +1048,7 @@ public class EndingDirector : MonoBehaviour
 	{
 		yield return new WaitForSeconds(1f);
 		// The achievement is only granted on this branch, and only if the Steam controller exists.
-		if ((bool)SteamContoller.instance)
+		if (SteamContoller.instance)
 		{
 			SteamContoller.instance.AddAchievement(SteamContoller.ACHIEVEMENTS.TRUE_ENDING);
 		}
@@ -1261,7 +1261,7 @@ public class EndingDirector : MonoBehaviour
 	private void SwitchScene(GameObject target)
 	{
 		Camera.main.transform.position = new Vector3(target.transform.position.x, 0f, cameraZPosition);
-		if ((bool)currentScene)
+		if (currentScene)
 		{
 			currentScene.SetActive(false);
 		}
@@ -1279,7 +1279,7 @@ public class EndingDirector : MonoBehaviour
 		Camera.main.transform.position = new Vector3(fallingScene.transform.position.x, 0f, cameraZPosition - 2000f);
 		Camera.main.transform.parent = null;
 		fallingScene.SetActive(true);
-		if ((bool)currentScene)
+		if (currentScene)
 		{
 			currentScene.SetActive(false);
 		}
@@ -1302,13 +1302,9 @@ public class EndingDirector : MonoBehaviour
 	/// </summary>
 	private void ApplyRandomForce(Rigidbody2D theRigidbody)
 	{
-		int min = -40;
-		int max = 40;
-		float num = UnityEngine.Random.Range(min, max);
-		int min2 = -10;
-		int max2 = 0;
-		float num2 = UnityEngine.Random.Range(min2, max2);
-		theRigidbody.AddForce(new Vector2(num, num2));
+		float forceX = UnityEngine.Random.Range(-40, 40);
+		float forceY = UnityEngine.Random.Range(-10, 0);
+		theRigidbody.AddForce(new Vector2(forceX, forceY));
 		theRigidbody.AddTorque(UnityEngine.Random.Range(-100, 100));
 	}
 
@@ -1319,11 +1315,11 @@ public class EndingDirector : MonoBehaviour
 		{
 			// Each pedestrian waits longer than the last. For i = 3 that is 0.51 s plus up to 0.1
 			// s, so they trail in one after another.
-			yield return new WaitForSeconds(UnityEngine.Random.Range(0.01f, 0.1f) + (float)i * 0.17f);
+			yield return new WaitForSeconds(UnityEngine.Random.Range(0.01f, 0.1f) + i * 0.17f);
 			LeanTween.moveLocalX(icePedestrians[i], 8f, UnityEngine.Random.Range(7.7f, 9f));
 			// The normalized start offset grows with the index, so neighbours do not animate in
 			// step.
-			iceAnimators[i].Play("行走", 0, UnityEngine.Random.Range(0f, 0.4f) + (float)i * 0.1f);
+			iceAnimators[i].Play("行走", 0, UnityEngine.Random.Range(0f, 0.4f) + i * 0.1f);
 			i++;
 		}
 	}
@@ -1334,7 +1330,7 @@ public class EndingDirector : MonoBehaviour
 		for (int i = 0; i < swimPedestrians.Length; i++)
 		{
 			LeanTween.moveLocalX(swimPedestrians[i], swimPedestrians[i].transform.localPosition.x + 54f, UnityEngine.Random.Range(14.7f, 16f));
-			swimAnimators[i].Play("游泳", 0, UnityEngine.Random.Range(0f, 0.4f) + (float)i * 0.1f);
+			swimAnimators[i].Play("游泳", 0, UnityEngine.Random.Range(0f, 0.4f) + i * 0.1f);
 		}
 	}
 
