@@ -100,23 +100,23 @@ public class ParkMapManager : MonoBehaviour
     {
         // The roll is 0..99: 0-19 top (20%), 20-39 mid (20%), 40-79 bottom (40%), 80-99 none
         // (20%).
-        var num = Random.Range(0, 100);
+        var roll = Random.Range(0, 100);
         botMysteryNode.gameObject.SetActive(value: false);
         topMysteryNode.gameObject.SetActive(value: false);
         midMysteryNode.gameObject.SetActive(value: false);
-        if (num < 20)
+        if (roll < 20)
         {
             topMysteryNode.gameObject.SetActive(value: true);
             iTween.PunchScale(topMysteryNode.gameObject, new Vector3(1.05f, 1.05f, 1.05f), 0.9f);
             currentMysteryNodeMode = MysteryNodeModes.TOP_ACTIVE;
         }
-        else if (num < 40)
+        else if (roll < 40)
         {
             midMysteryNode.gameObject.SetActive(value: true);
             iTween.PunchScale(midMysteryNode.gameObject, new Vector3(1.05f, 1.05f, 1.05f), 0.9f);
             currentMysteryNodeMode = MysteryNodeModes.MID_ACTIVE;
         }
-        else if (num < 80)
+        else if (roll < 80)
         {
             botMysteryNode.gameObject.SetActive(value: true);
             iTween.PunchScale(botMysteryNode.gameObject, new Vector3(1.05f, 1.05f, 1.05f), 0.9f);
@@ -142,19 +142,19 @@ public class ParkMapManager : MonoBehaviour
         }
         currentTargetNode = targetNode;
         StopCoroutine("DoTravel");
-        // If targetNode is not found among the connections, num stays 0 and DoTravel divides by
+        // If targetNode is not found among the connections, minutes stays 0 and DoTravel divides by
         // zero minutes.
-        var num = 0f;
+        var minutes = 0f;
         for (var i = 0; i < currentNode.nodeConnections.Length; i++)
         {
             if (currentNode.nodeConnections[i] == targetNode)
             {
-                num = currentNode.TimeToNode(targetNode);
+                minutes = currentNode.TimeToNode(targetNode);
             }
         }
-        StartCoroutine("DoTravel", num);
+        StartCoroutine("DoTravel", minutes);
         // Game time is charged when the walk starts, and DoTravel ends the wait on arrival.
-        TimeManager.theTimeManager.WaitForMinutes((int)num);
+        TimeManager.theTimeManager.WaitForMinutes((int)minutes);
     }
 
     private IEnumerator DoTravel(float minutes)
