@@ -37,18 +37,18 @@ public class BridgeMenu : MonoBehaviour
 			this.CreateNewTrade();
 		}
 
-		int num = 0;
+		int reputationOffset = 0;
 		// A dysfunctional past lowers both reputation thresholds by 20, but only once reputation
 		// is above zero.
 		if (MaladyManager.instance.HasMalady(MaladyTypes.DYSFUNCTIONAL_PAST) &&
 		    Tramp.theTramp.homelessReputation > 0f)
 		{
-			num = -20;
+			reputationOffset = -20;
 		}
 
 		// Resting at the bridge is offered only in winter and only with enough reputation.
 		if (!GameManager.theGameManager.isWinter ||
-		    Tramp.theTramp.homelessReputation < HomelessManager.RestReputationRequirement + num)
+		    Tramp.theTramp.homelessReputation < HomelessManager.RestReputationRequirement + reputationOffset)
 		{
 			this.theRestButton.SetActive(false);
 		}
@@ -57,7 +57,7 @@ public class BridgeMenu : MonoBehaviour
 			this.theRestButton.SetActive(true);
 		}
 
-		if (Tramp.theTramp.homelessReputation < HomelessManager.TradeReputationRequirement + num)
+		if (Tramp.theTramp.homelessReputation < HomelessManager.TradeReputationRequirement + reputationOffset)
 		{
 			this.theTradeButton.SetActive(false);
 		}
@@ -67,7 +67,7 @@ public class BridgeMenu : MonoBehaviour
 		}
 
 		// This state check is immediately overridden below, so Bill is always treated as present.
-		if (HomelessManager.instance.GetCharacter(TRAMP_TYPES.BILL).currentState == 0)
+		if (HomelessManager.instance.GetCharacter(TRAMP_TYPES.BILL).currentState == HOMELESS_STATES.NOT_IN_STREET)
 		{
 			this.billIsHere = true;
 		}
@@ -92,7 +92,7 @@ public class BridgeMenu : MonoBehaviour
 			}
 		}
 
-		if (Tramp.theTramp.homelessReputation < (float) (HomelessManager.TradeReputationRequirement + num))
+		if (Tramp.theTramp.homelessReputation < HomelessManager.TradeReputationRequirement + reputationOffset)
 		{
 			this.menuText.text = "这儿已经有人了。\n\n可能我的名声要是再好点儿的话就能和他们一起了……";
 		}
@@ -122,10 +122,10 @@ public class BridgeMenu : MonoBehaviour
 		this.currentTradeDetails.giveItem = ITEM_TYPES.BEER;
 		this.currentTradeDetails.getItemCount = 1;
 		this.currentTradeDetails.giveItemCount = 1;
-		int num = 0;
+		int attempts = 0;
 		while (this.currentTradeDetails.giveItem == this.currentTradeDetails.getItem)
 		{
-			num++;
+			attempts++;
 			// The int overload excludes 10, so this rolls 1 to 9. Rolls 5 to 9 all fall to the
 			// permanent-item trade, which makes it the most common case.
 			switch (Random.Range(1, 10))
@@ -208,7 +208,7 @@ public class BridgeMenu : MonoBehaviour
 
 			// After more than 10 attempts, cigarettes are forced as the given item so the loop can
 			// end. Only a reward that is also cigarettes keeps it going.
-			if (this.currentTradeDetails.giveItem == this.currentTradeDetails.getItem && num > 10)
+			if (this.currentTradeDetails.giveItem == this.currentTradeDetails.getItem && attempts > 10)
 			{
 				this.currentTradeDetails.giveItem = ITEM_TYPES.CIGARETTES;
 			}
@@ -233,7 +233,7 @@ public class BridgeMenu : MonoBehaviour
 		if (this.billIsHere)
 		{
 			// The chosen line is only held locally and is not passed anywhere after this method.
-			string text = "嗯?你是谁?";
+			string line = "嗯?你是谁?";
 			RelationshipStatus relationshipStatus = StoryManager.instance.billRelationshipStatus;
 			if (relationshipStatus != RelationshipStatus.HATED)
 			{
@@ -244,20 +244,20 @@ public class BridgeMenu : MonoBehaviour
 						if (GameManager.theGameManager.timesHelpedOtherHomeless >=
 						    GameManager.HelpingHomelessThreshold)
 						{
-							text = "哎，我可以教教你该怎样“保证自己的安全”。";
+							line = "哎，我可以教教你该怎样“保证自己的安全”。";
 						}
 						else
 						{
 							switch (Random.Range(0, 3))
 							{
 								case 1:
-									text = "大街上实在是容不下我。";
+									line = "大街上实在是容不下我。";
 									break;
 								case 2:
-									text = "等我心情好的时候……我可以教你点东西。";
+									line = "等我心情好的时候……我可以教你点东西。";
 									break;
 								default:
-									text = "希望这儿的人会友善一点……";
+									line = "希望这儿的人会友善一点……";
 									break;
 							}
 						}
@@ -267,7 +267,7 @@ public class BridgeMenu : MonoBehaviour
 			}
 			else
 			{
-				text = "你不是我的朋友。";
+				line = "你不是我的朋友。";
 			}
 		}
 	}
