@@ -124,14 +124,14 @@ public class CampMenu : MonoBehaviour
 			}
 			// The Dysfunctional Past malady lowers the trade threshold by 10, e.g. a requirement
 			// of 30 becomes 20.
-			int num = 0;
+			int reputationOffset = 0;
 			if (MaladyManager.instance.HasMalady(MaladyTypes.DYSFUNCTIONAL_PAST))
 			{
-				num = -10;
+				reputationOffset = -10;
 			}
 			// Only Joe trades, and only once met and not hated; with both present trading is never
 			// offered.
-			if (Tramp.theTramp.homelessReputation >= (float)(HomelessManager.TradeReputationRequirement + num) && StoryManager.instance.joeRelationshipStatus != RelationshipStatus.HATED && StoryManager.instance.joeRelationshipStatus != RelationshipStatus.STRANGER)
+			if (Tramp.theTramp.homelessReputation >= HomelessManager.TradeReputationRequirement + reputationOffset && StoryManager.instance.joeRelationshipStatus != RelationshipStatus.HATED && StoryManager.instance.joeRelationshipStatus != RelationshipStatus.STRANGER)
 			{
 				this.theTradeButton.SetActive(true);
 			}
@@ -193,18 +193,18 @@ public class CampMenu : MonoBehaviour
 	private IEnumerator ShowSpeech()
 	{
 		yield return new WaitForSeconds(1f);
-		CampModes campModes = this.currentMode;
-		if (campModes == CampModes.BOTH)
+		CampModes mode = this.currentMode;
+		if (mode == CampModes.BOTH)
 		{
 			this.joeSpeechObject.SetActive(true);
 			yield return new WaitForSeconds(1.6f);
 			this.maggieSpeechObject.SetActive(true);
 		}
-		else if (campModes == CampModes.MAGGIE_ALONE)
+		else if (mode == CampModes.MAGGIE_ALONE)
 		{
 			this.maggieSpeechObject.SetActive(true);
 		}
-		else if (campModes == CampModes.JOE_ALONE)
+		else if (mode == CampModes.JOE_ALONE)
 		{
 			this.joeSpeechObject.SetActive(true);
 		}
@@ -251,18 +251,18 @@ public class CampMenu : MonoBehaviour
 			{
 				ITEM_TYPES randomFoodReward = InventoryManager.instance.GetRandomFoodReward();
 				InventoryManager.instance.AddItemToInventory(randomFoodReward, 1);
-				string text = string.Concat(new string[]
+				string message = string.Concat(new string[]
 				{
 					"你小心翼翼地在营地里翻找着有用的东西……\n\n这是个",
 					InventoryManager.instance.GetItemName(randomFoodReward),
 					"!\n\n在街上偷别人东西……这可不太好。"
 				});
-				Popup.thePopup.ShowPopup(Popup.POPUP_TYPES.CAMP_STEAL, text, InventoryManager.instance.GetSpriteForItem(randomFoodReward), PERK_TYPES.BEGGING, 0f);
+				Popup.thePopup.ShowPopup(Popup.POPUP_TYPES.CAMP_STEAL, message, InventoryManager.instance.GetSpriteForItem(randomFoodReward), PERK_TYPES.BEGGING, 0f);
 			}
 			else
 			{
-				string text2 = "你在帐篷和营地里到处翻找……\n\n可什么也没有找到。\n\n这种行为严重影响了你的名声。";
-				Popup.thePopup.ShowPopup(Popup.POPUP_TYPES.CAMP_STEAL_FAIL, text2, null, PERK_TYPES.BEGGING, 0f);
+				string message = "你在帐篷和营地里到处翻找……\n\n可什么也没有找到。\n\n这种行为严重影响了你的名声。";
+				Popup.thePopup.ShowPopup(Popup.POPUP_TYPES.CAMP_STEAL_FAIL, message, null, PERK_TYPES.BEGGING, 0f);
 			}
 		}
 		// Re-run so the steal button hides now that isDone is set.
@@ -308,9 +308,9 @@ public class CampMenu : MonoBehaviour
 		float t = 0f;
 		while (t < 1f)
 		{
-			float a = this.thePanel.localPosition.x;
-			a = Mathf.Lerp(a, -220f, t);
-			this.thePanel.localPosition = new Vector3(a, this.thePanel.localPosition.y, this.thePanel.localPosition.z);
+			float panelX = this.thePanel.localPosition.x;
+			panelX = Mathf.Lerp(panelX, -220f, t);
+			this.thePanel.localPosition = new Vector3(panelX, this.thePanel.localPosition.y, this.thePanel.localPosition.z);
 			yield return null;
 			t += Time.deltaTime / 1.5f;
 		}
@@ -348,9 +348,9 @@ public class CampMenu : MonoBehaviour
 		float t = 0f;
 		while (t < 1f)
 		{
-			float a = this.thePanel.localPosition.x;
-			a = Mathf.Lerp(a, -550f, t);
-			this.thePanel.localPosition = new Vector3(a, this.thePanel.localPosition.y, this.thePanel.localPosition.z);
+			float panelX = this.thePanel.localPosition.x;
+			panelX = Mathf.Lerp(panelX, -550f, t);
+			this.thePanel.localPosition = new Vector3(panelX, this.thePanel.localPosition.y, this.thePanel.localPosition.z);
 			// Day time is resumed once an eighth of the slide-out has passed, and again on every
 			// later frame.
 			if (t > 0.125f)
