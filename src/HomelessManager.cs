@@ -63,61 +63,61 @@ public class HomelessManager : MonoBehaviour {
 	public string GetCharacterPhoneResponse(TRAMP_TYPES theType) {
 		// Responses with no line here, HUNG_UP and NOT_AVAILABLE, return an empty string; the
 		// TRAMP type also gets an empty string.
-		string text = string.Empty;
-		CALL_RESPONSES call_RESPONSES = GetCharacterCallAvailability(theType);
+		string response = string.Empty;
+		CALL_RESPONSES availability = GetCharacterCallAvailability(theType);
 		switch (theType) {
 			case TRAMP_TYPES.JOE:
-				switch (call_RESPONSES) {
+				switch (availability) {
 					case CALL_RESPONSES.ANSWERED_BUT_BUSY:
-						text = "抱歉，我现在有点忙。过会儿再找你。";
+						response = "抱歉，我现在有点忙。过会儿再找你。";
 						break;
 					case CALL_RESPONSES.ANSWERED_FROM_STREET:
 					case CALL_RESPONSES.ANSWERED_FROM_PARK:
-						text = "喂，我是乔……哦，嘿，你有什么需要吗?";
+						response = "喂，我是乔……哦，嘿，你有什么需要吗?";
 						break;
 					case CALL_RESPONSES.PLAYER_IS_ALREADY_CLOSE:
-						text = "你好?你人都已经在这儿了干嘛还给我打电话?";
+						response = "你好?你人都已经在这儿了干嘛还给我打电话?";
 						break;
 				}
 
 				break;
 			case TRAMP_TYPES.MAGGIE:
-				switch (call_RESPONSES) {
+				switch (availability) {
 					case CALL_RESPONSES.ANSWERED_BUT_BUSY:
-						text = "嘿，我正在忙，待会打给我。";
+						response = "嘿，我正在忙，待会打给我。";
 						break;
 					case CALL_RESPONSES.ANSWERED_FROM_STREET:
 					case CALL_RESPONSES.ANSWERED_FROM_PARK:
-						text = "我是玛吉。嘿！你好吗?";
+						response = "我是玛吉。嘿！你好吗?";
 						break;
 					case CALL_RESPONSES.PLAYER_IS_ALREADY_CLOSE:
-						text = "嗯……嗨?你就站在我旁边哎。";
+						response = "嗯……嗨?你就站在我旁边哎。";
 						break;
 				}
 
 				break;
 			case TRAMP_TYPES.BILL:
-				switch (call_RESPONSES) {
+				switch (availability) {
 					case CALL_RESPONSES.ANSWERED_BUT_BUSY:
-						text = "嘿，抱歉，我正在找零工做，晚点儿再打给我吧。";
+						response = "嘿，抱歉，我正在找零工做，晚点儿再打给我吧。";
 						break;
 					case CALL_RESPONSES.ANSWERED_FROM_STREET:
 					case CALL_RESPONSES.ANSWERED_FROM_PARK:
-						text = "我是比尔。哦，嗨。";
+						response = "我是比尔。哦，嗨。";
 						break;
 					case CALL_RESPONSES.PLAYER_IS_ALREADY_CLOSE:
-						text = "呃，你要是到了就直接来找我聊……你能看得到我吗?";
+						response = "呃，你要是到了就直接来找我聊……你能看得到我吗?";
 						break;
 				}
 
 				break;
 			case TRAMP_TYPES.STRANGER:
 				// STRANGER gives this line whatever the availability.
-				text = "喂，要搭车吗?";
+				response = "喂，要搭车吗?";
 				break;
 		}
 
-		return text;
+		return response;
 	}
 
 	/// <summary>
@@ -186,18 +186,18 @@ public class HomelessManager : MonoBehaviour {
 	}
 
 	public void TeleportCharacterNearPlayer(TRAMP_TYPES theTrampType) {
-		float num = 1.5f;
+		float offsetX = 1.5f;
 		// Lands 1.5 units to the left or right of the player at random, keeping the character's
 		// own y and z.
 		if (UnityEngine.Random.value > 0.5f) {
-			num = -num;
+			offsetX = -offsetX;
 		}
 
 		OtherTramp otherTramp =
 			GetCharacter(theTrampType);
 		Vector3   position =
 			new Vector3(
-				Tramp.theTramp.transform.position.x + num,
+				Tramp.theTramp.transform.position.x + offsetX,
 				otherTramp.transform.position.y,
 				otherTramp.transform.position.z);
 		otherTramp.transform.position =
@@ -214,7 +214,7 @@ public class HomelessManager : MonoBehaviour {
 	}
 
 	public void SpawnTramps() {
-		Vector3 zero = Vector3.zero;
+		Vector3 previousSpawn = Vector3.zero;
 		for (int i = 0; i < otherTrampPool.Length; i++) {
 			// Each character has a 10% chance of staying hidden on every spawn pass.
 			if (UnityEngine.Random.value < 0.1f) {
@@ -232,34 +232,34 @@ public class HomelessManager : MonoBehaviour {
 				} else {
 					// Both branches give 55, so the offset is always 55 units right of a point 0.7
 					// to 1.3 times the player's x.
-					float num = 55f;
+					float spawnOffset = 55f;
 					if (UnityEngine.Random.value > 0.5f) {
-						num = 55f;
+						spawnOffset = 55f;
 					}
 
-					Vector3 vector =
+					Vector3 spawnPosition =
 						new Vector3(
 							UnityEngine.Random.Range(
 								Tramp.theTramp.transform.position.x * 0.7f,
 								Tramp.theTramp.transform.position.x * 1.3f) +
-							num,
+							spawnOffset,
 							-0.6f,
 							4f);
 					// Positions within 14 of the origin are pushed outward: x=2 becomes (2+4)*3 =
 					// 18.
-					if (vector.x < 14f && vector.x > -14f) {
-						vector = new Vector3((vector.x + 4f) * 3f, -0.6f, 4f);
+					if (spawnPosition.x < 14f && spawnPosition.x > -14f) {
+						spawnPosition = new Vector3((spawnPosition.x + 4f) * 3f, -0.6f, 4f);
 					}
 
 					// Only the previous spawn is compared; one closer than 2 units is shifted,
 					// e.g. x=60 becomes (60+2)*1.3 = 80.6. Zero marks no spawn yet.
-					if (zero != Vector3.zero
-					    && Vector3.Distance(zero, vector) < 2f) {
-						vector = new Vector3((vector.x + 2f) * 1.3f, -0.6f, 4f);
+					if (previousSpawn != Vector3.zero
+					    && Vector3.Distance(previousSpawn, spawnPosition) < 2f) {
+						spawnPosition = new Vector3((spawnPosition.x + 2f) * 1.3f, -0.6f, 4f);
 					}
 
-					zero = vector;
-					ActivateTramp(otherTrampPool[i], vector);
+					previousSpawn = spawnPosition;
+					ActivateTramp(otherTrampPool[i], spawnPosition);
 				}
 			}
 		}
