@@ -794,15 +794,15 @@ public class TalkManager : MonoBehaviour
 		isShowing = true;	
 		Vector3 origPos = bridgeZoomObject.transform.localPosition;
 		Vector3 origZoomed = bridgeZoomedPosition;
-		GameObject obj = bridgeZoomObject;
+		GameObject zoomObject = bridgeZoomObject;
 		if (currentType == TalkZoomTypes.CAMP) {
 			origPos = campZoomObject.transform.localPosition;
 			origZoomed = campZoomedPosition;
-			obj = campZoomObject;
+			zoomObject = campZoomObject;
 			CampMenu.instance.DoPanelMoveBack ();
 		} else if (currentType == TalkZoomTypes.NO_ZOOM) {
 			BridgeMenu.instance.DoPanelMoveBack ();
-			obj = bridgeZoomObject;
+			zoomObject = bridgeZoomObject;
 		}
 
 		float speed = 1f;
@@ -812,7 +812,7 @@ public class TalkManager : MonoBehaviour
 		origZoomed = new Vector3 (origZoomed.x, origZoomed.y, 00f);	
 
 		if (currentType != TalkZoomTypes.NO_ZOOM) {
-			iTween.ScaleTo (obj, zoomAmount, 1.5f);
+			iTween.ScaleTo (zoomObject, zoomAmount, 1.5f);
 		}
 		float t = 0f;
 		// Lerping from the current position by a growing t eases out and reaches the target
@@ -820,7 +820,7 @@ public class TalkManager : MonoBehaviour
 		// = 0.5.
 		while (t < 1f) {
 			if (currentType != TalkZoomTypes.NO_ZOOM) {
-				obj.transform.localPosition = Vector3.Lerp (obj.transform.localPosition, origZoomed, t);
+				zoomObject.transform.localPosition = Vector3.Lerp (zoomObject.transform.localPosition, origZoomed, t);
 			}
 			bottomBorder.transform.localPosition = Vector3.Lerp (bottomBorder.transform.localPosition, bottomBorderPosition, t);
 			talkCanvasGroup.alpha = Mathf.Lerp (0f, 1f, t * 2f);
@@ -828,25 +828,25 @@ public class TalkManager : MonoBehaviour
 			t += Time.deltaTime * speed;
 		}
 
-		string text = "我在想，你看起来是个可靠的人…";
-		HomelessManager.instance.GetCharacter (TRAMP_TYPES.MAGGIE).SaySomething (text);
+		string line = "我在想，你看起来是个可靠的人…";
+		HomelessManager.instance.GetCharacter (TRAMP_TYPES.MAGGIE).SaySomething (line);
 		yield return new WaitForSeconds (3.95f);
-		text = "…你可以跟我们一块儿，我们可以把钱凑在一起分一分。";
-		HomelessManager.instance.GetCharacter (TRAMP_TYPES.MAGGIE).SaySomething (text);
+		line = "…你可以跟我们一块儿，我们可以把钱凑在一起分一分。";
+		HomelessManager.instance.GetCharacter (TRAMP_TYPES.MAGGIE).SaySomething (line);
 		yield return new WaitForSeconds (3.95f);
-		text = "这样我们当中如果有人缺钱了，还可以填饱肚子！";
-		HomelessManager.instance.GetCharacter (TRAMP_TYPES.MAGGIE).SaySomething (text);
+		line = "这样我们当中如果有人缺钱了，还可以填饱肚子！";
+		HomelessManager.instance.GetCharacter (TRAMP_TYPES.MAGGIE).SaySomething (line);
 		yield return new WaitForSeconds (3.95f);
-		text = "如果晚上有空可以来找我……";
-		HomelessManager.instance.GetCharacter (TRAMP_TYPES.MAGGIE).SaySomething (text);
+		line = "如果晚上有空可以来找我……";
+		HomelessManager.instance.GetCharacter (TRAMP_TYPES.MAGGIE).SaySomething (line);
 		yield return new WaitForSeconds (1.7f);
 		float slideT = 0;
-		float val;
+		float panelX;
 		// Slides the panel to x = -240, the shown position. DoZoomOut sends it to -550 to hide it.
 		while (slideT < 1f) {
-			val = thePanel.localPosition.x;
-			val = Mathf.Lerp (val, -240f, slideT);
-			thePanel.localPosition = new Vector3 (val, thePanel.localPosition.y, thePanel.localPosition.z);
+			panelX = thePanel.localPosition.x;
+			panelX = Mathf.Lerp (panelX, -240f, slideT);
+			thePanel.localPosition = new Vector3 (panelX, thePanel.localPosition.y, thePanel.localPosition.z);
 			yield return null;
 			slideT += Time.deltaTime * speed;
 		}
@@ -859,15 +859,15 @@ public class TalkManager : MonoBehaviour
 		isShowing = true;	
 		Vector3 origPos = bridgeZoomObject.transform.localPosition;
 		Vector3 origZoomed = bridgeZoomedPosition;
-		GameObject obj = bridgeZoomObject;
+		GameObject zoomObject = bridgeZoomObject;
 		if (currentType == TalkZoomTypes.CAMP) {
 			origPos = campZoomObject.transform.localPosition;
 			origZoomed = campZoomedPosition;
-			obj = campZoomObject;
+			zoomObject = campZoomObject;
 			CampMenu.instance.DoPanelMoveBack ();
 		} else if (currentType == TalkZoomTypes.NO_ZOOM) {
 			BridgeMenu.instance.DoPanelMoveBack ();
-			obj = bridgeZoomObject;
+			zoomObject = bridgeZoomObject;
 		}
 
 		float speed = 1f;
@@ -875,12 +875,12 @@ public class TalkManager : MonoBehaviour
 		origZoomed = new Vector3 (origZoomed.x, origZoomed.y, 00f);	
 
 		if (currentType != TalkZoomTypes.NO_ZOOM) {
-			iTween.ScaleTo (obj, zoomAmount, 1.5f);
+			iTween.ScaleTo (zoomObject, zoomAmount, 1.5f);
 		}
 		float t = 0f;
 		while (t < 1f) {
 			if (currentType != TalkZoomTypes.NO_ZOOM) {
-				obj.transform.localPosition = Vector3.Lerp (obj.transform.localPosition, origZoomed, t);
+				zoomObject.transform.localPosition = Vector3.Lerp (zoomObject.transform.localPosition, origZoomed, t);
 			}
 			bottomBorder.transform.localPosition = Vector3.Lerp (bottomBorder.transform.localPosition, bottomBorderPosition, t);
 			talkCanvasGroup.alpha = Mathf.Lerp (0f, 1f, t * 2f);
@@ -888,24 +888,24 @@ public class TalkManager : MonoBehaviour
 			t += Time.deltaTime * speed;
 		}
 
-		string text = "喂。\n你表现不错……";
-		HomelessManager.instance.GetCharacter (TRAMP_TYPES.BILL).SaySomething (text);
+		string line = "喂。\n你表现不错……";
+		HomelessManager.instance.GetCharacter (TRAMP_TYPES.BILL).SaySomething (line);
 		yield return new WaitForSeconds (3.95f);
-		text = "……要不我来教教你该怎么样\n在这条街上混吧。";
-		HomelessManager.instance.GetCharacter (TRAMP_TYPES.BILL).SaySomething (text);
+		line = "……要不我来教教你该怎么样\n在这条街上混吧。";
+		HomelessManager.instance.GetCharacter (TRAMP_TYPES.BILL).SaySomething (line);
 		yield return new WaitForSeconds (3.95f);
-		text = "我上岁数了，经历了不少酸甜苦辣，\n也许我的故事能给你提供些帮助……";
-		HomelessManager.instance.GetCharacter (TRAMP_TYPES.BILL).SaySomething (text);
+		line = "我上岁数了，经历了不少酸甜苦辣，\n也许我的故事能给你提供些帮助……";
+		HomelessManager.instance.GetCharacter (TRAMP_TYPES.BILL).SaySomething (line);
 		yield return new WaitForSeconds (3.95f);
-		text = "……但前提是你要善待这里的人。";
-		HomelessManager.instance.GetCharacter (TRAMP_TYPES.BILL).SaySomething (text);
+		line = "……但前提是你要善待这里的人。";
+		HomelessManager.instance.GetCharacter (TRAMP_TYPES.BILL).SaySomething (line);
 		yield return new WaitForSeconds (1.9f);
 		float slideT = 0;
-		float val;
+		float panelX;
 		while (slideT < 1f) {
-			val = thePanel.localPosition.x;
-			val = Mathf.Lerp (val, -240f, slideT);
-			thePanel.localPosition = new Vector3 (val, thePanel.localPosition.y, thePanel.localPosition.z);
+			panelX = thePanel.localPosition.x;
+			panelX = Mathf.Lerp (panelX, -240f, slideT);
+			thePanel.localPosition = new Vector3 (panelX, thePanel.localPosition.y, thePanel.localPosition.z);
 			yield return null;
 			slideT += Time.deltaTime * speed;
 		}
@@ -918,15 +918,15 @@ public class TalkManager : MonoBehaviour
 		isShowing = true;	
 		Vector3 origPos = bridgeZoomObject.transform.localPosition;
 		Vector3 origZoomed = bridgeZoomedPosition;
-		GameObject obj = bridgeZoomObject;
+		GameObject zoomObject = bridgeZoomObject;
 		if (currentType == TalkZoomTypes.CAMP) {
 			origPos = campZoomObject.transform.localPosition;
 			origZoomed = campZoomedPosition;
-			obj = campZoomObject;
+			zoomObject = campZoomObject;
 			CampMenu.instance.DoPanelMoveBack ();
 		} else if (currentType == TalkZoomTypes.NO_ZOOM) {
 			BridgeMenu.instance.DoPanelMoveBack ();
-			obj = bridgeZoomObject;
+			zoomObject = bridgeZoomObject;
 		}
 
 		float speed = 1f;
@@ -934,12 +934,12 @@ public class TalkManager : MonoBehaviour
 		origZoomed = new Vector3 (origZoomed.x, origZoomed.y, 00f);	
 
 		if (currentType != TalkZoomTypes.NO_ZOOM) {
-			iTween.ScaleTo (obj, zoomAmount, 1.5f);
+			iTween.ScaleTo (zoomObject, zoomAmount, 1.5f);
 		}
 		float t = 0f;
 		while (t < 1f) {
 			if (currentType != TalkZoomTypes.NO_ZOOM) {
-				obj.transform.localPosition = Vector3.Lerp (obj.transform.localPosition, origZoomed, t);
+				zoomObject.transform.localPosition = Vector3.Lerp (zoomObject.transform.localPosition, origZoomed, t);
 			}
 			bottomBorder.transform.localPosition = Vector3.Lerp (bottomBorder.transform.localPosition, bottomBorderPosition, t);
 			talkCanvasGroup.alpha = Mathf.Lerp (0f, 1f, t * 2f);
@@ -947,24 +947,24 @@ public class TalkManager : MonoBehaviour
 			t += Time.deltaTime * speed;
 		}
 
-		string text = "嘿。我来是想对你的帮助说声谢谢。";
-		HomelessManager.instance.GetCharacter (TRAMP_TYPES.JOE).SaySomething (text);
+		string line = "嘿。我来是想对你的帮助说声谢谢。";
+		HomelessManager.instance.GetCharacter (TRAMP_TYPES.JOE).SaySomething (line);
 		yield return new WaitForSeconds (3.95f);
-		text = "如果以后你也需要帮助……";
-		HomelessManager.instance.GetCharacter (TRAMP_TYPES.JOE).SaySomething (text);
+		line = "如果以后你也需要帮助……";
+		HomelessManager.instance.GetCharacter (TRAMP_TYPES.JOE).SaySomething (line);
 		yield return new WaitForSeconds (3.95f);
-		text = "……我随时都会帮你的。也可以找我做买卖，我这儿还是有几样好东西的。";
-		HomelessManager.instance.GetCharacter (TRAMP_TYPES.JOE).SaySomething (text);
+		line = "……我随时都会帮你的。也可以找我做买卖，我这儿还是有几样好东西的。";
+		HomelessManager.instance.GetCharacter (TRAMP_TYPES.JOE).SaySomething (line);
 		yield return new WaitForSeconds (3.95f);
-		text = "……只是别掉进和我一样的坑里。";
-		HomelessManager.instance.GetCharacter (TRAMP_TYPES.JOE).SaySomething (text);
+		line = "……只是别掉进和我一样的坑里。";
+		HomelessManager.instance.GetCharacter (TRAMP_TYPES.JOE).SaySomething (line);
 		yield return new WaitForSeconds (1.9f);
 		float slideT = 0;
-		float val;
+		float panelX;
 		while (slideT < 1f) {
-			val = thePanel.localPosition.x;
-			val = Mathf.Lerp (val, -240f, slideT);
-			thePanel.localPosition = new Vector3 (val, thePanel.localPosition.y, thePanel.localPosition.z);
+			panelX = thePanel.localPosition.x;
+			panelX = Mathf.Lerp (panelX, -240f, slideT);
+			thePanel.localPosition = new Vector3 (panelX, thePanel.localPosition.y, thePanel.localPosition.z);
 			yield return null;
 			slideT += Time.deltaTime * speed;
 		}
@@ -981,15 +981,15 @@ public class TalkManager : MonoBehaviour
 		isShowing = true;	
 		Vector3 origPos = bridgeZoomObject.transform.localPosition;
 		Vector3 origZoomed = bridgeZoomedPosition;
-		GameObject obj = bridgeZoomObject;
+		GameObject zoomObject = bridgeZoomObject;
 		if (currentType == TalkZoomTypes.CAMP) {
 			origPos = campZoomObject.transform.localPosition;
 			origZoomed = campZoomedPosition;
-			obj = campZoomObject;
+			zoomObject = campZoomObject;
 			CampMenu.instance.DoPanelMoveBack ();
 		} else if (currentType == TalkZoomTypes.NO_ZOOM) {
 			BridgeMenu.instance.DoPanelMoveBack ();
-			obj = bridgeZoomObject;
+			zoomObject = bridgeZoomObject;
 		}
 
 		float speed = 1f;
@@ -997,17 +997,17 @@ public class TalkManager : MonoBehaviour
 		origZoomed = new Vector3 (origZoomed.x, origZoomed.y, 00f);	
 
 		if (currentType != TalkZoomTypes.NO_ZOOM) {
-			iTween.ScaleTo (obj, zoomAmount, 1.5f);
+			iTween.ScaleTo (zoomObject, zoomAmount, 1.5f);
 		}
 		float t = 0f;
-		float val;
+		float panelX;
 		while (t < 1f) {
 			if (currentType != TalkZoomTypes.NO_ZOOM) {
-				obj.transform.localPosition = Vector3.Lerp (obj.transform.localPosition, origZoomed, t);
+				zoomObject.transform.localPosition = Vector3.Lerp (zoomObject.transform.localPosition, origZoomed, t);
 			}
-			val = thePanel.localPosition.x;
-			val = Mathf.Lerp (val, -240f, t);
-			thePanel.localPosition = new Vector3 (val, thePanel.localPosition.y, thePanel.localPosition.z);
+			panelX = thePanel.localPosition.x;
+			panelX = Mathf.Lerp (panelX, -240f, t);
+			thePanel.localPosition = new Vector3 (panelX, thePanel.localPosition.y, thePanel.localPosition.z);
 			bottomBorder.transform.localPosition = Vector3.Lerp (bottomBorder.transform.localPosition, bottomBorderPosition, t);
 			talkCanvasGroup.alpha = Mathf.Lerp (0f, 1f, t * 2f);
 			yield return null;
@@ -1035,31 +1035,31 @@ public class TalkManager : MonoBehaviour
 	{
 		Vector3 origPos = Vector3.zero;
 
-		GameObject obj = bridgeZoomObject;
+		GameObject zoomObject = bridgeZoomObject;
 		// Anything other than CAMP returns through the bridge menu, NO_ZOOM included, matching how
 		// the zoom-in routines pick the bridge.
 		if (currentType == TalkZoomTypes.CAMP) {
 			CampMenu.instance.DoPanelMoveIn ();
-			obj = campZoomObject;
+			zoomObject = campZoomObject;
 		} else {
 			BridgeMenu.instance.DoPanelMoveIn ();
-			obj = bridgeZoomObject;
+			zoomObject = bridgeZoomObject;
 		}
 
 		float speed = 1f;
 
 		if (currentType != TalkZoomTypes.NO_ZOOM) {
-			iTween.ScaleTo (obj, Vector3.one, 1.5f);
+			iTween.ScaleTo (zoomObject, Vector3.one, 1.5f);
 		}
 		float t = 0f;
-		float val;
+		float panelX;
 		while (t < 1f) {
-			obj.transform.localPosition = Vector3.Lerp (obj.transform.localPosition, origPos, t);
+			zoomObject.transform.localPosition = Vector3.Lerp (zoomObject.transform.localPosition, origPos, t);
 			bottomBorder.transform.localPosition = Vector3.Lerp (bottomBorder.transform.localPosition, origBottomBorderPos, t);
 			talkCanvasGroup.alpha = Mathf.Lerp (1f, 0f, t * 2f);
-			val = thePanel.localPosition.x;
-			val = Mathf.Lerp (val, -550f, t);
-			thePanel.localPosition = new Vector3 (val, thePanel.localPosition.y, thePanel.localPosition.z);
+			panelX = thePanel.localPosition.x;
+			panelX = Mathf.Lerp (panelX, -550f, t);
+			thePanel.localPosition = new Vector3 (panelX, thePanel.localPosition.y, thePanel.localPosition.z);
 			yield return null;
 			t += Time.deltaTime * speed;
 		}
