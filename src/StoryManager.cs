@@ -427,8 +427,7 @@ public class StoryManager : MonoBehaviour
         allEvents.Clear();
         foreach(NightEventObject theObject in theEvents)
         {
-            int val = PlayerPrefs.GetInt(theObject.identifier, 0);
-            if (val == 1)
+            if (PlayerPrefs.GetInt(theObject.identifier, 0) == 1)
             {
                 doneEvents.Add(theObject.identifier);
             }
