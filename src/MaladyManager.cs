@@ -594,156 +594,156 @@ public class MaladyManager : MonoBehaviour
 	/// </summary>
 	public string GetText(MaladyTypes theType)
 	{
-		string text = string.Empty;
+		string description = string.Empty;
 		
 		switch(theType)
 		{
 			case MaladyTypes.ADHD:
-				text = "多动症：脑力流失会更为严重，学习时间会更长";			
+				description = "多动症：脑力流失会更为严重，学习时间会更长";			
 				break;
 			
 			case MaladyTypes.ALC_ADDICT:
-				text = "酒瘾：不喝酒时每天都会损失幸福值";			
+				description = "酒瘾：不喝酒时每天都会损失幸福值";			
 				break;			
 
 			case MaladyTypes.ALC_HEADACHES:
-				text = "头痛：不喝酒时幸福值损失得更多";			
+				description = "头痛：不喝酒时幸福值损失得更多";			
 				break;
 
 			case MaladyTypes.ALC_LIVER_DAMAGE:
-				text = "肝损伤：每次喝酒都会损失饥饿值。行走速度减慢";			
+				description = "肝损伤：每次喝酒都会损失饥饿值。行走速度减慢";			
 				break;
 
 			case MaladyTypes.ALC_TOLERANCE:
-				text = "酒精耐受：醉酒效果持续时间减少。酒精回复的幸福值减少";			
+				description = "酒精耐受：醉酒效果持续时间减少。酒精回复的幸福值减少";			
 				break;
 
 			case MaladyTypes.ANXIETY:
-				text = "焦虑症：乞讨不成功时获得负面效果，与警察的交互更为困难";			
+				description = "焦虑症：乞讨不成功时获得负面效果，与警察的交互更为困难";			
 				break;
 
 			case MaladyTypes.AUTISM:
-				text = "自闭症：工作时会遇到感官超负荷事件，降低工作的成功率。";			
+				description = "自闭症：工作时会遇到感官超负荷事件，降低工作的成功率。";			
 				break;
 
 			case MaladyTypes.BI_POLAR:
-				text = "双向情感障碍：每天都会变得狂躁或抑郁";			
+				description = "双向情感障碍：每天都会变得狂躁或抑郁";			
 				break;
 
 			case MaladyTypes.CIG_ADDICT:
-				text = "烟瘾：不抽烟时每天都会损失幸福值";			
+				description = "烟瘾：不抽烟时每天都会损失幸福值";			
 				break;
 
 			case MaladyTypes.CIG_APPETITE_LOSS:
-				text = "食欲丧失：减慢饥饿值衰减。疾病会加重";			
+				description = "食欲丧失：减慢饥饿值衰减。疾病会加重";			
 				break;
 
 			case MaladyTypes.CIG_SMOKERS_LUNG:
-				text = "烟枪肺：抽烟时可能会生病";			
+				description = "烟枪肺：抽烟时可能会生病";			
 				break;
 
 			case MaladyTypes.CIG_STRESSED:
-				text = "烟枪压力：减少幸福值增长";			
+				description = "烟枪压力：减少幸福值增长";			
 				break;
 
 			case MaladyTypes.DEPRESSION:
-				text = "沮丧：幸福值低于40时无法工作或学习。每天损失幸福值";			
+				description = "沮丧：幸福值低于40时无法工作或学习。每天损失幸福值";			
 				break;
 
 			case MaladyTypes.DOPAMINE_DISORDER:
-				text = "多巴胺失调：上瘾事物可回复更多幸福值。加快幸福值衰减";			
+				description = "多巴胺失调：上瘾事物可回复更多幸福值。加快幸福值衰减";			
 				break;
 
 			case MaladyTypes.KNOWN_CRIMINAL:
-				text = "已知犯罪：被逮捕时犯罪水平增长加快";			
+				description = "已知犯罪：被逮捕时犯罪水平增长加快";			
 				break;
 
 			case MaladyTypes.LEARNING_DIFFICULTIES:
-				text = "学习困难症：知识水平获得大幅减少";			
+				description = "学习困难症：知识水平获得大幅减少";			
 				break;
 
 			case MaladyTypes.OLD_INJURY:
-				text = "受伤：大幅减少行走速度";			
+				description = "受伤：大幅减少行走速度";			
 				break;
 
 			case MaladyTypes.OUTCAST:
-				text = "驱逐：街头名声&犯罪水平增加得更快";			
+				description = "驱逐：街头名声&犯罪水平增加得更快";			
 				break;
 
 			case MaladyTypes.PARANOIA:
-				text = "妄想症：待在收容所时会损失幸福值";			
+				description = "妄想症：待在收容所时会损失幸福值";			
 				break;
 
 			case MaladyTypes.RECOVERING_ADDICT:
-				text = "成瘾反弹：容易成瘾";			
+				description = "成瘾反弹：容易成瘾";			
 				break;
 
 			case MaladyTypes.SCHIZOPHRENIA:
-				text = "精神分裂症：可能会产生妄想";			
+				description = "精神分裂症：可能会产生妄想";			
 				break;
 
 			case MaladyTypes.SKIN_AND_BONES:
-				text = "皮包骨：取暖效果变差";			
+				description = "皮包骨：取暖效果变差";			
 				break;
 
 			case MaladyTypes.SOCIALLY_INEPT:
-				text = "社交焦虑症：乞讨成功几率大幅减少";			
+				description = "社交焦虑症：乞讨成功几率大幅减少";			
 				break;
 
 			case MaladyTypes.TRUST_ISSUES:
-				text = "信任危机：慈善事件效果降低";			
+				description = "信任危机：慈善事件效果降低";			
 				break;
 
 			case MaladyTypes.DYSFUNCTIONAL_PAST:
-				text = "功能失调恢复：其他流浪人员的友善度可能会增加";			
+				description = "功能失调恢复：其他流浪人员的友善度可能会增加";			
 				break;
 
 			case MaladyTypes.GUARDED:
-				text = "监视：人们很友善时也得不到幸福值";			
+				description = "监视：人们很友善时也得不到幸福值";			
 				break;
 
 			case MaladyTypes.NEED_TO_FORGET:
-				text = "需要忘却：饮酒可增加幸福值。负面夜间事件会更严重";			
+				description = "需要忘却：饮酒可增加幸福值。负面夜间事件会更严重";			
 				break;
 
 			case MaladyTypes.PTSD:
-				text = "创伤后应激障碍：可能会产生夜惊症&闪回症";			
+				description = "创伤后应激障碍：可能会产生夜惊症&闪回症";			
 				break;
 
 			case MaladyTypes.INSTITUTIONALISED:
-				text = "制度化：找工作成功几率下降";			
+				description = "制度化：找工作成功几率下降";			
 				break;
 			
 			case MaladyTypes.MASKING_MASTER:
-				text = "掩饰大师：醉酒后也可以进入建筑物";			
+				description = "掩饰大师：醉酒后也可以进入建筑物";			
 				break;
 
 			case MaladyTypes.DRUGS_ADDICT:
-				text = "享乐成瘾：一天不享乐就会损失大量幸福值";			
+				description = "享乐成瘾：一天不享乐就会损失大量幸福值";			
 				break;
 
 			case MaladyTypes.DRUGS_BROKEN:
-				text = "破碎：所有幸福值衰减加倍";			
+				description = "破碎：所有幸福值衰减加倍";			
 				break;
 
 			case MaladyTypes.DRUGS_EMPTY:
-				text = "空虚：所有幸福值增长减半";			
+				description = "空虚：所有幸福值增长减半";			
 				break;
 
 			case MaladyTypes.DIRTY_CLOTHES:
-				text = "脏衣服：衣服又破又脏。清洁值上限为50";			
+				description = "脏衣服：衣服又破又脏。清洁值上限为50";			
 				break;
 
 			case MaladyTypes.INJURED:
-				text = "受伤：你受伤了。行走速度减慢";			
+				description = "受伤：你受伤了。行走速度减慢";			
 				break;
 				
 			case MaladyTypes.HAGGARD:
-				text = "憔悴：缺乏食物使你变得憔悴。行走会减少大量饥饿值，不过会增加乞讨成功率";			
+				description = "憔悴：缺乏食物使你变得憔悴。行走会减少大量饥饿值，不过会增加乞讨成功率";			
 				break;
 		}
 		
-		return text;
+		return description;
 	}
 	
 	public void SetText(MaladyTypes theType)
