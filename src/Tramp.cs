@@ -1152,7 +1152,7 @@ public class Tramp : MonoBehaviour
         {
             // Integer truncation toward zero would turn -1 into 0, so the result is held at -1 at
             // least.
-            x = (int)(((float)x) * 0.5f);
+            x = (int)(x * 0.5f);
             if(x > -1)
             {
                 x = -1;
