@@ -656,7 +656,7 @@ public class JobsMenu : MonoBehaviour
         // BLAGGER lowers the study requirement by 10%, truncated. For example, construction 90
         // becomes 81.
         if (GameManager.theGameManager.HasPerk(GameManager.thePerks.BLAGGER))
-            currentRequiredStudy = (int)((float)currentRequiredStudy * 0.9f);
+            currentRequiredStudy = (int)(currentRequiredStudy * 0.9f);
         
         // Base chance is 12% of hygiene plus happiness, minus 15% of crime. For example, hygiene
         // 50, happiness 50 and crime 40 give 12 - 6 = 6. The floor of 5 applies before the bonuses
