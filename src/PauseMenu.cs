@@ -978,7 +978,7 @@ public class PauseMenu : MonoBehaviour
         {
             currentEatReminderMode = EatReminderMode.LOWEST_VALUE_FOOD;
         }
-        if ((int)currentEatReminderMode == 0)
+        if (currentEatReminderMode == EatReminderMode.OFF)
         {
             currentEatReminderMode = EatReminderMode.LOWEST_VALUE_FOOD;
         }
