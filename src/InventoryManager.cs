@@ -1979,18 +1979,18 @@ public class InventoryManager : MonoBehaviour
         // LibraryMenu.instance must exist here, because it is read without a check.
         if (LibraryMenu.instance.currentBookEffect == BOOK_EFFECTS.SCRAP_MASTER)
         {
-            retAmt = (int)((float)retAmt * 1.5f);
+            retAmt = (int)(retAmt * 1.5f);
         }
 
         if (GetItemCount(ITEM_TYPES.BIN_LINERS) > 0)
         {
             retAmt += 5;
-            retAmt = (int)((float)retAmt * 1.25f);
+            retAmt = (int)(retAmt * 1.25f);
         }
 
         if (GameManager.theGameManager.HasPerk(GameManager.thePerks.TOTTER))
         {
-            retAmt = (int)((float)retAmt * 0.8f);
+            retAmt = (int)(retAmt * 0.8f);
         }
 
         return retAmt;
