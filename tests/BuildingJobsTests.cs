@@ -4,7 +4,7 @@ using UnityEngine;
 using Xunit;
 using Object = UnityEngine.Object;
 
-/// <summary>The jobs inside buildings (scene 1, J23 to J29), run from the start as the player does them.</summary>
+/// <summary>The jobs inside buildings (scene 1), run from the start as the player does them.</summary>
 public class BuildingJobsTests
 {
     static GameManager GM { get { return GameManager.theGameManager; } }
@@ -139,7 +139,7 @@ public class BuildingJobsTests
         return null;
     }
 
-    // ---- J23 ----
+    // ---- entering buildings ----
 
     [Fact]
     public void ClickingABuildingWalksToItsDoorOpensItsMenuAndLeavingClosesIt()
@@ -198,7 +198,7 @@ public class BuildingJobsTests
         Assert.Empty(Game.Errors);
     }
 
-    // ---- J24 ----
+    // ---- shops ----
 
     [Fact]
     public void BuyingInAShopTakesThePriceAndStealingIsCaughtOrGetsAway()
@@ -289,7 +289,7 @@ public class BuildingJobsTests
         Assert.Empty(Game.Errors);
     }
 
-    // ---- J25 ----
+    // ---- shelters ----
 
     [Fact]
     public void FiveNightsAtOneShelterFeedTheTrampBringItsCharityEventAndEarnResidency()
@@ -354,7 +354,7 @@ public class BuildingJobsTests
         Assert.Empty(Game.Errors);
     }
 
-    // ---- J26 ----
+    // ---- library ----
 
     [Fact]
     public void StudyingInTheLibraryTakesHoursAndRaisesStudyAndAResidentRentsABookWithAnEffect()
@@ -448,7 +448,7 @@ public class BuildingJobsTests
         Assert.Empty(Game.Errors);
     }
 
-    // ---- J27 ----
+    // ---- using items ----
 
     [Fact]
     public void EatingSmokingAndDrinkingFromTheInventoryChangeTheTrampsStats()
@@ -534,7 +534,7 @@ public class BuildingJobsTests
         Assert.Empty(Game.Errors);
     }
 
-    // ---- J28 ----
+    // ---- clinic ----
 
     [Fact]
     public void TheClinicCuresSicknessForItsFeeAndSellsItsMedicalItem()
@@ -570,7 +570,7 @@ public class BuildingJobsTests
         Assert.Empty(Game.Errors);
     }
 
-    // ---- J29 ----
+    // ---- bar ----
 
     [Fact]
     public void ADrinkAtTheBarFeedsTheTrampAndPlaysABarEventUntilTheHourIsUp()

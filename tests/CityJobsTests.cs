@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>The city's start-up and core loop (scene 1, J08 to J12), save and resume (J54) and the editor keys (J55).</summary>
+/// <summary>The city's start-up and core loop (scene 1), save and resume and the editor keys.</summary>
 public class CityJobsTests
 {
     static GameManager GM { get { return GameManager.theGameManager; } }

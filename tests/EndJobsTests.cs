@@ -6,7 +6,7 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// The end of a run, played from the city: dying (scene 2, J56) and renting a home (scene 3, J57).
+/// The end of a run, played from the city: dying (scene 2) and renting a home (scene 3).
 /// Each test restarts the game into a run the city saved on day 11, as a player continuing it does.
 /// </summary>
 public class EndJobsTests

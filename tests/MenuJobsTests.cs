@@ -3,7 +3,7 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>The main menu's jobs (scene 0, J01 to J07), run from the start as the player does them.</summary>
+/// <summary>The main menu's jobs (scene 0), run from the start as the player does them.</summary>
 public class MenuJobsTests
 {
     static Manager Menu { get { return Object.FindObjectOfType<Manager>(); } }

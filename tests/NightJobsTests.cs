@@ -8,7 +8,7 @@ using Xunit;
 using Object = UnityEngine.Object;
 
 /// <summary>
-/// J46-J51, what runs by itself at the end of each day: the night event at 21:00 and the new day,
+/// What runs by itself at the end of each day: the night event at 21:00 and the new day,
 /// perk points and perk choices, maladies and addictions, the city's events, the shelters' charity
 /// events and the dog. Each test enters the city as the player does and lives through the nights it
 /// needs; a later stage of a run is reached by continuing a run saved at that stage.
@@ -129,7 +129,7 @@ public class NightJobsTests
         Game.Run(1);
     }
 
-    // ---- J46 the night event ----
+    // ---- the night event ----
 
     [Fact]
     public void At21TheNightEventShowsAndContinuingAppliesItThenANewDayDawns()
@@ -177,7 +177,7 @@ public class NightJobsTests
         Assert.Empty(Game.Errors);
     }
 
-    // ---- J47 perks ----
+    // ---- perks ----
 
     [Fact]
     public void NightsEarnStreetPointsAndTheSecondOffersAStreetPerkWhosePickIsKept()
@@ -228,7 +228,7 @@ public class NightJobsTests
         Assert.Empty(Game.Errors);
     }
 
-    // ---- J48 maladies and addictions ----
+    // ---- maladies and addictions ----
 
     [Fact]
     public void DrugsTakenAtNightAddictAndTheFirstNightWithoutThemWithdraws()
@@ -349,7 +349,7 @@ public class NightJobsTests
         Assert.Empty(Game.Errors);
     }
 
-    // ---- J49 city events ----
+    // ---- city events ----
 
     /// <summary>Each city event's popup and save key.</summary>
     static readonly (GovEvent.TYPE type, Popup.POPUP_TYPES popup, string key)[] CityEvents =
@@ -438,7 +438,7 @@ public class NightJobsTests
         Assert.Empty(Game.Errors);
     }
 
-    // ---- J50 charity events ----
+    // ---- charity events ----
 
     [Fact]
     public void RestingAtAShelterOnItsCharityDayGivesTheCharity()
@@ -509,7 +509,7 @@ public class NightJobsTests
         Assert.Empty(Game.Errors);
     }
 
-    // ---- J51 the dog ----
+    // ---- the dog ----
 
     [Fact]
     public void ADogFoundAtNightIsKeptFedAndLeavesWhenLeftHungry()

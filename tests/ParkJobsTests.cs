@@ -3,7 +3,7 @@ using System.Reflection;
 using UnityEngine;
 using Xunit;
 
-/// <summary>The homeless friends, the dealer and the park (scene 1, J42, J43, J45).</summary>
+/// <summary>The homeless friends, the dealer and the park (scene 1).</summary>
 public class ParkJobsTests
 {
     static GameManager GM { get { return GameManager.theGameManager; } }
@@ -117,7 +117,7 @@ public class ParkJobsTests
         Game.Run(3);
     }
 
-    // ---- J42 ----
+    // ---- homeless friends ----
 
     [Fact]
     public void GivingBillChangeThanksHimTalkingIntroducesHimAndAFriendsNumberAndStandingSurviveARestart()
@@ -199,7 +199,7 @@ public class ParkJobsTests
         Assert.Empty(Game.Errors);
     }
 
-    // ---- J43 ----
+    // ---- the dealer ----
 
     [Fact]
     public void TheDealerSellsDrugsForSevenPoundsOrARadioAndTakingThemHooksYou()
@@ -238,7 +238,7 @@ public class ParkJobsTests
         Assert.Empty(Game.Errors);
     }
 
-    // ---- J45 ----
+    // ---- the park ----
 
     /// <summary>What the trade panel shows (its icons and counts), as the menu holds it.</summary>
     static V Shown<V>(object menu, string field)

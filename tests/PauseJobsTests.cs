@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 
-/// <summary>The pause menu in the city (J52) and leaving the city from it: back to the menu, reset, quit (J53).</summary>
+/// <summary>The pause menu in the city and leaving the city from it: back to the menu, reset, quit.</summary>
 public class PauseJobsTests
 {
     static GameManager GM { get { return GameManager.theGameManager; } }

@@ -5,7 +5,7 @@ using UnityEngine.SceneManagement;
 using Xunit;
 
 /// <summary>
-/// J30-J35, the city's service buildings: public toilet, laundrette, bank, recycling centre, estate
+/// The city's service buildings: public toilet, laundrette, bank, recycling centre, estate
 /// agent and subway. Each is entered as the player does (click the door, the tramp walks there, the
 /// menu opens) and used through the menu's own buttons.
 /// </summary>
@@ -31,7 +31,7 @@ public class ServiceJobsTests
         for (int i = 0; i < 60 && TimeManager.theTimeManager.isWaitingToHour; i++) Game.Run(1);
     }
 
-    // ---- J30 public toilet ----
+    // ---- public toilet ----
 
     [Fact]
     public void Toilet_WashingMakesTheTrampClean()
@@ -92,7 +92,7 @@ public class ServiceJobsTests
         Assert.Empty(Game.Errors);
     }
 
-    // ---- J31 laundrette ----
+    // ---- laundrette ----
 
     [Fact]
     public void Laundrette_WashesTheClothesForAnHour()
@@ -148,7 +148,7 @@ public class ServiceJobsTests
         Assert.Empty(Game.Errors);
     }
 
-    // ---- J32 bank ----
+    // ---- bank ----
 
     [Fact]
     public void Bank_OpenAnAccountDepositAndWithdraw()
@@ -215,7 +215,7 @@ public class ServiceJobsTests
         Assert.Empty(Game.Errors);
     }
 
-    // ---- J33 recycling centre ----
+    // ---- recycling centre ----
 
     [Fact]
     public void Recycling_BuysAllTheScrap()
@@ -252,7 +252,7 @@ public class ServiceJobsTests
         Assert.Empty(Game.Errors);
     }
 
-    // ---- J34 rent a home ----
+    // ---- rent a home ----
 
     [Fact]
     public void House_RentingAHomeLeadsToTheEnding()
@@ -296,7 +296,7 @@ public class ServiceJobsTests
         Assert.Empty(Game.Errors);
     }
 
-    // ---- J35 subway ----
+    // ---- subway ----
 
     /// <summary>A player who has reached level 6, where the level table unlocks the subway, starts a new game.</summary>
     static void EnterCityAtLevelSix()

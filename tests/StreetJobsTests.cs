@@ -8,7 +8,7 @@ using Xunit;
 using Object = UnityEngine.Object;
 
 /// <summary>
-/// The city's street jobs (scene 1, J13 to J18), run from the start as the player does them: begging from
+/// The city's street jobs (scene 1), run from the start as the player does them: begging from
 /// passers-by, selling papers, the police, busking, the bench and scrap.
 /// </summary>
 public class StreetJobsTests
@@ -161,7 +161,7 @@ public class StreetJobsTests
     public void PapersBoughtAtTheJobCentreSellToPassersByAndTheUnsoldTurnToScrapAtNight()
     {
         EnterCity();
-        // The papers job, as the job centre gives it (J21); each press of its button buys a paper for 50p.
+        // The papers job, as the job centre gives it; each press of its button buys a paper for 50p.
         Tramp.hasJob = true;
         JobsMenu.currentJob = JobsMenu.jobTypes.BIG_ISSUE;
         float cash = Tramp.cashAmount;

@@ -8,7 +8,7 @@ using Xunit;
 using Object = UnityEngine.Object;
 
 /// <summary>
-/// Issue 14, J36-J41 and J44: the street's objects (parked cars, fountains, vendors, payphones), the
+/// The street's objects (parked cars, fountains, vendors, payphones), the
 /// mobile phone's calls and map, the bus, and walking off the city's edge. Each test enters the city
 /// as a new player does, walks the tramp beside the object and clicks it.
 /// </summary>
@@ -86,7 +86,7 @@ public class TravelJobsTests
         Assert.True(ParkedCarMenu.instance.isCurrentlyBreakingIn);
         for (int i = 0; i < 40 && ParkedCarMenu.instance.isCurrentlyBreakingIn; i++) Game.Run(0.5f);
 
-        // The bar fills in about 11 s, unless a policeman comes within sight and stops it (a chase, J15).
+        // The bar fills in about 11 s, unless a policeman comes within sight and stops it (a chase).
         if (Popup.isShowing && Popup.thePopup.theType == Popup.POPUP_TYPES.PARKED_CAR_REWARD)
         {
             switch (car.currentItem)

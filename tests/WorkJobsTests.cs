@@ -7,7 +7,7 @@ using Xunit;
 using Object = UnityEngine.Object;
 
 /// <summary>
-/// Bins and work (issue 11, J19 to J22), run from the start: searching and eating from a bin, lighting
+/// Bins and work, run from the start: searching and eating from a bin, lighting
 /// one and warming up at it, the job centre with its shifts, warnings and quitting, and day labour at a
 /// billboard. Each test continues a run saved on day 3 (plus what the test adds to the save), as a
 /// player continuing it does; the walk to the place is not part of these jobs, so the tramp is set
@@ -110,7 +110,7 @@ public class WorkJobsTests
         ClosePopups();
     }
 
-    // ---------------------------------------------------------------- J19, J20: bins
+    // ---------------------------------------------------------------- bins
 
     static Trash NearestBin(int skip = 0)
     {
@@ -261,7 +261,7 @@ public class WorkJobsTests
         Assert.Empty(Game.Errors);
     }
 
-    // ---------------------------------------------------------------- J21: the job centre
+    // ---------------------------------------------------------------- the job centre
 
     /// <summary>Clicks the door of the nearest job centre from beside it and waits for its menu to slide in.</summary>
     static JobsMenu EnterJobCentre()
@@ -568,7 +568,7 @@ public class WorkJobsTests
         Assert.Empty(Game.Errors);
     }
 
-    // ---------------------------------------------------------------- J22: day labour
+    // ---------------------------------------------------------------- day labour
 
     static DayLabourManager Labour { get { return DayLabourManager.instance; } }
 
