@@ -191,7 +191,7 @@ public class BuildingJobsTests
         Assert.Equal(Popup.POPUP_TYPES.NO_SHOP, Popup.thePopup.theType);
         Dismiss();
 
-        SetClock(20);
+        SetClock(GameManager.TOILET_CLOSE_HOUR);
         Enter(Building.buildingTypes.TOILET, shelter, shop);
         Assert.False(ToiletMenu.isShowing);
         Assert.Equal(Popup.POPUP_TYPES.TOILET_CLOSED, Popup.thePopup.theType);
@@ -407,7 +407,7 @@ public class BuildingJobsTests
         library.leaveButton();
         Game.Run(3);
 
-        SetClock(15);
+        SetClock(LibraryMenu.CLOSED_HOUR);
         T.hygiene = 100;
         Enter(Building.buildingTypes.LIBRARY);
         Assert.False(library.theRestButton.activeSelf);
