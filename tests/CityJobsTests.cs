@@ -438,7 +438,6 @@ public class CityJobsTests
     {
         EnterCity();
         float cash = Tramp.cashAmount;
-        float hours = TimeManager.hours;
         Input.PressKey(KeyCode.Q);
         Input.PressKey(KeyCode.J);
         Game.Run(0.05f);

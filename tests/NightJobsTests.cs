@@ -112,8 +112,7 @@ public class NightJobsTests
     {
         TimeManager.theTimeManager.activatePauseMenu();
         Game.Run(1);
-        InventoryButton button = PauseMenu.instance.theInventoryButtons.First(b => b.gameObject.activeSelf && b.theItem == item);
-        button.Click();
+        PauseMenu.instance.theInventoryButtons.First(b => b.gameObject.activeSelf && b.theItem == item).Click();
         Game.Run(0.5f);
         PauseMenu.instance.leaveButton();
         Game.Run(2);
