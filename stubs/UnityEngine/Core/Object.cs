@@ -99,7 +99,7 @@ namespace UnityEngine
                 if (rotation.HasValue) t.rotation = rotation.Value;
             }
             finally { EngineLoop.EndBatch(); }
-            return original is GameObject ? (Object)rootCopy : (Object)map[original];
+            return original is GameObject ? rootCopy : (Object)map[original];
         }
 
         static GameObject CopyHierarchy(GameObject source, Dictionary<object, object> map)
