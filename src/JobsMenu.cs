@@ -670,10 +670,10 @@ public class JobsMenu : MonoBehaviour
         if (jobSuccessChance < 5)
             jobSuccessChance = 5;
 
-        if (GameManager.theGameManager.perkCollection[8])
+        if (GameManager.theGameManager.perkCollection[(int)GameManager.thePerks.EXPERIENCED])
             jobSuccessChance += 5;
 
-        if (GameManager.theGameManager.perkCollection[9] && GameManager.theGameManager.hasStudiedToday)
+        if (GameManager.theGameManager.perkCollection[(int)GameManager.thePerks.PRO] && GameManager.theGameManager.hasStudiedToday)
             jobSuccessChance += 7;
 
         // Study adds one point of chance per 9 study, truncated. For example, study 60 adds 6.
@@ -766,7 +766,7 @@ public class JobsMenu : MonoBehaviour
                     //---------------day issue
                     case jobTypes.BIG_ISSUE:
                         jobTitleText.text = "日用品";
-                        if (GameManager.theGameManager.perkCollection[6]) {
+                        if (GameManager.theGameManager.perkCollection[(int)GameManager.thePerks.WORKETHICS]) {
                             theDescriptionText.text = "采购报纸进行转售\n\n每张报纸采购价£0.50，卖价£1.75。必须在一天结束前卖掉所有报纸。";
                         } else
                             theDescriptionText.text = "采购报纸进行转售\n\n每张报纸采购价£0.50，卖价£1.50。必须在一天结束前卖掉所有报纸。";
@@ -948,10 +948,10 @@ public class JobsMenu : MonoBehaviour
         if (jobSuccessChance < 5)
             jobSuccessChance = 5;
 
-        if (GameManager.theGameManager.perkCollection[8])
+        if (GameManager.theGameManager.perkCollection[(int)GameManager.thePerks.EXPERIENCED])
             jobSuccessChance += 5;
 
-        if (GameManager.theGameManager.perkCollection[9] && GameManager.theGameManager.hasStudiedToday)
+        if (GameManager.theGameManager.perkCollection[(int)GameManager.thePerks.PRO] && GameManager.theGameManager.hasStudiedToday)
             jobSuccessChance += 7;
 
         jobSuccessChance += (int)(Tramp.theTramp.study / 9);

@@ -113,9 +113,9 @@ public class Person : MonoBehaviour
         if (MaladyManager.instance.HasMalady(MaladyTypes.HAGGARD)) {
             generosity += 5;
         }
-        // With perkCollection[19] the 3 in 10 roll (7, 8 or 9) replaces the hygiene term entirely,
+        // With CHARISMA the 3 in 10 roll (7, 8 or 9) replaces the hygiene term entirely,
         // so a lucky hit skips the low-hygiene penalty as well.
-        if (GameManager.theGameManager.perkCollection[19] &&  Random.Range(0,10) > 6) {
+        if (GameManager.theGameManager.perkCollection[(int)GameManager.thePerks.CHARISMA] &&  Random.Range(0,10) > 6) {
             // lucky perk
             generosity += 5;
         } else if (Tramp.theTramp.hygiene > 20) {
@@ -124,14 +124,14 @@ public class Person : MonoBehaviour
         } else if (Tramp.theTramp.hygiene <= 20) {
             generosity -= 14;
         }
-        if (GameManager.theGameManager.perkCollection[0]) {
+        if (GameManager.theGameManager.perkCollection[(int)GameManager.thePerks.DOG]) {
             generosity += 6;
         }
-        if (GameManager.theGameManager.perkCollection[12]) {
+        if (GameManager.theGameManager.perkCollection[(int)GameManager.thePerks.BEGGAR]) {
             // sad face
             generosity += 4;
         }
-        if (GameManager.theGameManager.perkCollection[13]) {
+        if (GameManager.theGameManager.perkCollection[(int)GameManager.thePerks.M_BEGGAR]) {
             // pressure to look productive
             if (TimeManager.theTimeManager.currentTimeState == TimeManager.TIME_STATES.AM_RUSHHOUR || TimeManager.theTimeManager.currentTimeState == TimeManager.TIME_STATES.PM_RUSHHOUR) {
                 generosity += 8;
@@ -1834,7 +1834,7 @@ public class Person : MonoBehaviour
         // bought one
         GetComponent<AudioSource>().pitch = 0.6f;
         GetComponent<AudioSource>().PlayOneShot(cashSound, 0.2f);
-        if (GameManager.theGameManager.perkCollection[6]) {
+        if (GameManager.theGameManager.perkCollection[(int)GameManager.thePerks.WORKETHICS]) {
             FloatingTextManager.instance.CreateFloatingText("+ £1.75", Tramp.theTramp.transform.position);
             Tramp.theTramp.giveCash(1.75f);
         } else {

@@ -140,7 +140,7 @@ public class PopUpMessage : MonoBehaviour
 				{
 					Tramp.theTramp.changeHunger(15);
 				}
-				// Illness happens when the roll is under 40, so 40% normally; perk 14 adds 15 to
+				// Illness happens when the roll is under 40, so 40% normally; STRONG_STOMACH adds 15 to
 				// the roll, leaving 25%.
 				int illnessRoll = Random.Range(0, 100);
 				if (GameManager.theGameManager.perkCollection[(int)GameManager.thePerks.STRONG_STOMACH])

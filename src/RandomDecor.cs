@@ -162,8 +162,8 @@ public class RandomDecor : MonoBehaviour
 
         trashAmount = 1;
 
-        // Perk 24 gives a 3 in 10 chance (rolls 7, 8, 9) of two scrap from one pickup.
-        if (GameManager.theGameManager.perkCollection[24] && Random.Range(0, 10) > 6)
+        // COLLECTOR gives a 3 in 10 chance (rolls 7, 8, 9) of two scrap from one pickup.
+        if (GameManager.theGameManager.perkCollection[(int)GameManager.thePerks.COLLECTOR] && Random.Range(0, 10) > 6)
         {
             trashAmount = 2;
         }
@@ -219,7 +219,7 @@ public class RandomDecor : MonoBehaviour
         // Unlike a click, trashAmount is not reset or shrunk to fit here; DoPickup's capacity
         // checks decide if anything is added.
         if(GameManager.theGameManager
-            && GameManager.theGameManager.perkCollection[24] && Random.Range(0, 10) > 6)
+            && GameManager.theGameManager.perkCollection[(int)GameManager.thePerks.COLLECTOR] && Random.Range(0, 10) > 6)
         {
             trashAmount = 2;
         }

@@ -946,7 +946,7 @@ public class Tramp : MonoBehaviour
             }
         }
 
-        if (GameManager.theGameManager.perkCollection[3] == true && happiness > 90)
+        if (GameManager.theGameManager.perkCollection[(int)GameManager.thePerks.SURVIVOR] == true && happiness > 90)
         {
             hungerAmount = hungerAmount - UnityEngine.Random.Range(0, 2);
         }
@@ -1222,11 +1222,11 @@ public class Tramp : MonoBehaviour
     /// </summary>
     public IEnumerator DoChangeHappiness(int x)
     {
-        if (GameManager.theGameManager.perkCollection[0] == true && x < -4)
+        if (GameManager.theGameManager.perkCollection[(int)GameManager.thePerks.DOG] == true && x < -4)
         {
             x++;
         }
-        if (GameManager.theGameManager.perkCollection[1] == true && x > 2)
+        if (GameManager.theGameManager.perkCollection[(int)GameManager.thePerks.LOVE] == true && x > 2)
         {
             x++;
         }
@@ -1320,7 +1320,7 @@ public class Tramp : MonoBehaviour
     /// </summary>
     public void changebusking(int x)
     {
-        if (GameManager.theGameManager.perkCollection[22] == true && x > 0)
+        if (GameManager.theGameManager.perkCollection[(int)GameManager.thePerks.PERFORMER] == true && x > 0)
         {
             x = x + 2;
         }
@@ -1379,7 +1379,7 @@ public class Tramp : MonoBehaviour
 
             float moneyGiven = UnityEngine.Random.Range(0.16f, 0.25f);
 
-            if (GameManager.theGameManager.perkCollection[21] == true)
+            if (GameManager.theGameManager.perkCollection[(int)GameManager.thePerks.AMATEUR] == true)
             {
                 moneyGiven = moneyGiven + UnityEngine.Random.Range(0.06f, 0.095f);
             }
@@ -1482,12 +1482,12 @@ public class Tramp : MonoBehaviour
     /// </summary>
     public IEnumerator DoChangeHunger(int x)
     {
-        if (isInShelter && GameManager.theGameManager.perkCollection[10] == true && x > 0)
+        if (isInShelter && GameManager.theGameManager.perkCollection[(int)GameManager.thePerks.SHELTERED] == true && x > 0)
         {
             x = x + 8;
         }
 
-        if (eatingTrash && GameManager.theGameManager.perkCollection[15] == true && x > 0)
+        if (eatingTrash && GameManager.theGameManager.perkCollection[(int)GameManager.thePerks.FORAGER] == true && x > 0)
         {
             x = x + 3;
         }
@@ -2095,12 +2095,12 @@ public class Tramp : MonoBehaviour
             {
 
                 float perkBuff = 0;
-                if (GameManager.theGameManager.perkCollection[4] == true && hunger > 80)
+                if (GameManager.theGameManager.perkCollection[(int)GameManager.thePerks.EXPLORER] == true && hunger > 80)
                 {
                     perkBuff += 0.45f;
                 }
 
-                if (GameManager.theGameManager.perkCollection[5] == true)
+                if (GameManager.theGameManager.perkCollection[(int)GameManager.thePerks.TRAVELLER] == true)
                 {
                     perkBuff += 0.25f;
                 }
