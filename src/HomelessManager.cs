@@ -266,8 +266,8 @@ public class HomelessManager : MonoBehaviour {
 	}
 
 	private void SetTrampState(OtherTramp tramp) {
-		// One roll from 0 to 9 feeds every branch, so "rangeMax < 6" is a 60% chance.
-		int rangeMax = UnityEngine.Random.Range(0, 10);
+		// One roll from 0 to 9 feeds every branch, so "roll < 6" is a 60% chance.
+		int roll = UnityEngine.Random.Range(0, 10);
 		if (tramp.characterType == TRAMP_TYPES.TRAMP) {
 			tramp.SetState(HOMELESS_STATES.BEGGING, false);
 		} else if (!TimeManager.theTimeManager) {
@@ -281,9 +281,9 @@ public class HomelessManager : MonoBehaviour {
 						case TimeManager.TIME_STATES.MIDDAY:
 							// Off-screen characters can leave for labour or the park; visible ones
 							// only swap between on-street states, so nobody disappears in view.
-							if (!tramp.IsVisible() && rangeMax < 6) {
+							if (!tramp.IsVisible() && roll < 6) {
 								tramp.SetState(HOMELESS_STATES.WAITING_FOR_LABOUR, false);
-							} else if (rangeMax < 8) {
+							} else if (roll < 8) {
 								tramp.SetState(HOMELESS_STATES.WANDERING, false);
 							} else {
 								tramp.SetState(HOMELESS_STATES.BEGGING, false);
@@ -291,7 +291,7 @@ public class HomelessManager : MonoBehaviour {
 
 							break;
 						default:
-							if (!tramp.IsVisible() && rangeMax < 7) {
+							if (!tramp.IsVisible() && roll < 7) {
 								tramp.SetState(HOMELESS_STATES.NOT_IN_STREET, false);
 							} else if (!tramp.IsVisible()
 							           && !GetCharacter(TRAMP_TYPES.MAGGIE).IsVisible()
@@ -311,7 +311,7 @@ public class HomelessManager : MonoBehaviour {
 						case TimeManager.TIME_STATES.AM_RUSHHOUR:
 							if (!tramp.IsVisible()) {
 								tramp.SetState(HOMELESS_STATES.NOT_IN_STREET, false);
-							} else if (rangeMax < 8) {
+							} else if (roll < 8) {
 								tramp.SetState(HOMELESS_STATES.WANDERING, false);
 							} else {
 								tramp.SetState(HOMELESS_STATES.BEGGING, false);
@@ -319,7 +319,7 @@ public class HomelessManager : MonoBehaviour {
 
 							break;
 						case TimeManager.TIME_STATES.EVENING:
-							if (!tramp.IsVisible() && rangeMax < 2) {
+							if (!tramp.IsVisible() && roll < 2) {
 								tramp.SetState(HOMELESS_STATES.NOT_IN_STREET, false);
 							} else if (!tramp.IsVisible()
 							           && !GetCharacter(TRAMP_TYPES.JOE).IsVisible()
@@ -334,7 +334,7 @@ public class HomelessManager : MonoBehaviour {
 							if (!tramp.IsVisible()
 							    && !GetCharacter(TRAMP_TYPES.JOE).IsVisible()
 							    && GetCharacter(TRAMP_TYPES.JOE).currentState != HOMELESS_STATES.NOT_IN_STREET
-							    && rangeMax < 6) {
+							    && roll < 6) {
 								tramp.SetState(HOMELESS_STATES.WALKING_TOGETHER, false);
 							} else {
 								tramp.SetState(HOMELESS_STATES.BEGGING, false);
@@ -348,9 +348,9 @@ public class HomelessManager : MonoBehaviour {
 					switch (TimeManager.theTimeManager.currentTimeState) {
 						case TimeManager.TIME_STATES.DAWN:
 						case TimeManager.TIME_STATES.AM_RUSHHOUR:
-							if (!tramp.IsVisible() && rangeMax < 5) {
+							if (!tramp.IsVisible() && roll < 5) {
 								tramp.SetState(HOMELESS_STATES.WAITING_FOR_LABOUR, false);
-							} else if (rangeMax < 8) {
+							} else if (roll < 8) {
 								tramp.SetState(HOMELESS_STATES.WANDERING, false);
 							} else {
 								tramp.SetState(HOMELESS_STATES.BEGGING, false);
@@ -366,9 +366,9 @@ public class HomelessManager : MonoBehaviour {
 
 							break;
 						case TimeManager.TIME_STATES.EVENING:
-							if (!tramp.IsVisible() && rangeMax < 6) {
+							if (!tramp.IsVisible() && roll < 6) {
 								tramp.SetState(HOMELESS_STATES.NOT_IN_STREET, false);
-							} else if (rangeMax < 4) {
+							} else if (roll < 4) {
 								tramp.SetState(HOMELESS_STATES.BEGGING, false);
 							} else {
 								tramp.SetState(HOMELESS_STATES.WANDERING, false);

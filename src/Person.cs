@@ -592,9 +592,9 @@ public class Person : MonoBehaviour
             Tramp.theTramp.policeWarningCount++;
             // Warnings tolerated before a final warning: more than 3, or more than 4 with a
             // bandana.
-            int rand = 3;
+            int warningLimit = 3;
             if (InventoryManager.instance.GetItemCount(ITEM_TYPES.BANDANA) > 0) {
-                rand = 4;
+                warningLimit = 4;
             }
 
             // hunger mechanics:
@@ -604,7 +604,7 @@ public class Person : MonoBehaviour
                 Tramp.theTramp.changeCrime(5f);
             }
             
-            if (Tramp.theTramp.policeWarningCount > rand) {
+            if (Tramp.theTramp.policeWarningCount > warningLimit) {
                 
                 // With SMALL_FRY the final warning needs more than 20 crime. Without the perk it
                 // fires once the count passes the limit. If the perk blocks it, the count is not

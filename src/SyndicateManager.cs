@@ -56,14 +56,14 @@ public class SyndicateManager : MonoBehaviour {
 		iTween.PunchScale(potTotalText.gameObject, new Vector3(0.35f, 0.35f, 0.35f), 1.45f);
 		yield return new WaitForSeconds(1.24f);
 
-		bool youWin = false;
+		bool stakeTooLow = false;
 		float yourCut = potTotal * 0.33f;
 
 		// The flag is true when your stake is too low: stake plus 1 under 90% of your cut, or
 		// under 1.25 times Maggie's share. Example: Maggie 4, Joe 5, you 3 gives a total of 12 and
 		// a cut of 3.96. 3.564 > 4 fails, but 4 < 5 holds, so the flag is set.
 		if (yourCut * 0.9f > youPot+1f || youPot+1f < maggiePot * 1.25 ) {
-			youWin = true;
+			stakeTooLow = true;
 		}
 		yourCutText.text = "你的份额" + yourCut.ToString("F2");
 
@@ -79,7 +79,7 @@ public class SyndicateManager : MonoBehaviour {
 		yield return new WaitForSeconds(2.54f);
 
 		// The flag is inverted here, so a low stake counts as a negative response.
-		Respond(!youWin);
+		Respond(!stakeTooLow);
 		Hide();
 	}
 
