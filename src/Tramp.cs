@@ -512,7 +512,7 @@ public class Tramp : MonoBehaviour
         {
             // Study is restored directly from the saved level, so perk and malady scaling and the
             // study counters are not applied again on load.
-            study = (float)GameManager.theGameManager.studyLevel;
+            study = GameManager.theGameManager.studyLevel;
             studyBarImage.fillAmount = study / 100;
         }
 
@@ -776,25 +776,25 @@ public class Tramp : MonoBehaviour
         }
 
         // The int Random.Range excludes its max: -2 or -3 here, and 0 to -2 with a coat.
-        int walkSpeed = -Random.Range(2, 4);
+        int rainHappinessChange = -Random.Range(2, 4);
 
 
         if (InventoryManager.instance.GetItemCount(ITEM_TYPES.WINTERCOAT) > 0)
         {
-            walkSpeed = -Random.Range(0, 3);
+            rainHappinessChange = -Random.Range(0, 3);
         }
 
         if (Random.Range(0, 10) < 5 && InventoryManager.instance.GetItemCount(ITEM_TYPES.HAT) > 0)
         {
-            walkSpeed = walkSpeed + 2;
+            rainHappinessChange = rainHappinessChange + 2;
 
         }
 
         // The hat bonus can make the value 0 or positive, so it is capped at -1. Exposure always
         // costs at least 1.
-        if (walkSpeed > -1)
+        if (rainHappinessChange > -1)
         {
-            walkSpeed = -1;
+            rainHappinessChange = -1;
         }
 
         if (Popup.isShowing && Popup.thePopup.theType == Popup.POPUP_TYPES.JOB)
@@ -811,7 +811,7 @@ public class Tramp : MonoBehaviour
             {
                 if (TimeManager.isRaining && !isInBar && !isInToilet && !isInLibrary && !isInShelter)
                 {
-                    changeHappiness(walkSpeed, true);
+                    changeHappiness(rainHappinessChange, true);
                 }
             }
 
@@ -1422,7 +1422,7 @@ public class Tramp : MonoBehaviour
             theBuskingBarImage = buskingBar.GetComponent<UI_Image>();
         }
 
-        theBuskingBarImage.fillAmount = (float)(buskingScore / 100);
+        theBuskingBarImage.fillAmount = buskingScore / 100;
 
         if (x > 0)
         {
@@ -2184,7 +2184,7 @@ public class Tramp : MonoBehaviour
 
                 // Walking speed grows with happiness. At 50 happiness it adds 0.5. DETERMINED
                 // raises this to at least 0.7.
-                float happinessSpeedBonus = (float)(happiness / 100);
+                float happinessSpeedBonus = happiness / 100;
 
                 if (GameManager.theGameManager.HasPerk(GameManager.thePerks.DETERMINED))
                 {
@@ -2838,7 +2838,7 @@ public class Tramp : MonoBehaviour
     /// </summary>
     public void giveCash(float amount)
     {
-        cashAmount = cashAmount + ((float)amount);
+        cashAmount = cashAmount + amount;
 
         if (cashAmount < 0)
         {
@@ -2954,7 +2954,7 @@ public class Tramp : MonoBehaviour
             theBuskingBarImage = buskingBar.GetComponent<UI_Image>();
         }
 
-        theBuskingBarImage.fillAmount = (float)(buskingScore / 100);
+        theBuskingBarImage.fillAmount = buskingScore / 100;
         theBuskingBarImage.color = new Color(1f, 0.1f, 0.1f, theBuskingBarImage.color.a);
 
         buskingMultiText.text = "X " + buskingMultiplier;
