@@ -1545,11 +1545,11 @@ public class GameManager : MonoBehaviour
 
         if (hasShownColdWarning)
         {
-            PlayerPrefs.SetInt("hasShownColdWarning", (int)1);
+            PlayerPrefs.SetInt("hasShownColdWarning", 1);
         }
         else
         {
-            PlayerPrefs.SetInt("hasShownColdWarning", (int)0);
+            PlayerPrefs.SetInt("hasShownColdWarning", 0);
         }
         PlayerPrefs.SetFloat("speechScale", speechBubbleMaxScale);
 		ChoiceBubbles theChoiceBubbles = FindObjectOfType<ChoiceBubbles>();
