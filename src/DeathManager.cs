@@ -422,7 +422,7 @@ public class DeathManager : MonoBehaviour
 
 		// The fill target is worked out again after AddXP runs below, so the final bar eases
 		// toward the post-award fraction.
-		float fillTarget = (float)(progMan.currentXP * (100f / progMan.GetRequiredXPForCurrentLevel())) / 100f;
+		float fillTarget = (progMan.currentXP * (100f / progMan.GetRequiredXPForCurrentLevel())) / 100f;
 
 		if(progMan.currentLevel == ProgressionManager.MAX_LEVEL)
 		{
@@ -433,7 +433,7 @@ public class DeathManager : MonoBehaviour
 		if(progMan.currentLevel < ProgressionManager.MAX_LEVEL)
 		{
 			progMan.AddXP(totalAwardedXP);
-			fillTarget = (float)(progMan.currentXP * (100f / progMan.GetRequiredXPForCurrentLevel())) / 100f;
+			fillTarget = (progMan.currentXP * (100f / progMan.GetRequiredXPForCurrentLevel())) / 100f;
 		}
 
 		totalAwardedXP = 0;
