@@ -51,7 +51,7 @@ public static class Placeholders
             if (array == null || array.Length == 0)
                 array = Array.CreateInstance(element, element.Assembly == Engine ? BlankArrayLength : 0);
             for (int i = 0; i < array.Length; i++)
-                array.SetValue(FillValue(type.GetElementType(), array.GetValue(i), owner, fieldName + i, depth), i);
+                array.SetValue(FillValue(element, array.GetValue(i), owner, fieldName + i, depth), i);
             return array;
         }
         if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>))
