@@ -251,17 +251,23 @@ public class DayLabourManager : MonoBehaviour
     	// Also stops any bargain in progress, which would otherwise go on talking after the truck
     	// leaves.
     	StopAllCoroutines ();
+    	SendCompetitorAway ();
+    	
+    	Tramp.theTramp.canMove = true;
+		StartCoroutine (SendTruckAway ());
+		StartCoroutine ("movePanelsBack");
+		StartCoroutine ("shopFade");
+    }
+
+    /// <summary>A competitor still waiting for this offer goes back off the street.</summary>
+    void SendCompetitorAway()
+    {
     	if (currentCompetitors.Count > 0)
     	{
     		currentCompetitors [0].SetState (HOMELESS_STATES.NOT_IN_STREET, false);
     		currentBillboard.RemoveWaitingTramp (currentCompetitors [0]);
     		currentCompetitors.Clear ();
     	}
-    	
-    	Tramp.theTramp.canMove = true;
-		StartCoroutine (SendTruckAway ());
-		StartCoroutine ("movePanelsBack");
-		StartCoroutine ("shopFade");
     }
 
     public void TakeJobButton()
@@ -314,12 +320,7 @@ public class DayLabourManager : MonoBehaviour
     		saySomething ("不行。算了吧。", truck);
     		GameManager.theGameManager.TogglePauseOn ();
     		StopAllCoroutines ();
-    		if (currentCompetitors.Count > 0)
-    		{
-    			currentCompetitors [0].SetState (HOMELESS_STATES.NOT_IN_STREET, false);
-    			currentBillboard.RemoveWaitingTramp (currentCompetitors [0]);
-    			currentCompetitors.Clear ();
-    		}
+    		SendCompetitorAway ();
     		Tramp.theTramp.canMove = true;
     		StartCoroutine (DelayedSendTruckAway (2.4f));
 			StartCoroutine ("movePanelsBack");	
