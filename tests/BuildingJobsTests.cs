@@ -41,27 +41,6 @@ public class BuildingJobsTests
         Game.Run(1);
     }
 
-    /// <summary>The building of the given type nearest the tramp (leaving out some blocks), with the slot that holds it.</summary>
-    static Building Nearest(Building.buildingTypes type, out int slot, params Building[] avoid)
-    {
-        Building best = null;
-        slot = -1;
-        float bestDistance = float.MaxValue;
-        foreach (Building b in Object.FindObjectsOfType<Building>())
-            for (int i = 0; i < b.theTypes.Length; i++)
-            {
-                float d = Mathf.Abs(b.theColliders[i].bounds.center.x - T.transform.position.x);
-                if (b.theTypes[i] == type && d < bestDistance && System.Array.IndexOf(avoid, b) < 0)
-                {
-                    best = b;
-                    slot = i;
-                    bestDistance = d;
-                }
-            }
-        Assert.NotNull(best);
-        return best;
-    }
-
     /// <summary>
     /// Walks up to the nearest building of the type, clicks its door (the engine's OnMouseDown
     /// under the mouse) and lets the tramp walk in and the menu open. A block that refused the
@@ -78,7 +57,7 @@ public class BuildingJobsTests
     /// <summary>Walks up to the nearest building of the type and puts the mouse on its door.</summary>
     static Building PointAt(Building.buildingTypes type, params Building[] avoid)
     {
-        Building b = Nearest(type, out int slot, avoid);
+        Building b = Game.Nearest(type, out int slot, avoid);
         Vector3 door = b.theColliders[slot].bounds.center;
         T.transform.position = new Vector3(door.x + 3, T.transform.position.y, T.transform.position.z);
         Game.Run(0.5f);
@@ -153,7 +132,7 @@ public class BuildingJobsTests
         Mouse(library, "OnMouseDown");
         Game.Run(5);
         Assert.False(library.enterIcon.isShowing);
-        Nearest(Building.buildingTypes.LIBRARY, out int slot);
+        Game.Nearest(Building.buildingTypes.LIBRARY, out int slot);
 
         Assert.True(Mathf.Abs(T.transform.position.x - library.theColliders[slot].bounds.center.x) <= 1.25f);
         Assert.Same(library, Building.currentSelectedBuilding);

@@ -82,6 +82,27 @@ public static class Game
         return p.thisIsTalking || Person.someoneIsTalking || p.currentState == Person.PersonStates.STATE_TALKING || !Tramp.theTramp.canMove;
     }
 
+    /// <summary>The building of the given type nearest the tramp (leaving out some blocks), with the slot that holds it.</summary>
+    public static Building Nearest(Building.buildingTypes type, out int slot, params Building[] avoid)
+    {
+        Building best = null;
+        slot = -1;
+        float bestDistance = float.MaxValue;
+        foreach (Building b in UnityEngine.Object.FindObjectsOfType<Building>())
+            for (int i = 0; i < b.theTypes.Length; i++)
+            {
+                float d = Mathf.Abs(b.theColliders[i].bounds.center.x - Tramp.theTramp.transform.position.x);
+                if (b.theTypes[i] == type && d < bestDistance && System.Array.IndexOf(avoid, b) < 0)
+                {
+                    best = b;
+                    slot = i;
+                    bestDistance = d;
+                }
+            }
+        Assert.NotNull(best);
+        return best;
+    }
+
     /// <summary>The tramp stands by the nearest building of the type, the player clicks its door and the tramp walks in.</summary>
     public static Building ClickBuilding(Building.buildingTypes type)
     {
