@@ -41,31 +41,10 @@ public class ParkJobsTests
         return other;
     }
 
-    /// <summary>The building of the given type nearest the tramp, with the slot that holds it.</summary>
-    static Building Nearest(Building.buildingTypes type, out int slot)
-    {
-        Building best = null;
-        slot = -1;
-        float bestDistance = float.MaxValue;
-        foreach (Building b in Object.FindObjectsOfType<Building>())
-            for (int i = 0; i < b.theTypes.Length; i++)
-            {
-                float d = Mathf.Abs(b.theColliders[i].bounds.center.x - T.transform.position.x);
-                if (b.theTypes[i] == type && d < bestDistance)
-                {
-                    best = b;
-                    slot = i;
-                    bestDistance = d;
-                }
-            }
-        Assert.NotNull(best);
-        return best;
-    }
-
     /// <summary>Walks up to the park, clicks its gate (the mouse on it), lets the park menu open and sleeps there: the map opens.</summary>
     static void OpenParkMap()
     {
-        Building park = Nearest(Building.buildingTypes.PARK, out int slot);
+        Building park = Game.Nearest(Building.buildingTypes.PARK, out int slot);
         Vector3 door = park.theColliders[slot].bounds.center;
         T.transform.position = new Vector3(door.x + 3, T.transform.position.y, T.transform.position.z);
         Game.Run(0.5f);
@@ -349,8 +328,8 @@ public class ParkJobsTests
         Assert.Empty(Game.Errors);
     }
 
-    [Fact]
-    public void MaggieOpensTheSharedPotToAFriendAndItPaysAThirdLessYourStake()
+    /// <summary>Maggie and Joe met and liked, the tramp talks to Maggie at the camp: that talk opens the shared pot.</summary>
+    static void TalkToMaggieAtTheCampAsAFriendOfHersAndJoes()
     {
         EnterCity();
         SM.metMaggie = true;
@@ -365,6 +344,12 @@ public class ParkJobsTests
         CampMenu.instance.TalkButton();
         Game.Run(3);
         Assert.True(GM.syndicateAllowed);
+    }
+
+    [Fact]
+    public void MaggieOpensTheSharedPotToAFriendAndItPaysAThirdLessYourStake()
+    {
+        TalkToMaggieAtTheCampAsAFriendOfHersAndJoes();
         Assert.True(TalkManager.instance.responseButton2Object.activeSelf);
         TalkManager.instance.TalkChoice2();
         Game.Run(4);
@@ -385,19 +370,7 @@ public class ParkJobsTests
     [Fact]
     public void TheSharedPotStaysOpenAfterItsUnlockWhenMaggieIsMetAgain()
     {
-        EnterCity();
-        SM.metMaggie = true;
-        SM.metJoe = true;
-        SM.ChangeStanding(TRAMP_TYPES.MAGGIE, 25);
-        SM.ChangeStanding(TRAMP_TYPES.JOE, 25);
-        FriendsAtTheCamp();
-        OpenParkMap();
-        WalkTo(Node(MapIDs.CAMP));
-        ParkMapManager.instance.ButtonClick();
-        Game.Run(1);
-        CampMenu.instance.TalkButton();
-        Game.Run(3);
-        Assert.True(GM.syndicateAllowed);
+        TalkToMaggieAtTheCampAsAFriendOfHersAndJoes();
         TalkManager.instance.StopTalking();
         Game.Run(2);
 
