@@ -274,8 +274,7 @@ public class CampMenu : MonoBehaviour
 	{
 		if (!TradeMenu.isShowing)
 		{
-			// Always offers one beer for one item, ignoring the counts rolled in CreateTrade.
-			TradeMenu.instance.Setup(ITEM_TYPES.BEER, this.currentTradeDetails.getItem, 1, 1);
+			TradeMenu.instance.Setup(this.currentTradeDetails.giveItem, this.currentTradeDetails.getItem, this.currentTradeDetails.giveItemCount, this.currentTradeDetails.getItemCount);
 		}
 	}
 

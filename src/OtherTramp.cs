@@ -98,11 +98,11 @@ public class OtherTramp : MonoBehaviour
                 {
                     if (followTarget.transform.position.x > transform.position.x)
                     {
-                        travellingRight = false;
+                        travellingRight = true;
                     }
                     else
                     {
-                        travellingRight = true;
+                        travellingRight = false;
                     }
 
                     if (Vector3.Distance(transform.position, followTarget.transform.position) > 1.7f)
@@ -231,7 +231,8 @@ public class OtherTramp : MonoBehaviour
         }
 
         // TALKING is left out so a chat with a queued tramp keeps its billboard slot. Any other
-        // move drops the slot so the billboard's count of waiting tramps stays right.
+        // move drops the slot so the billboard's count of waiting tramps stays right, and steps
+        // down from the billboard to the street line.
         if (currentState == HOMELESS_STATES.WAITING_FOR_LABOUR && newState != HOMELESS_STATES.WAITING_FOR_LABOUR && newState != HOMELESS_STATES.TALKING)
         {
             if (currentBillboard)
@@ -239,6 +240,7 @@ public class OtherTramp : MonoBehaviour
                 currentBillboard.RemoveWaitingTramp(this);
             }
             currentBillboard = null;
+            transform.position = new Vector3(transform.position.x, -0.88f, UnityEngine.Random.Range(3.9f, 4.1f));
         }
         // Joining a queue while the labour menu is open would change the billboard under the
         // player, so the tramp wanders instead.
@@ -349,8 +351,8 @@ public class OtherTramp : MonoBehaviour
                 }
                 // Maggie only leads. Joe is told to follow her, and he is moved 2 units to her
                 // right if he is not visible so the pair appear together. The nested call then
-                // runs the WANDERING branch for Maggie to choose her direction. This outer call
-                // afterwards records WALKING_TOGETHER as her state at the end.
+                // runs the WANDERING branch for Maggie to choose her direction, and she stays
+                // WANDERING, so this outer call ends there.
                 if(characterType == TRAMP_TYPES.MAGGIE)
                 {
                     OtherTramp joeTramp = HomelessManager.instance.GetCharacter(TRAMP_TYPES.JOE);
@@ -361,6 +363,7 @@ public class OtherTramp : MonoBehaviour
                     }
                     joeTramp.SetState(HOMELESS_STATES.WALKING_TOGETHER, false);
                     SetState(HOMELESS_STATES.WANDERING, false);
+                    return;
                 }
                 else
                 {
@@ -382,11 +385,11 @@ public class OtherTramp : MonoBehaviour
                     this.followTarget = maggieTramp;
                     if (followTarget.transform.position.x < transform.position.x)
                     {
-                        theRenderer.flipX = false;
+                        theRenderer.flipX = true;
                     }
                     else if (followTarget.transform.position.x > transform.position.x)
                     {
-                        theRenderer.flipX = true;
+                        theRenderer.flipX = false;
                     }
                     maggieTramp.SetState(HOMELESS_STATES.WANDERING, false);
                 }
@@ -553,7 +556,10 @@ public class OtherTramp : MonoBehaviour
                 if (PauseMenu.isShowing == false)
                 {
                     Tramp.theTramp.giveCash(-1);
-                    StopCoroutine(beggingCoroutine);
+                    if (beggingCoroutine != null)
+                    {
+                        StopCoroutine(beggingCoroutine);
+                    }
                     Invoke("Thanks", 0.73f);                    
                 }
             }

@@ -178,6 +178,35 @@ public class ParkJobsTests
         Assert.Empty(Game.Errors);
     }
 
+    [Fact]
+    public void WalkingTogetherMaggieLeadsJoeFollowsAndATrampLeavingTheLabourQueueStepsDownToTheStreet()
+    {
+        EnterCity();
+        HomelessManager homeless = HomelessManager.instance;
+        OtherTramp maggie = homeless.GetCharacter(TRAMP_TYPES.MAGGIE), joe = homeless.GetCharacter(TRAMP_TYPES.JOE);
+        maggie.SetState(HOMELESS_STATES.WANDERING, false);
+        joe.SetState(HOMELESS_STATES.BEGGING, false);
+        Assert.False(maggie.IsVisible() || joe.IsVisible());
+
+        // The evening's roll sends them off together: she wanders, he walks with her, facing her.
+        maggie.SetState(HOMELESS_STATES.WALKING_TOGETHER, false);
+        Assert.Equal(HOMELESS_STATES.WANDERING, maggie.currentState);
+        Assert.Equal(HOMELESS_STATES.WALKING_TOGETHER, joe.currentState);
+        float gap = maggie.transform.position.x - joe.transform.position.x;
+        Assert.Equal(gap < 0, joe.theRenderer.flipX);
+        float joeX = joe.transform.position.x;
+        Game.Run(1);
+        Assert.Equal(System.Math.Sign(gap), System.Math.Sign(joe.transform.position.x - joeX));
+
+        // A tramp queued out of sight stands up on the billboard; sent off to beg, he steps down.
+        OtherTramp bill = homeless.GetCharacter(TRAMP_TYPES.BILL);
+        bill.SetState(HOMELESS_STATES.WAITING_FOR_LABOUR, false);
+        bill.SetState(HOMELESS_STATES.BEGGING, false);
+        Assert.Equal(HOMELESS_STATES.BEGGING, bill.currentState);
+        Assert.Equal(-0.88f, bill.transform.position.y, 3);
+        Assert.Empty(Game.Errors);
+    }
+
     // ---- the dealer ----
 
     [Fact]
@@ -325,6 +354,39 @@ public class ParkJobsTests
         Assert.False(map.gameObject.activeSelf);
         Assert.True(T.canMove);
         Assert.False(T.isInPark);
+        Assert.Empty(Game.Errors);
+    }
+
+    [Fact]
+    public void JoeAloneAtTheCampTradesTheFoodHeRolledForABeer()
+    {
+        EnterCity();
+        T.homelessReputation = 30;
+        SM.metJoe = true;
+        SM.ChangeStanding(TRAMP_TYPES.JOE, 25);
+        GM.perkCollection[(int)GameManager.thePerks.CONNECTED] = true;   // one more of what he gives
+        HomelessManager.instance.GetCharacter(TRAMP_TYPES.MAGGIE).SetState(HOMELESS_STATES.WANDERING, false);
+        HomelessManager.instance.GetCharacter(TRAMP_TYPES.JOE).SetState(HOMELESS_STATES.NOT_IN_STREET, false);
+        OpenParkMap();
+        WalkTo(Node(MapIDs.CAMP));
+        ParkMapManager.instance.ButtonClick();
+        Game.Run(1);
+        Assert.True(CampMenu.instance.theTradeButton.activeSelf);
+        CampMenu.instance.TradeButton();
+        Game.Run(1);
+        Assert.True(TradeMenu.isShowing);
+        var trade = TradeMenu.instance;
+        Assert.Equal(ITEM_TYPES.BEER, Shown<ITEM_TYPES>(trade, "currentGiveItem"));
+        Assert.Equal(1, Shown<int>(trade, "currentGiveAmount"));
+        var getItem = Shown<ITEM_TYPES>(trade, "currentGetItem");
+        int getAmount = Shown<int>(trade, "currentGetAmount");
+        Assert.InRange(getAmount, 2, 4);
+        InventoryManager.instance.AddItemToInventory(ITEM_TYPES.BEER, 1);
+        int get = InventoryManager.instance.GetItemCount(getItem);
+        trade.DoTrade();
+        Game.Run(1);
+        Assert.Equal(0, InventoryManager.instance.GetItemCount(ITEM_TYPES.BEER));
+        Assert.Equal(get + getAmount, InventoryManager.instance.GetItemCount(getItem));
         Assert.Empty(Game.Errors);
     }
 
