@@ -176,7 +176,7 @@ public class EatButton : MonoBehaviour {
 				StartCoroutine(BringOutIcon());
 			}
 		}
-		else if(showing && Tramp.theTramp.hunger > 0 || PauseMenu.currentEatReminderMode == EatReminderMode.OFF)
+		else if(showing && (Tramp.theTramp.hunger > 0 || PauseMenu.currentEatReminderMode == EatReminderMode.OFF))
 		{
 			StopAllCoroutines();
 			StartCoroutine(BringOutIcon());

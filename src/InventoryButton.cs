@@ -428,9 +428,7 @@ public class InventoryButton : MonoBehaviour, IPointerEnterHandler, IPointerExit
                             Tramp.theTramp.changeHunger(InventoryManager.SODA_HUNGER);
                             break;
                         case FLASK_FILLS.JUICE:
-                            // Juice from the flask raises happiness by the juice hunger-restore
-                            // amount, not by a happiness amount.
-                            Tramp.theTramp.changeHappiness(InventoryManager.instance.GetItemHungerRestoreAmount(ITEM_TYPES.JUICE), false);
+                            Tramp.theTramp.changeHappiness(InventoryManager.instance.GetItemHappinessRestoreAmount(ITEM_TYPES.JUICE), false);
                             break;
                         case FLASK_FILLS.COFFEE:
                             Tramp.theTramp.walkSpeedBuff = 0.4f;

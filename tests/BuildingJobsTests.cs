@@ -436,6 +436,7 @@ public class BuildingJobsTests
         IM.AddItemToInventory(ITEM_TYPES.SANDWICH, 2);
         IM.AddItemToInventory(ITEM_TYPES.CIGARETTES, 1);
         IM.AddItemToInventory(ITEM_TYPES.BEER, 1);
+        IM.AddItemToInventory(ITEM_TYPES.FLASK, 1);
         Input.PressKey(KeyCode.Escape);
         Game.Run(3.5f);
         Assert.True(PauseMenu.isShowing);
@@ -463,6 +464,14 @@ public class BuildingJobsTests
         Assert.True(T.isDrunk);
         Assert.True(T.hasDrunkToday);
         Assert.Equal(1, GM.beerUseCount);
+
+        // Juice from the flask cheers as a carton of juice does, and empties it.
+        IM.currentFlaskFill = FLASK_FILLS.JUICE;
+        happiness = T.happiness;
+        GridButton(ITEM_TYPES.FLASK).Click();
+        Game.Run(3.5f);
+        Assert.Equal(happiness + InventoryManager.JUICE_HAPPINESS, T.happiness, 0);
+        Assert.Equal(FLASK_FILLS.NOTHING, IM.currentFlaskFill);
         Assert.Empty(Game.Errors);
     }
 
@@ -510,6 +519,17 @@ public class BuildingJobsTests
         Assert.Equal(0, IM.GetItemCount(ITEM_TYPES.CRISPS));
         Assert.Equal(1, IM.GetItemCount(ITEM_TYPES.SANDWICH));
         Assert.Equal(hunger + InventoryManager.CRISPS_HUNGER, T.hunger, 0);
+
+        // With food held, no hunger slides the reminder in; turned off in the settings, it slides out and stays out.
+        EatButton reminder = Object.FindObjectOfType<EatButton>();
+        T.hunger = 0;
+        Game.Run(2);
+        Assert.InRange(reminder.theCanvasGroup.alpha, 0.9f, 1f);
+        PauseMenu.instance.EatReminderButton();
+        PauseMenu.instance.EatReminderButton();
+        Assert.Equal(EatReminderMode.OFF, PauseMenu.currentEatReminderMode);
+        Game.Run(2);
+        Assert.InRange(reminder.theCanvasGroup.alpha, 0f, 0.1f);
         Assert.Empty(Game.Errors);
     }
 
