@@ -149,6 +149,11 @@ public class PrisonEvent : MonoBehaviour
 
     public void resumeButton()
     {
+        // The panel stays clickable while it fades out; a second click must not leave again.
+        if (readyToLeave)
+            return;
+        readyToLeave = true;
+
         // Chance out of 100 that a permanent item is lost on leaving; CONCEALMENT lowers 92 to 62.
         // Being turned in skips the loss.
         int chanceToLosePermanent = 92;

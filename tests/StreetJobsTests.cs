@@ -276,6 +276,7 @@ public class StreetJobsTests
         PrisonEvent jail = InJail();
         // 14 to 18 happiness (one less in the first days).
         Assert.InRange(T.happiness, happiness - 18, happiness - 13);
+        jail.resumeButton();                              // clicked twice while the page fades: one morning
         string popup = LeaveJail(jail);
         Assert.Equal(day + 1, GM.dayCount);
         // 92 in 100 arrests cost a permanent item, and a popup names it.
